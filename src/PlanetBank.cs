@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Data holder edited in the inspector.
+/// </summary>
+public class PlanetBank : MonoBehaviour
+{
+    public PlanetInfo[] PLANETS;
+}

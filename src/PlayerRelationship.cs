@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+using SYVIDEX;
+using Homebrew;
+using SYVIDEX.WebActions;
+
+
+[System.Serializable]
+public class PlayerRelationship
+{
+    /// <summary>
+    /// Only two states between players: neutral or at war.
+    /// </summary>
+    public enum Relationship { Neutral, War }
+    public string playerName;
+    /// <summary>
+    /// Modifier is kept alongside the relationship.
+    /// </summary>
+    public int Modifier;
+    public Relationship relationship;
+}

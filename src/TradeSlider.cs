@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+using IndiRTS;
+
+
+/// <summary>
+/// Holds no behaviour.
+/// </summary>
+public class TradeSlider : MonoBehaviour
+{
+
+}
