@@ -1,4 +1,3 @@
-using DarkTonic.MasterAudio;
 using Homebrew;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SYVIDEX;
 /// <summary>
 /// Pairs a planet with an integer distance.
 /// </summary>

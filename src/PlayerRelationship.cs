@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SYVIDEX;
 using Homebrew;
-using SYVIDEX.WebActions;
 
 
 [System.Serializable]

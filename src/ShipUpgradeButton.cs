@@ -1,5 +1,4 @@
 using UnityEngine;
-using IndiRTS;
 
 public class ShipUpgradeButton : MonoBehaviour
 {

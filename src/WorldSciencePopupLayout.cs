@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using FTUE;
 
 /// <summary>
 /// Lays out the tech tree in rank columns, draws prerequisite links and frames the camera on it.

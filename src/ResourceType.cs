@@ -1,0 +1,8 @@
+using System;
+
+public enum ResourceType
+{
+    Material,
+    Happiness,
+    Science
+}
