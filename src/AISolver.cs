@@ -275,8 +275,8 @@ public class AISolver : ScriptableObject
     }
 
     /// <summary>
-    /// Returns true whenever an enemy fleet is present, even if the fleet only burns its actions,
-    /// so the turn step still counts as used.
+    /// Returns true whenever an enemy fleet at war is present, even if the fleet only burns its
+    /// actions, so the turn step still counts as used.
     /// </summary>
     private bool FightNearbyFleet(Fleet f)
     {
@@ -305,14 +305,10 @@ public class AISolver : ScriptableObject
             }
         }
 
-        // Returns true when the fleet can attack the orbited planet even if that owner is not at
-        // war, so no attack occurs but the step is still consumed.
-        if (f.CanAttackOrbitingPlanet())
+        // Only an attack made on the orbited planet counts as a choice.
+        if (f.CanAttackOrbitingPlanet() && currentPlayer.IsAtWarWith(nearbyPlanet.Owner))
         {
-            if (currentPlayer.IsAtWarWith(nearbyPlanet.Owner))
-            {
-                f.AttackThisPlanet(nearbyPlanet);
-            }
+            f.AttackThisPlanet(nearbyPlanet);
             return true;
         }
 
@@ -336,7 +332,7 @@ public class AISolver : ScriptableObject
         }
         else
         {
-            FightManager.ComputeFightResults(fleet, targetFleet);
+            FightManager.ComputeFightResults_NoDisplay(fleet, targetFleet);
         }
     }
 
@@ -491,8 +487,8 @@ public class AISolver : ScriptableObject
     }
 
     /// <summary>
-    /// Only fleets orbiting the home world are refitted. Every affordable module in the shuffled
-    /// list is equipped into the same empty slot in turn, so the last affordable one wins.
+    /// Only fleets orbiting the home world are refitted. The first affordable module in the
+    /// shuffled list is equipped into the first empty slot, and that is the choice made.
     /// </summary>
     protected bool TryUpgrade()
     {
@@ -524,7 +520,7 @@ public class AISolver : ScriptableObject
                         if (currentPlayer.CanAffordThis(module.GetCost()))
                         {
                             fleet.EquipModule(moduleSlot, module);
-                            upgradeOccurs = true;
+                            return true;
                         }
                     }
                 }

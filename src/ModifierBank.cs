@@ -127,8 +127,8 @@ public class ModifierBank : MonoBehaviour
             }
         }
 
-        // Zero means no change to resource probability.
-        return 0;
+        // One means no change to resource probability.
+        return 1;
     }
 
     public float GetMenaceThreshold()

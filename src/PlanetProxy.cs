@@ -55,6 +55,8 @@ public class PlanetProxy : MonoBehaviour {
             GameSetup.Instance.AddProtectedWorld(p);
         }
 
+        // Set up as LinkedDummy does: after the menace, before the wormhole.
+        p.SetupPlanet();
         p.SetWormhole(Random.value < WormHoleProb);
         
     }

@@ -136,10 +136,11 @@ public class UserPlayer : Player {
     }
 
     /// <summary>
-    /// Unlike GetFirstBuyableTech, this does not skip techs already owned.
+    /// Like GetFirstBuyableTech, this skips techs already owned.
     /// </summary>
     bool CanBuyAnyTech() {
         foreach (LinkedTech t in TechTreeGenerator.Instance.LinkedTechs) {
+            if (HasTech(t.tech)) continue;
             if (CanAffordThis(GAMEPLAY_VARIABLES.GET_TECH_COST(t.tech.Level, this)) &&  TechTreeGenerator.Instance.CanPlayerBuyThisTech(t.tech, this))
                 return true;
         }
