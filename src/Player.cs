@@ -454,6 +454,8 @@ public class Player : MonoBehaviour {
         if (!CanAffordThis(c.GetCost())) return false;
         if (!p.HasPrerequisite(c)) return false;
         if (c.Name == "NEW_FLEET" && !CanBuildFleet()) return false;
+        // Other constructions are built once per planet, as the shipyard screen allows.
+        if (c.Name != "NEW_FLEET" && p.HasConstructedThis(c)) return false;
 
         return true;
     }

@@ -99,7 +99,7 @@ public static class ES3
         {
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                if (f.IsNotSerialized || f.IsInitOnly || f.Name.Contains("k__BackingField")) continue;
+                if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly || f.Name.Contains("k__BackingField")) continue;
                 if (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null) yield return f;
             }
         }

@@ -82,12 +82,39 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly || f.Name.Contains("k__BackingField")) continue;
+                    if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly || f.Name.Contains("k__BackingField")) continue;
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     list.Add(f);
                 }
             }
             return FIELDS[type] = list.ToArray();
+        }
+
+        /// <summary>Unity's serializer never leaves a serialized field null: strings are empty, lists and arrays
+        /// empty, [Serializable] classes new (to a depth of 7).</summary>
+        internal static void InitDefaults(object obj, int depth = 0)
+        {
+            if (depth > 7) return;
+            foreach (FieldInfo f in SerializedFields(obj.GetType()))
+            {
+                if (f.GetValue(obj) != null) continue;
+                Type t = f.FieldType;
+                if (t == typeof(string)) f.SetValue(obj, "");
+                else if (t.IsArray) f.SetValue(obj, Array.CreateInstance(t.GetElementType(), 0));
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(obj, Activator.CreateInstance(t));
+                else if (IsPlainSerializable(t))
+                {
+                    object value = Activator.CreateInstance(t, true);
+                    InitDefaults(value, depth + 1);
+                    f.SetValue(obj, value);
+                }
+            }
+        }
+
+        private static bool IsPlainSerializable(Type t)
+        {
+            return t.IsClass && !t.IsAbstract && (t.Attributes & TypeAttributes.Serializable) != 0 && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t)
+                && t.Assembly != typeof(object).Assembly && !t.IsGenericType && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
         }
 
         internal static void CopyFields(object source, object target, Dictionary<object, object> map)
@@ -121,7 +148,7 @@ namespace UnityEngine
                 foreach (object item in (IList)value) copy.Add(CopyValue(item, map));
                 return copy;
             }
-            if (type.IsSerializable && !(value is Delegate) && !(value is IDictionary))
+            if ((type.Attributes & TypeAttributes.Serializable) != 0 && !(value is Delegate) && !(value is IDictionary))
             {
                 object copy = Activator.CreateInstance(type, true);
                 CopyFields(value, copy, map);

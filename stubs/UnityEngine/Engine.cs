@@ -58,6 +58,7 @@ namespace UnityEngine
             {
                 List<MonoBehaviour> batch = pendingAwake.ToList();
                 pendingAwake.Clear();
+                batch.RemoveAll(mb => mb.gameObject.isAsset || mb.destroyed || !mb.gameObject.activeInHierarchy);
                 foreach (MonoBehaviour mb in batch) if (!mb.awoken) Wake(mb, false);
                 foreach (MonoBehaviour mb in batch) if (mb.enabled && mb.gameObject.activeInHierarchy && !mb.destroyed) Call(mb, "OnEnable", null);
             }
@@ -268,11 +269,14 @@ namespace UnityEngine
         /// <summary>Quits: OnApplicationQuit to every live behaviour.</summary>
         public static void Quit() { Broadcast("OnApplicationQuit"); }
 
-        /// <summary>Forgets every object, asset and coroutine (a new process).</summary>
+        /// <summary>Forgets every scene object, coroutine and timer, keeping prefabs and assets (a new process).</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToList()) go.destroyed = true;
-            objects.Clear();
+            foreach (GameObject go in objects.Where(g => !g.isAsset).ToList())
+            {
+                go.destroyed = true;
+                objects.Remove(go);
+            }
             pendingAwake.Clear();
             pendingDestroy.Clear();
             coroutines.Clear();

@@ -146,6 +146,7 @@ namespace UnityEngine
             }
             Component c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
+            Cloner.InitDefaults(c);
             components.Add(c);
             if (activeInHierarchy) Engine.Awaken(c);
             return c;
@@ -281,7 +282,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        internal bool awoken, started, enabledCalled;
+        internal bool awoken, started;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
@@ -301,6 +302,7 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(Type type)
         {
             ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type);
+            Cloner.InitDefaults(so);
             so.name = type.Name;
             return so;
         }
