@@ -80,7 +80,7 @@ public static partial class GameScene
         Science(gm);
         Fleets(gm);
         Score(gm);
-        Tutorial(tutorial);
+        FrontEnd(tutorial);
         CameraAndSound(camera);
         Flow.Wire(gm);
     }
@@ -90,7 +90,7 @@ public static partial class GameScene
     static partial void Science(GameObject gameManager);
     static partial void Fleets(GameObject gameManager);
     static partial void Score(GameObject gameManager);
-    static partial void Tutorial(TutorialManager tutorial);
+    static partial void FrontEnd(TutorialManager tutorial);
     static partial void CameraAndSound(GameObject camera);
 
     /// <summary>The HUD the FSM enables once the game is set up: score, resources, end-turn prompt.</summary>
