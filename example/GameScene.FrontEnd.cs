@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using static Build;
+
+/// <summary>The Game scene's front-end part: the tutorial, the pause menu's texts, the frame rate.</summary>
+public static partial class GameScene
+{
+    private static GameObject tutorialMap;
+
+    /// <summary>The tutorial's hand-made map: planet proxies, the first one the player's starting world.</summary>
+    public static GameObject TutorialMap
+    {
+        get
+        {
+            if (tutorialMap != null) return tutorialMap;
+            tutorialMap = Engine.Prefab("TutorialMap");
+            Vector3[] spots = { new Vector3(0, 0, 0), new Vector3(3, 1, 0), new Vector3(6, 0, 0), new Vector3(4, -3, 0) };
+            for (int i = 0; i < spots.Length; i++)
+            {
+                PlanetProxy proxy = Comp<PlanetProxy>("PlanetProxy" + i, tutorialMap);
+                proxy.transform.position = spots[i];
+                proxy.Pool = Assets.Find<PlanetGenPool>("POOL_INNER");
+                proxy.PlanetPrefab = Prefabs.Planet;
+                proxy.IsPlayerStartingWorld = i == 0;
+                proxy.MenaceLevel = i == spots.Length - 1 ? 2 : 0;
+            }
+            return tutorialMap;
+        }
+    }
+
+    static partial void FrontEnd(TutorialManager tutorial)
+    {
+        tutorial.GalaxyMap = TutorialMap;
+        tutorial.race = Assets.Find<Race>("Empire");
+        tutorial.Modifiers = Data.Mods("SHORT", "RESOURCES_NORMAL", "BANDITS");
+        tutorial.TutoTechTree = new List<LinkedTech>
+        {
+            new LinkedTech { tech = Assets.Find<Tech>("SETTLERS"), Rank = 0, Height = 0 },
+            new LinkedTech { tech = Assets.Find<Tech>("FARMING"), Rank = 0, Height = 1 },
+            new LinkedTech { tech = Assets.Find<Tech>("MODULE1"), Rank = 1, Height = 0, NeededTech1 = Assets.Find<Tech>("SETTLERS") }
+        };
+        tutorial.ShipyardTechToGivePlayer = Assets.Find<Tech>("SHIPYARD");
+        tutorial.BombTechToGivePlayer = Assets.Find<Tech>("BOMB");
+        tutorial.ShipyardToGivePlayer = Assets.Find<Construction>("SHIPYARD");
+        // A focus circle a tutorial step enables around the HUD.
+        GameObject focus = Inactive(Obj("FocusHUD", tutorial.gameObject, typeof(TutorialFocusCall)));
+        focus.GetComponent<TutorialFocusCall>().FocusOnObjectWithName = "HUD";
+        Obj("particles", focus, typeof(ParticleSystem));
+
+        GameObject pause = Inactive(Obj("PauseMenu", (Transform)null, typeof(Canvas)));
+        ModsUsedText mods = Comp<ModsUsedText>("ModsUsed", pause);
+        mods.text = mods.gameObject.AddComponent<Text>();
+        ScoreText score = Comp<ScoreText>("Score", pause);
+        score.text = score.gameObject.AddComponent<Text>();
+        Obj("Version", pause, typeof(Text), typeof(VersionText));
+        Comp<NavigationButton>("Quit", pause).NextState = "MainMenu";
+
+        Obj("FPS", (Transform)null, typeof(Text), typeof(FPSCount), typeof(FPSTarget));
+    }
+}

@@ -1,0 +1,104 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using static Build;
+
+/// <summary>The menus' own objects: the main menu's buttons, the custom game screen and the hot-seat line-up.</summary>
+public static partial class Menus
+{
+    private static GameObject playerInfoBlock;
+
+    static partial void MainMenu()
+    {
+        GameObject canvas = Obj("Canvas", (Transform)null, typeof(Canvas));
+        Obj("Title", canvas, typeof(Image), typeof(FadeFrom));
+        Obj("Version", canvas, typeof(Text), typeof(VersionText));
+        Obj("EditorTools", canvas, typeof(HideOutsideEditor));
+
+        // A column of buttons walked downward with Tab.
+        Button custom = Comp<Button>("CustomGameButton", canvas);
+        custom.gameObject.AddComponent<NavigationButton>().NextState = "CustomGame";
+        Button tutorial = Comp<Button>("TutorialButton", canvas);
+        tutorial.gameObject.AddComponent<StartTutorial>().NextState = "Game";
+        Button options = Comp<Button>("OptionsButton", canvas);
+        options.gameObject.AddComponent<OptionsGroup>().optionsGroup = Obj("Options", canvas);
+        tutorial.transform.localPosition = new Vector3(0, -100, 0);
+        options.transform.localPosition = new Vector3(0, -200, 0);
+        custom.navigation.selectOnDown = tutorial;
+        tutorial.navigation.selectOnDown = options;
+
+        EventSystem events = Comp<EventSystem>("EventSystem", null);
+        events.firstSelectedGameObject = custom.gameObject;
+        events.gameObject.AddComponent<InputNavigator>();
+    }
+
+    static partial void CustomGame()
+    {
+        RaceBank races = Comp<RaceBank>("RaceBank", null);
+        races.RACES = Assets.OfType<Race>().ToArray();
+        races.ALLRACES = Assets.OfType<BaseRace>().ToArray();
+        GameObject canvas = Obj("Canvas", (Transform)null, typeof(Canvas));
+
+        RaceSelector selector = Comp<RaceSelector>("RaceSelector", canvas);
+        RaceButton button = Obj("RaceButton", selector.gameObject, typeof(Image), typeof(Button)).AddComponent<RaceButton>();
+        button.Frame = button.GetComponent<Image>();
+        button.Title = Text("Title", button.gameObject);
+        button.starTemplate = Image("Star", Obj("Stars", button.gameObject)).gameObject;
+        button.illu = Image("Illustration", button.gameObject);
+        selector.ButtonTemplate = button.gameObject;
+
+        RaceSelected selected = Comp<RaceSelected>("RaceSelected", canvas);
+        selected.SelectedRace = Assets.Find<Race>("Empire");
+        selected.Portrait = Image("Portrait", selected.gameObject);
+        selected.Ships = new[] { Image("Ship1", selected.gameObject), Image("Ship2", selected.gameObject) };
+        selected.Title = Text("Title", selected.gameObject);
+        selected.Description = Text("Description", selected.gameObject);
+        TogglableSprite star = Obj("Star", Obj("Stars", selected.gameObject), typeof(Image)).AddComponent<TogglableSprite>();
+        star.OnSprite = Sprite("StarOn");
+        star.OffSprite = Sprite("StarOff");
+        selected.starTemplate = star.gameObject;
+        selected.FactionPerkTemplate = Obj("Perk", Obj("Perks", selected.gameObject));
+        Image("Icon", selected.FactionPerkTemplate);
+        Text("Text", selected.FactionPerkTemplate);
+        ColorMeAccordingToRace frame = Obj("Frame", selected.gameObject, typeof(Image)).AddComponent<ColorMeAccordingToRace>();
+        frame.targetPlayer = ColorMeAccordingToRace.PickPlayerOnEnable.None;
+
+        // One dropdown per kind of modifier, each list sorted by rank as ModifierDropdown expects.
+        ModifierChoice("Length", canvas, Assets.OfType<GameLengthModifier>());
+        ModifierChoice("Resources", canvas, Assets.OfType<ResourcesModifier>());
+        ModifierChoice("Galaxy", canvas, Assets.OfType<Modifier>().Where(m => m.GetType() == typeof(Modifier)));
+        Obj("Randomize", canvas, typeof(Button), typeof(RandomizeCusto));
+        MapDropdown maps = Obj("Map", canvas, typeof(Dropdown)).AddComponent<MapDropdown>();
+        maps.MAPS = new[] { Prefabs.ProceduralMap, GameScene.TutorialMap };
+        maps.GetComponent<Dropdown>().onValueChanged.AddListener(maps.MapSelection);
+        Obj("Play", canvas, typeof(Button), typeof(EndCustomGameButton));
+        Comp<NavigationButton>("Back", canvas).NextState = "MainMenu";
+
+        // The hot-seat line-up: a block per player under `Vertical`.
+        GameObject hotSeat = Obj("HotSeat", canvas);
+        Obj("Vertical", hotSeat, typeof(VerticalLayoutGroup));
+        hotSeat.AddComponent<PlayerInfoLayout>().PlayerInfoBlock = LineupBlock();
+    }
+
+    static void ModifierChoice(string name, GameObject parent, IEnumerable<Modifier> modifiers)
+    {
+        ModifierDropdown dropdown = Obj(name, parent, typeof(Dropdown)).AddComponent<ModifierDropdown>();
+        dropdown.Modifiers = modifiers.OrderBy(m => m.UnlockedAtPlayerRank).ToList();
+    }
+
+    /// <summary>The line-up block prefab: title, name field, race dropdown (filled by RaceDropdown), AI dropdown.</summary>
+    static GameObject LineupBlock()
+    {
+        if (playerInfoBlock != null) return playerInfoBlock;
+        playerInfoBlock = Engine.Prefab("PlayerInfoBlock");
+        PlayerInfoBlock block = playerInfoBlock.AddComponent<PlayerInfoBlock>();
+        block.Title = Text("Title", playerInfoBlock);
+        block.PlayerName = Comp<InputField>("Name", playerInfoBlock);
+        block.RaceDP = Obj("Race", playerInfoBlock, typeof(Dropdown), typeof(RaceDropdown)).GetComponent<Dropdown>();
+        block.AIDP = Comp<Dropdown>("AI", playerInfoBlock);
+        block.AIDP.AddOptions(new List<string> { "Human", "AI" });
+        return playerInfoBlock;
+    }
+}

@@ -1,0 +1,256 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>Jobs 1, 2, 20 and 23: custom game, hot-seat line-up, tutorial, menus and transitions.</summary>
+public class FrontEndTests
+{
+    static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
+
+    static ModifierDropdown Dropdown(string name) { return GameObject.Find("Canvas/" + name).GetComponent<ModifierDropdown>(); }
+
+    static List<string> Options(Component c) { return c.GetComponent<Dropdown>().options.Select(o => o.text).ToList(); }
+
+    /// <summary>Loads a menu scene from a saved rank and plays its first frames (Start).</summary>
+    static void Menu(string scene, int rank)
+    {
+        TestGame.Boot();
+        MetagameManager.SetPlayerRank(rank);
+        SceneManager.LoadScene(scene);
+        Engine.Step(2);
+    }
+
+    /// <summary>Plays frames until the Game scene has loaded after a fade and its first turn has begun.</summary>
+    static PlayerManager AwaitGame()
+    {
+        Assert.True(Host.RunUntil(() => Host.SceneName == "Game" && PlayerManager.Instance != null && PlayerManager.Instance.ActivePlayer != null, 400));
+        return PlayerManager.Instance;
+    }
+
+    [Fact]
+    public void CustomGameSetup()
+    {
+        Menu("CustomGame", 2);
+        RaceButton nerds = Object.FindObjectsOfType<RaceButton>().Single(b => b.race != null && b.race.Name == "Nerds");
+        nerds.OnTouch();
+        Assert.Same(nerds.race, RaceSelected.Instance.SelectedRace);
+        Assert.Equal("FACTION_NAME/Nerds", RaceSelected.Instance.Title.text);
+
+        HashSet<Race> picked = new HashSet<Race>();
+        HashSet<int> lengths = new HashSet<int>();
+        for (int i = 0; i < 20; i++)
+        {
+            Find<RandomizeCusto>().Randomize();
+            picked.Add(RaceSelected.Instance.SelectedRace);
+            lengths.Add(Dropdown("Length").GetComponent<Dropdown>().value);
+        }
+        Assert.True(picked.Count > 1 && picked.All(RaceSelector.Instance.CandidateFactions.Contains));
+        Assert.Equal(new HashSet<int> { 0, 1 }, lengths);
+
+        nerds.OnTouch();
+        Dropdown("Length").GetComponent<Dropdown>().value = 1;
+        Find<MapDropdown>().GetComponent<Dropdown>().value = 1;
+        Assert.Same(GameScene.TutorialMap, GameSetup.CHOSEN_MAP);
+        Find<EndCustomGameButton>().EndCustom();
+
+        PlayerManager pm = AwaitGame();
+        Player human = pm.players[0];
+        Assert.True(human.IsUserPlayer());
+        Assert.Equal("Nerds", human.playerInfo.ChosenRace.Name);
+        Assert.Equal(new[] { "LONGPLAY", "RESOURCES_NORMAL", "STANDARD", "BANDITS" }, ModifierBank.Instance.GameMods.Select(m => m.Name));
+        Assert.Equal(25, pm.MaxTurnCount);
+        Assert.Equal("Bandits", pm.players[1].playerInfo.PlayerName);
+        Assert.Equal(4, Object.FindObjectsOfType<Planet>().Length);
+    }
+
+    [Fact]
+    public void HotSeatLineupScreen()
+    {
+        Menu("CustomGame", 0);
+        PlayerInfoBlock[] blocks = GameObject.Find("Vertical").GetComponentsInChildren<PlayerInfoBlock>();
+        Assert.Equal(new[] { "Player 0", "Player 1", "Player 2" }, blocks.Select(b => b.Title.text));
+        Assert.Equal(new[] { "NomRandom0", "NomRandom1", "NomRandom2" }, blocks.Select(b => b.PlayerName.text));
+        Assert.Equal(new[] { 0, 1, 1 }, blocks.Select(b => b.AIDP.value));
+        foreach (PlayerInfoBlock b in blocks) Assert.Equal(RaceBank.Instance.RACES.Select(r => r.Name), Options(b.RaceDP));
+
+        Find<PlayerInfoLayout>().UpdateBlocks(3);
+        Engine.Step();
+        Assert.Equal(4, GameObject.Find("Vertical").GetComponentsInChildren<PlayerInfoBlock>().Length);
+    }
+
+    [Fact]
+    public void Tutorial()
+    {
+        Menu("MainMenu", 0);
+        GameSetup.PLAYERS_LINEUP = TestGame.Lineup("Pirates", "Nerds");
+        Find<StartTutorial>().GoToState();
+        PlayerManager pm = AwaitGame();
+        TutorialManager tutorial = TutorialManager.Instance;
+        Player player = pm.ActivePlayer;
+
+        Assert.Equal(new[] { "Tutorial Player", "Bandits" }, pm.players.Select(p => p.playerInfo.PlayerName));
+        Assert.Same(tutorial.race, player.playerInfo.ChosenRace);
+        Assert.Same(tutorial.Modifiers, ModifierBank.Instance.GameMods);
+        Assert.Empty(ModifierBank.Instance.DefaultMods);
+        Assert.Same(tutorial.TutoTechTree, TechTreeGenerator.Instance.LinkedTechs);
+        Assert.Equal(4, Object.FindObjectsOfType<Planet>().Length);
+
+        tutorial.ManuelEvent("NEXT STEP");
+        Assert.Contains("NEXT STEP", tutorial.GetComponent<PlayMakerFSM>().SentEvents);
+
+        int mat = player.CurrentMaterial, sci = player.CurrentScience, hap = player.CurrentHappiness;
+        tutorial.GivePlayerMaterial(5);
+        tutorial.GivePlayerScience(4);
+        tutorial.GivePlayerHappiness(3);
+        Assert.Equal((mat + 5, sci + 4, hap + 3), (player.CurrentMaterial, player.CurrentScience, player.CurrentHappiness));
+        player.LearnedTechs.Remove(tutorial.ShipyardTechToGivePlayer);
+        tutorial.GivePlayerShipyardTech();
+        Assert.Contains(tutorial.ShipyardTechToGivePlayer, player.LearnedTechs);
+        tutorial.EquipPlayerShipsWithBombs();
+        Assert.All(player.OwnedFleets, f => Assert.Same(tutorial.BombTechToGivePlayer, f.Modules[2]));
+        tutorial.ConstructShipyardOnHomePlanet();
+        Assert.True(player.OwnedPlanets[0].HasConstructedThis(tutorial.ShipyardToGivePlayer));
+        Assert.Equal(0, player.OwnedFleets[0].ActionPoints);
+
+        Transform cam = Camera.main.transform;
+        Rect bounds = CameraManager.Instance.Boundaries;
+        Vector3 home = player.OwnedPlanets[0].transform.position;
+        Vector3 target = new Vector3(Mathf.Clamp(home.x, bounds.xMin, bounds.xMax), Mathf.Clamp(home.y, bounds.yMin, bounds.yMax), cam.position.z);
+        float before = Vector3.Distance(cam.position, target);
+        tutorial.MoveCameraTo("planet");
+        Engine.Step(10);
+        Assert.True(Vector3.Distance(cam.position, target) < before / 2);
+
+        // The focus circle copies its particles under the HUD while enabled.
+        GameObject focus = tutorial.GetComponentInChildren<TutorialFocusCall>(true).gameObject;
+        focus.SetActive(true);
+        Assert.NotNull(GameObject.Find("HUD").transform.Find("particles(Clone)"));
+        Assert.False(focus.transform.Find("particles").gameObject.activeSelf);
+        focus.SetActive(false);
+        Engine.Step();
+        Assert.Null(GameObject.Find("HUD").transform.Find("particles(Clone)"));
+
+        // Turns are not counted and nothing is saved.
+        Flow.Instance.EndHumanTurn();
+        Assert.True(Host.RunUntil(() => Flow.Instance.HumanTurn, 400));
+        Assert.Equal(0, pm.TurnCount);
+        LoadSaveManager.SAVE_GAME();
+        Assert.False(ES3.KeyExists("GAME_SAVED"));
+    }
+
+    [Fact]
+    public void MenusAndTransitions()
+    {
+        TestGame.Boot();
+        PlayerManager pm = TestGame.Start(TestGame.Lineup("Empire", "Pirates"));
+        Assert.Equal(60, Application.targetFrameRate);
+        Engine.Step();
+        Assert.Equal(30, float.Parse(GameObject.Find("FPS").GetComponent<Text>().text), 3);
+        pm.ActivePlayer.CurrentScore = 42;
+        GameObject pause = Resources.FindObjectsOfTypeAll<ModsUsedText>().Single().transform.parent.gameObject;
+        pause.SetActive(true);
+        Engine.Step();
+        Assert.Equal("Modifiers: MOD_NAME/LONGPLAY; MOD_NAME/BANDITS; MOD_NAME/RESOURCES_NORMAL; ", Find<ModsUsedText>().text.text);
+        Assert.Equal("42", Find<ScoreText>().text.text);
+        Assert.Equal("v" + Application.version, pause.transform.Find("Version").GetComponent<Text>().text);
+
+        // The scene changes only once the fade has covered the screen; the fade then clears itself.
+        pause.GetComponentInChildren<NavigationButton>().GoToState();
+        Engine.Step(5);
+        Assert.Equal("Game", Host.SceneName);
+        Assert.True(Host.RunUntil(() => Host.SceneName == "MainMenu", 60));
+        Assert.True(FadeToWhite.IS_FADING);
+        Assert.NotNull(Find<FadeToWhite>());
+        Assert.True(Host.RunUntil(() => !FadeToWhite.IS_FADING, 60));
+        Engine.Step();
+        Assert.Null(Find<FadeToWhite>());
+
+        Assert.False(GameObject.Find("Canvas").transform.Find("EditorTools").gameObject.activeSelf);
+        Assert.Null(Find<FadeFrom>());
+        Assert.Null(GameObject.Find("Canvas/Options"));
+
+        // Tab walks the menu's buttons downward, then wraps to the first.
+        EventSystem events = EventSystem.current;
+        List<string> selected = new List<string>();
+        for (int i = 0; i < 4; i++)
+        {
+            Input.Pressed.Add(KeyCode.Tab);
+            Engine.Step();
+            selected.Add(events.currentSelectedGameObject.name);
+        }
+        Assert.Equal(new[] { "CustomGameButton", "TutorialButton", "OptionsButton", "CustomGameButton" }, selected);
+    }
+
+    [Fact]
+    public void RacesAndModifiersOfferedFromTheSavedRank()
+    {
+        Menu("CustomGame", 0);
+        Assert.Equal(new[] { "Empire", "Farmers", "Pirates" }, RaceSelector.Instance.CandidateFactions.Select(r => r.Name));
+        RaceButton[] buttons = Object.FindObjectsOfType<RaceButton>();
+        Assert.Equal(9, buttons.Length);
+        Assert.All(buttons, b => Assert.Equal(b.race.UnlockedAtPlayerRank == 0, b.GetComponent<Button>().interactable));
+        Assert.Equal(new[] { "MOD_NAME/SHORT" }, Options(Dropdown("Length")));
+        Assert.False(Find<RandomizeCusto>().GetComponent<Button>().interactable);
+
+        Menu("CustomGame", 9);
+        ModifierDropdown length = Dropdown("Length");
+        Assert.Equal(new[] { "MOD_NAME/SHORT", "MOD_NAME/LONGPLAY", "MOD_NAME/LONGERPLAY" }, Options(length));
+        // The last unlocked option is the default; the index reads straight into the rank-sorted list.
+        Assert.Equal("LONGERPLAY", length.GetChosenOption().Name);
+        length.GetComponent<Dropdown>().value = 1;
+        Assert.Equal("LONGPLAY", length.GetChosenOption().Name);
+        Assert.Equal(new[] { "MOD_NAME/STANDARD", "MOD_NAME/ORGANIC", "MOD_NAME/MINERAL" }, Options(Dropdown("Galaxy")));
+        Assert.True(Find<RandomizeCusto>().GetComponent<Button>().interactable);
+    }
+
+    [Fact]
+    public void DropdownWithNothingUnlockedIsLeftOut()
+    {
+        Menu("CustomGame", 0);
+        ModifierDropdown rich = new GameObject("Rich", typeof(Dropdown)).AddComponent<ModifierDropdown>();
+        rich.Modifiers = Data.Mods("RESOURCES_RICH");
+        Engine.Step();
+        Assert.Null(rich.GetChosenOption());
+        Find<EndCustomGameButton>().EndCustom();
+        Assert.Equal(new[] { "RESOURCES_NORMAL", "SHORT", "STANDARD" }, ModifierBank.CHOSEN_MODS.Select(m => m.Name).OrderBy(n => n));
+    }
+
+    [Fact]
+    public void ModifierBankMergesDefaultsIntoChosenMods()
+    {
+        TestGame.Boot();
+        ModifierBank.CHOSEN_MODS = Data.Mods("LONGEST", "RESOURCES_NORMAL");
+        ModifierBank bank = null;
+        Engine.Batch(() =>
+        {
+            bank = new GameObject("Bank").AddComponent<ModifierBank>();
+            bank.DefaultMods = Data.Mods("BANDITS", "RESOURCES_NORMAL");
+            bank.GameMods = Data.Mods("SHORT");
+        });
+        Assert.Same(ModifierBank.CHOSEN_MODS, bank.GameMods);
+        Assert.Equal(new[] { "LONGEST", "RESOURCES_NORMAL", "BANDITS" }, bank.GameMods.Select(m => m.Name));
+        Assert.Equal((45, 10, "LONGEST", 0.5f), (bank.GetTurnCount(), bank.GetMapSize(), bank.GetLengthModName(), bank.GetMenaceThreshold()));
+
+        bank.GameMods = new List<Modifier>();
+        Assert.Equal((GAMEPLAY_VARIABLES.BASE_TURNCOUT, GAMEPLAY_VARIABLES.BASE_MAPSIZE, "", 1f), (bank.GetTurnCount(), bank.GetMapSize(), bank.GetLengthModName(), bank.GetNaturalResourcesProbabilityModifier()));
+        Assert.Equal((GAMEPLAY_VARIABLES.MENACE_GENERATION_THRESHOLD, GAMEPLAY_VARIABLES.MENACE_GENERATION_MAX, GAMEPLAY_VARIABLES.MENACE_GENERATION_MAX_FLEETS), (bank.GetMenaceThreshold(), bank.GetMenaceMax(), bank.GetMaxFleets()));
+    }
+
+    [Fact]
+    public void TutorialObjectsStayOutOfOtherGames()
+    {
+        TestGame.Boot();
+        TestGame.Start(TestGame.Lineup("Pirates", "Nerds"));
+        TutorialManager tutorial = TutorialManager.Instance;
+        Assert.False(tutorial.gameObject.activeSelf);
+        tutorial.ManuelEvent("NEXT STEP");
+        Assert.Empty(tutorial.GetComponent<PlayMakerFSM>().SentEvents);
+        Assert.Equal(new[] { "Human", "AI Nerds", "Bandits" }, PlayerManager.Instance.players.Select(p => p.playerInfo.PlayerName));
+        Assert.NotSame(tutorial.TutoTechTree, TechTreeGenerator.Instance.LinkedTechs);
+    }
+}
