@@ -31,6 +31,10 @@ public class Flow : MonoBehaviour
             flow.HumanTurn = true;
             ResourcesLayout layout = UnityEngine.Resources.FindObjectsOfTypeAll<ResourcesLayout>().FirstOrDefault();
             if (layout != null) layout.gameObject.SetActive(true);
+            // The HUD is shown again for the human whose turn it is: its stars and gauge follow that player.
+            GameObject hud = UnityEngine.Resources.FindObjectsOfTypeAll<ObjectiveManager>().First().gameObject;
+            hud.SetActive(false);
+            hud.SetActive(true);
         });
     }
 

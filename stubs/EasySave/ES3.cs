@@ -27,7 +27,7 @@ public static class ES3
     public static void Save<T>(string key, T value)
     {
         JObject root = Read();
-        root[key] = ToJson(value, typeof(T), true);
+        root[key] = ToJson(value, typeof(T), true) ?? JValue.CreateNull();
         Write(root);
     }
 
@@ -57,6 +57,7 @@ public static class ES3
         if (File.Exists(FilePath)) File.Delete(FilePath);
     }
 
+    /// <summary>The value as JSON, or null when it is not saved (a reference to a scene object).</summary>
     private static JToken ToJson(object value, Type declared, bool byValue)
     {
         if (value == null) return JValue.CreateNull();
@@ -71,14 +72,17 @@ public static class ES3
                 comp["__component"] = type.AssemblyQualifiedName;
                 return comp;
             }
-            if (Assets.Find(declared, o.name) == o) return new JValue(o.name);
-            return JValue.CreateNull();
+            return Assets.Find(declared, o.name) == o ? new JValue(o.name) : null;
         }
         if (value is IList list)
         {
             Type element = declared.IsArray ? declared.GetElementType() : declared.IsGenericType ? declared.GetGenericArguments()[0] : typeof(object);
             JArray array = new JArray();
-            foreach (object item in list) array.Add(ToJson(item, element, byValue));
+            foreach (object item in list)
+            {
+                JToken t = ToJson(item, element, byValue);
+                if (t != null) array.Add(t);
+            }
             return array;
         }
         JObject obj = Fields(value);
@@ -89,7 +93,11 @@ public static class ES3
     private static JObject Fields(object value)
     {
         JObject obj = new JObject();
-        foreach (FieldInfo f in SerializedFields(value.GetType())) obj[f.Name] = ToJson(f.GetValue(value), f.FieldType, false);
+        foreach (FieldInfo f in SerializedFields(value.GetType()))
+        {
+            JToken t = ToJson(f.GetValue(value), f.FieldType, false);
+            if (t != null) obj[f.Name] = t;
+        }
         return obj;
     }
 

@@ -308,7 +308,7 @@ namespace UnityEngine
                     IEnumerator top = Stack.Peek();
                     bool more;
                     try { more = top.MoveNext(); }
-                    catch (Exception e) { Debug.LogException(e); more = false; Stack.Clear(); }
+                    catch (Exception e) { Debug.LogException(e); Stack.Clear(); break; }
                     if (!more) { Stack.Pop(); continue; }
                     object y = top.Current;
                     if (y is WaitForSeconds w) { waitUntil = Time.time + w.seconds; return; }

@@ -10,7 +10,7 @@ namespace CloudOnce.QuickStart
     {
         private void Awake()
         {
-           
+            if (Application.platform != RuntimePlatform.Android) gameObject.SetActive(false);
         }
 
     }

@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.UI;
+using static Build;
+
+/// <summary>The main menu's progression part: continue a saved game, rank-gated entries, rank reset.</summary>
+public static partial class Menus
+{
+    static partial void Progression()
+    {
+        Obj("ES2Init", (Transform)null, typeof(ES2Init));
+        GameObject canvas = Obj("Progression", (Transform)null, typeof(Canvas));
+
+        GameObject cont = Obj("ContinueGame", canvas, typeof(Button));
+        ContinueGame continueGame = cont.AddComponent<ContinueGame>();
+        continueGame.gameInfoText = Text("Info", cont);
+        cont.GetComponent<Button>().onClick.AddListener(continueGame.OnTouch);
+
+        Obj("CustomGameEntry", canvas, typeof(HideAccordingToPlayerRank));
+        GameObject reset = Obj("ResetRank", canvas, typeof(Button), typeof(HideAccordingToPlayerRank));
+        reset.GetComponent<Button>().onClick.AddListener(reset.AddComponent<ResetPlayerRank>().OnTouch);
+        reset.GetComponent<HideAccordingToPlayerRank>().PlayerRankNeeded = 3;
+    }
+}
