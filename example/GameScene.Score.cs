@@ -11,8 +11,7 @@ public static partial class GameScene
         Obj("InitializeCloudOnce", (Transform)null, typeof(InitializeCloudOnce));
         Obj("GooglePlayAchievements", (Transform)null, typeof(Button), typeof(DeactivateOnAwakeIfNotGoogle));
 
-        GameObject options = Obj("Options", (Transform)null, typeof(Canvas));
-        GameObject saveAndQuit = Obj("SaveAndQuit", options, typeof(Button));
+        GameObject saveAndQuit = Obj("SaveAndQuit", (Transform)null, typeof(Canvas), typeof(Button));
         saveAndQuit.GetComponent<Button>().onClick.AddListener(saveAndQuit.AddComponent<SaveAndQuitButton>().OnTouch);
     }
 }

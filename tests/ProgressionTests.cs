@@ -139,7 +139,7 @@ public class ProgressionTests
         }
         string planets = Planets(), players = Players();
         int turn = pm.TurnCount;
-        Touch("Options/SaveAndQuit");
+        Touch("SaveAndQuit");
         Assert.True(Host.RunUntil(() => Host.SceneName == "MainMenu", 200));
 
         // A new process on the same save folder.
@@ -157,6 +157,7 @@ public class ProgressionTests
         Assert.Equal(planets, Planets());
         Assert.Equal(players, Players());
         Assert.Equal(turn, PlayerManager.Instance.TurnCount);
+        Assert.True(Host.RunUntil(() => Flow.Instance.HumanTurn, 200));
     }
 
     [Fact]
@@ -279,7 +280,7 @@ public class ProgressionTests
         Assert.False(LoadSaveManager.IS_SAVED_GAME());
 
         TutorialManager.IS_TUTORIAL = true;
-        Touch("Options/SaveAndQuit");
+        Touch("SaveAndQuit");
         Engine.Quit();
         TutorialManager.IS_TUTORIAL = false;
         Assert.False(LoadSaveManager.IS_SAVED_GAME());
