@@ -15,7 +15,7 @@ public static partial class Menus
         continueGame.gameInfoText = Text("Info", cont);
         cont.GetComponent<Button>().onClick.AddListener(continueGame.OnTouch);
 
-        Obj("CustomGameEntry", canvas, typeof(HideAccordingToPlayerRank));
+        Obj("UnlockedAtRank1", canvas, typeof(HideAccordingToPlayerRank));
         GameObject reset = Obj("ResetRank", canvas, typeof(Button), typeof(HideAccordingToPlayerRank));
         reset.GetComponent<Button>().onClick.AddListener(reset.AddComponent<ResetPlayerRank>().OnTouch);
         reset.GetComponent<HideAccordingToPlayerRank>().PlayerRankNeeded = 3;

@@ -117,13 +117,13 @@ public class ProgressionTests
 
         SceneManager.LoadScene("MainMenu");
         Engine.Step();
-        Assert.NotNull(GameObject.Find("Progression/CustomGameEntry"));
+        Assert.NotNull(GameObject.Find("Progression/UnlockedAtRank1"));
         Touch("Progression/ResetRank");
         Assert.Equal("CustomGame", Host.SceneName);
         Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "SaveFile.es3")));
         SceneManager.LoadScene("MainMenu");
         Engine.Step();
-        Assert.Null(GameObject.Find("Progression/CustomGameEntry"));
+        Assert.Null(GameObject.Find("Progression/UnlockedAtRank1"));
         Assert.Null(GameObject.Find("Progression/ResetRank"));
     }
 
