@@ -45,7 +45,7 @@ public class PopLevelLayout : MonoBehaviour {
 		{
 
 			GameObject incomeButtonGO = IncomeButtons[i];				
-			incomeButtonGO.GetComponentInChildren<MixedResourceFrame>().displayTexts(res.Income);			
+			incomeButtonGO.GetComponentInChildren<MixedResourceFrame>(true).displayTexts(res.Income);			
 			IncomeButton incomeButton = incomeButtonGO.GetComponent<IncomeButton>();			
 
             //if the income is the result of a tech

@@ -19,7 +19,10 @@ namespace UnityEngine
 
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-        private static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
+        private static bool IsNull(Object o)
+        {
+            return ReferenceEquals(o, null) || o.destroyed || (o is Component c && c.gameObject is GameObject go && go.destroyed);
+        }
 
         public static bool operator ==(Object a, Object b)
         {

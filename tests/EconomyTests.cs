@@ -1,0 +1,188 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Jobs 7, 8, 9, 11, 12: colonise, population and incomes, constructions, trade, diplomacy.</summary>
+public class EconomyTests
+{
+    /// <summary>A game with a human of the given race first, against an AI; returns the human on its turn.</summary>
+    static Player Human(string race = "Empire")
+    {
+        TestGame.Boot();
+        return TestGame.Start(TestGame.Lineup(race, "Pirates")).ActivePlayer;
+    }
+
+    /// <summary>The FSM's part: the current planet set, then the panel enabled.</summary>
+    static GameObject Open(string panel, Planet planet = null)
+    {
+        if (planet != null) GameScene.GameManagerFsm.FsmVariables.GetFsmGameObject("CURRENT PLANET").Value = planet.gameObject;
+        GameObject go = GameObject.Find("ECONOMY UI").transform.Find(panel).gameObject;
+        go.SetActive(false);
+        go.SetActive(true);
+        return go;
+    }
+
+    static T Child<T>(GameObject panel, string path) { return panel.transform.Find(path).GetComponent<T>(); }
+
+    static Planet FreeNeighbour(Player human)
+    {
+        return human.OwnedPlanets.SelectMany(p => p.ConnectedPlanets).First(p => p.Owner == null && !p.HasEnemyOrbiting(human));
+    }
+
+    [Fact]
+    public void ColoniseAPlanet()
+    {
+        Player human = Human();
+        Planet target = FreeNeighbour(human);
+        target.ExploreWith(human);
+        int cost = 3 + human.OwnedPlanets.Count, happiness = human.CurrentHappiness;
+
+        GameObject panel = Open("PlanetPanel", target);
+        Assert.True(Child<Button>(panel, "ColonizeButton").interactable);
+        Assert.Equal(cost.ToString(), Child<Text>(panel, "ColonizeButton/Price/Price").text);
+        IncomeButton slot = Child<IncomeButton>(panel, "Incomes/PopLevel0/Income0");
+        Assert.True(slot.GetComponent<Button>().enabled);
+        slot.OnTouch();
+
+        Assert.Equal(human, target.Owner);
+        Assert.Equal(1, target.DynamicData.CurrentPopulation);
+        Assert.Equal(0, target.DynamicData.IncomesChosen[0]);
+        Assert.Equal(happiness - cost, human.CurrentHappiness);
+        Assert.Contains("TOUCH COLONIZE BUTTON", GameScene.GameManagerFsm.SentEvents);
+        Assert.False(slot.GetComponent<Button>().enabled);
+    }
+
+    [Fact]
+    public void PopulationAndIncomes()
+    {
+        Player human = Human();
+        Planet home = human.OwnedPlanets[0];
+        // Level 1 holds the base science income and, as when the planet rolls ORE, an ore option.
+        if (home.DynamicData.Incomes[1].Count < 2) home.DynamicData.Incomes[1].Add(Assets.Find<NaturalResource>("ORE").UnlockableIncome);
+        human.CurrentHappiness = 10;
+        int mat = human.GetMaterialIncome(), sci = human.GetScienceIncome();
+
+        Open("PlanetPanel", human.OwnedPlanets.First(p => p.DynamicData.Incomes.Count == 1));
+        GameObject panel = Open("PlanetPanel", home);
+        Assert.True(Child<Button>(panel, "AddPopButton").interactable);
+        Assert.Equal("3", Child<Text>(panel, "AddPopButton/Price/Price").text);
+        Assert.Equal(4, panel.GetComponentsInChildren<PopLevelLayout>().Length);
+
+        Child<IncomeButton>(panel, "Incomes/PopLevel1/Income1").OnTouch();
+        Assert.Equal(2, home.DynamicData.CurrentPopulation);
+        Assert.Equal(1, home.DynamicData.IncomesChosen[1]);
+        Assert.Equal(7, human.CurrentHappiness);
+        Assert.Equal(mat + 2, human.GetMaterialIncome());
+        Assert.Equal("+" + (mat + 2), ResourcesLayout.Instance.MatIncomeText.text);
+
+        Child<IncomeButton>(panel, "Incomes/PopLevel1/Income0").OnTouch();
+        Assert.Equal(0, home.DynamicData.IncomesChosen[1]);
+        Assert.Equal(7, human.CurrentHappiness);
+        Assert.Equal(mat, human.GetMaterialIncome());
+        Assert.Equal(sci + 2, human.GetScienceIncome());
+        Assert.Equal("+" + (sci + 2), ResourcesLayout.Instance.SciIncomeText.text);
+    }
+
+    [Fact]
+    public void Constructions()
+    {
+        Player human = Human();
+        Planet home = human.OwnedPlanets[0];
+        human.CurrentMaterial = 20;
+        int fleets = human.OwnedFleets.Count;
+
+        GameObject panel = Open("PlanetPanel", home);
+        ConstructionButton shipyard = Child<ConstructionButton>(panel, "Shipyard/SHIPYARD");
+        ConstructionButton newFleet = Child<ConstructionButton>(panel, "Shipyard/NEW_FLEET");
+        Assert.True(shipyard.gameObject.activeSelf);
+        Assert.False(newFleet.gameObject.activeSelf);
+        shipyard.Construct();
+        Assert.True(home.ConstructionIcon.activeSelf);
+        Assert.Equal(16, human.CurrentMaterial);
+        Assert.True(newFleet.gameObject.activeSelf);
+        newFleet.Construct();
+        Assert.Equal(fleets + 1, human.OwnedFleets.Count);
+        Assert.Equal(12, human.CurrentMaterial);
+
+        // The chooser: the RADAR option, then a touch on an owned planet explores its neighbours.
+        human.LearnTech(Assets.Find<Tech>("RADAR"));
+        GameObject chooser = Open("ConstructionInterface");
+        ConstructionChoseButton radar = chooser.GetComponentsInChildren<ConstructionChoseButton>().Single(b => b.construction.Name == "RADAR");
+        radar.GetComponent<Toggle>().isOn = true;
+        Assert.Equal(radar, chooser.GetComponent<ConstructionInterface>().chosenButton);
+        Assert.Single(chooser.GetComponentsInChildren<Toggle>().Where(t => t.isOn));
+        Planet beacon = human.OwnedPlanets.First(p => p.GetOrbitingFleets().Count == 0);
+        Input.Click(Camera.main.WorldToScreenPoint(beacon.transform.position));
+        Engine.Step();
+        Assert.True(beacon.HasConstructedThis("RADAR"));
+        Assert.All(beacon.ConnectedPlanets, p => Assert.True(human.HasExploredThisPlanet(p)));
+        Assert.Equal(10, human.CurrentMaterial);
+    }
+
+    [Fact]
+    public void Trade()
+    {
+        Player human = Human();
+        human.CurrentMaterial = 10;
+        human.CurrentScience = 5;
+        human.CurrentHappiness = 2;
+
+        TradeScreenManager trade = Open("TradeScreen").GetComponent<TradeScreenManager>();
+        Assert.Equal(ResourceType.Material, trade.CurrentlySelling.Type);
+        Assert.Equal(ResourceType.Happiness, trade.CurrentlyBuying.Type);
+        Assert.True(trade.resButtonsGroup.transform.Find("ToSellButtons/mat").GetComponent<TradeResourceButton>().IsSelected);
+        Assert.Equal(10, trade.slider.maxValue);
+        trade.slider.value = 7;
+        Assert.Equal(6, trade.slider.value);
+        Assert.Equal("-6", trade.ToSellText.text);
+        Assert.Equal("2", trade.ToBuyText.text);
+        Assert.True(trade.confirmGroup.activeSelf);
+        trade.OnConfirm();
+        Assert.Equal(4, human.CurrentMaterial);
+        Assert.Equal(4, human.CurrentHappiness);
+        Assert.False(trade.confirmGroup.activeSelf);
+
+        trade.resButtonsGroup.transform.Find("ToBuyButtons/sci").GetComponent<TradeResourceButton>().OnTouch();
+        trade.slider.value = 4;
+        Assert.Equal(1, trade.CurrentlyBuying.Cost);
+        trade.OnCancel();
+        Assert.Equal(0, trade.CurrentlySelling.Cost);
+        Assert.Equal(ResourceType.Science, trade.CurrentlySelling.Type);
+        Assert.Equal(5, human.CurrentScience);
+
+        // The fixed-price buttons: three material for one happiness, the other button refreshed.
+        GameObject buttons = Open("TradeButtons");
+        Child<TradeButton>(buttons, "MaterialForHappiness").OnTouch();
+        Assert.Equal(1, human.CurrentMaterial);
+        Assert.Equal(5, human.CurrentHappiness);
+        Assert.False(Child<Button>(buttons, "MaterialForHappiness").interactable);
+        Assert.True(Child<Button>(buttons, "HappinessForMaterial").interactable);
+    }
+
+    [Fact]
+    public void Diplomacy()
+    {
+        Player human = Human();
+        Player ai = PlayerManager.Instance.players.First(p => p.playerInfo.PlayerName == "AI Pirates");
+        GameObject screen = Open("Diplomacy");
+        Assert.Equal(PlayerManager.Instance.players.Count - 1, screen.GetComponentsInChildren<DiploClanItem>().Length);
+        Assert.False(screen.GetComponentsInChildren<DiploClanItem>().Single(r => r.player == ai).PayButton.interactable);
+
+        ai.playerInfo.ChosenRace.AIProfile.OnAttackedBy(human, ai);
+        screen = Open("Diplomacy");
+        Engine.Step();
+        DiploClanItem row = screen.GetComponentsInChildren<DiploClanItem>().Single(r => r.player == ai);
+        Assert.Equal("Pirates", row.nameText.text);
+        Assert.Equal(1, row.NegativeSlider.fillAmount);
+        Assert.True(row.PayButton.interactable);
+        Assert.Equal("PAY TRIBUTE: 1", row.PayButton.GetComponentInChildren<Text>().text);
+
+        int material = human.CurrentMaterial;
+        row.PayTribute();
+        Assert.Equal(material - 1, human.CurrentMaterial);
+        Assert.False(ai.IsAtWarWith(human));
+        Assert.Equal(1, row.PositiveSlider.fillAmount);
+        Assert.False(row.PayButton.interactable);
+    }
+}
