@@ -7,10 +7,10 @@ using Xunit;
 public class EconomyTests
 {
     /// <summary>A game with a human of the given race first, against an AI; returns the human on its turn.</summary>
-    static Player Human(string race = "Empire")
+    static Player Human(string race = "Empire", string ai = "Pirates")
     {
         TestGame.Boot();
-        return TestGame.Start(TestGame.Lineup(race, "Pirates")).ActivePlayer;
+        return TestGame.Start(TestGame.Lineup(race, ai)).ActivePlayer;
     }
 
     /// <summary>The FSM's part: the current planet set, then the panel enabled.</summary>
@@ -63,7 +63,8 @@ public class EconomyTests
         human.CurrentHappiness = 10;
         int mat = human.GetMaterialIncome(), sci = human.GetScienceIncome();
 
-        Open("PlanetPanel", human.OwnedPlanets.First(p => p.DynamicData.Incomes.Count == 1));
+        // A smaller planet first: the levels it hides come back for the homeworld.
+        Open("PlanetPanel", Object.FindObjectsOfType<Planet>().First(p => p.DynamicData.Incomes.Count < 3));
         GameObject panel = Open("PlanetPanel", home);
         Assert.True(Child<Button>(panel, "AddPopButton").interactable);
         Assert.Equal("3", Child<Text>(panel, "AddPopButton/Price/Price").text);
@@ -184,5 +185,181 @@ public class EconomyTests
         Assert.False(ai.IsAtWarWith(human));
         Assert.Equal(1, row.PositiveSlider.fillAmount);
         Assert.False(row.PayButton.interactable);
+    }
+
+    // Rules the jobs rest on.
+
+    [Fact]
+    public void ColoniseNeedsReach()
+    {
+        Player human = Human();
+        Planet near = FreeNeighbour(human);
+        near.ExploreWith(human);
+        Assert.True(near.CanColonize(human));
+        Planet far = human.OwnedPlanets.SelectMany(p => p.ConnectedPlanets).SelectMany(p => p.ConnectedPlanets)
+            .First(p => p.Owner == null && !p.ConnectedPlanets.Any(q => q.Owner == human) && !p.HasEnemyOrbiting(human));
+        Assert.False(far.CouldColonize(human));
+        far.ExploreWith(human);
+        Assert.False(far.CouldColonize(human));
+
+        Fleet fleet = human.OwnedFleets[0];
+        fleet.Modules[2] = Assets.Find<ShipModule>("SETTLERSBAY");
+        far.OrbitPlanet(fleet);
+        Assert.True(far.CouldColonize(human));
+        far.LeavePlanet(fleet);
+        Assert.False(far.CouldColonize(human));
+
+        human.LearnTech(Assets.Find<Tech>("SETTLERS"));
+        Assert.True(far.CouldColonize(human));
+        Fleet enemy = PlayerManager.Instance.players[1].OwnedFleets[0];
+        far.OrbitPlanet(enemy);
+        Assert.False(far.CouldColonize(human));
+    }
+
+    [Fact]
+    public void ColoniseNeedsTheFirstSlotsTech()
+    {
+        Player human = Human();
+        Planet near = FreeNeighbour(human);
+        near.ExploreWith(human);
+        Tech labs = Assets.Find<Tech>("LABS");
+        near.DynamicData.Incomes[0][0] = new UnlockableResource { Income = new MixedResourcesInfo { Science = 2 }, TechToUnlock = labs };
+        Assert.False(near.CouldColonize(human));
+        GameObject panel = Open("PlanetPanel", near);
+        IncomeButton slot = Child<IncomeButton>(panel, "Incomes/PopLevel0/Income0");
+        Assert.True(slot.techNeeded.activeSelf);
+        Assert.False(slot.priceTag.activeSelf);
+        Assert.False(slot.GetComponent<Button>().enabled);
+
+        human.LearnTech(labs);
+        Assert.True(near.CanColonize(human));
+    }
+
+    [Theory]
+    [InlineData("Empire", ResourceType.Happiness, 1, 1)]
+    [InlineData("Gitans", ResourceType.Happiness, 2, 2)]
+    [InlineData("Replicants", ResourceType.Material, 1, 2)]
+    public void PerksSetCostsAndHappinessIncome(string race, ResourceType type, int coloniseFactor, int popFactor)
+    {
+        Player human = Human(race);
+        ResourceCost colonise = GAMEPLAY_VARIABLES.GET_COLONIZE_COST(human);
+        Assert.Equal(type, colonise.Type);
+        Assert.Equal((3 + human.OwnedPlanets.Count) * coloniseFactor, colonise.Cost);
+
+        // The pop cost grows with the population: 3, 6, then 10, until the planet is full.
+        Planet home = human.OwnedPlanets[0];
+        human.CurrentMaterial = human.CurrentHappiness = 100;
+        foreach (int cost in new[] { 3, 6, 10 })
+        {
+            int before = human.GetCurrentResource(type);
+            Assert.True(home.AddPop(0));
+            Assert.Equal(before - cost * popFactor, human.GetCurrentResource(type));
+        }
+        Assert.False(home.AddPop(0));
+        Assert.Equal(race != "Replicants", human.GetHappinessIncome() > 0);
+    }
+
+    [Fact]
+    public void PlanetAndPlayerIncomeSums()
+    {
+        Player human = Human();
+        Planet home = human.OwnedPlanets[0];
+        human.CurrentHappiness = 100;
+        Assert.Equal(new[] { 1, 0, 1 }, new[] { home.GetMaterialIncome(), home.GetScienceIncome(), home.GetHappinessIncome() });
+        home.AddPop(0);
+        home.DynamicData.IncomesChosen[2] = 0; // beyond the population: not counted
+        Assert.Equal(new[] { 1, 2, 1 }, new[] { home.GetMaterialIncome(), home.GetScienceIncome(), home.GetHappinessIncome() });
+        home.ConstructThisHere(Assets.Find<Construction>("CONSSCI"));
+        Assert.Equal(3, home.GetScienceIncome());
+
+        // The player's: planets, the race's bonus, the PERMA techs, then fleet modules.
+        int[] planets = { human.OwnedPlanets.Sum(p => p.GetMaterialIncome()), human.OwnedPlanets.Sum(p => p.GetScienceIncome()), human.OwnedPlanets.Sum(p => p.GetHappinessIncome()) };
+        Assert.Equal(new[] { planets[0] + 1, planets[1], planets[2] }, Incomes(human));
+        foreach (string t in new[] { "PERMAMAT", "PERMASCI", "PERMAHAP" }) human.LearnTech(Assets.Find<Tech>(t));
+        Assert.Equal(new[] { planets[0] + 2, planets[1] + 1, planets[2] + 1 }, Incomes(human));
+        Fleet fleet = human.OwnedFleets[0];
+        fleet.Modules[1] = Assets.Find<ShipModule>("EXTRACTOR");
+        fleet.Modules[2] = Assets.Find<ShipModule>("SHIPLAB");
+        int[] expected = { planets[0] + 2, planets[1] + 2, planets[2] + 1 };
+        expected[new[] { ResourceType.Material, ResourceType.Science, ResourceType.Happiness }.ToList().IndexOf(fleet.GetExtractorIncome())]++;
+        Assert.Equal(expected, Incomes(human));
+    }
+
+    static int[] Incomes(Player p) { return new[] { p.GetMaterialIncome(), p.GetScienceIncome(), p.GetHappinessIncome() }; }
+
+    [Fact]
+    public void ConstructionPrerequisitesAndFleetCap()
+    {
+        Player human = Human();
+        Planet home = human.OwnedPlanets[0];
+        human.CurrentMaterial = 100;
+        Construction shipyard = Assets.Find<Construction>("SHIPYARD"), newFleet = Assets.Find<Construction>("NEW_FLEET");
+        Construction consSci = Assets.Find<Construction>("CONSSCI"), consVp = Assets.Find<Construction>("CONSVP");
+        Assert.False(human.CanConstructThisThere(newFleet, home));
+        human.ConstructThis(shipyard, home);
+        Assert.True(human.CanConstructThisThere(newFleet, home));
+        Assert.False(human.CanConstructThisThere(shipyard, home));
+        Assert.False(home.HasPrerequisite(consVp));
+        human.ConstructThis(consSci, home);
+        int score = human.CurrentScore;
+        human.ConstructThis(consVp, home);
+        Assert.Equal(score + 50, human.CurrentScore);
+
+        while (human.CouldBuildFleet()) human.ConstructThis(newFleet, home);
+        Assert.Equal(human.playerInfo.ChosenRace.BaseMaxFleet, human.OwnedFleets.Count);
+        int material = human.CurrentMaterial;
+        human.ConstructThis(newFleet, home);
+        Assert.Equal(material, human.CurrentMaterial);
+        human.LearnTech(Assets.Find<Tech>("FLEETMAX1"));
+        Assert.True(human.CanConstructThisThere(newFleet, home));
+    }
+
+    [Fact]
+    public void TradeSnapsToThePriceAndCloneLowersIt()
+    {
+        Player human = Human();
+        human.CurrentMaterial = 10;
+        human.CurrentScience = 1;
+        human.CurrentHappiness = 0;
+        Assert.Equal(3, human.GetTradePrice(ResourceType.Material, ResourceType.Happiness));
+        human.LearnTech(Assets.Find<Tech>("CLONE"));
+        Assert.Equal(2, human.GetTradePrice(ResourceType.Material, ResourceType.Happiness));
+        Assert.Equal(3, human.GetTradePrice(ResourceType.Happiness, ResourceType.Material));
+
+        TradeScreenManager trade = Open("TradeScreen").GetComponent<TradeScreenManager>();
+        trade.slider.value = 7;
+        Assert.Equal(6, trade.CurrentlySelling.Cost);
+        Assert.Equal(3, trade.CurrentlyBuying.Cost);
+        trade.resButtonsGroup.transform.Find("ToBuyButtons/mat").GetComponent<TradeResourceButton>().OnTouch();
+        Assert.False(trade.slider.interactable);
+
+        GameObject buttons = Open("TradeButtons");
+        Assert.Equal("1", Child<Text>(buttons, "MaterialForHappiness/Cost/Price").text);
+        Child<TradeButton>(buttons, "MaterialForHappiness").OnTouch();
+        Assert.Equal(9, human.CurrentMaterial);
+        Assert.Equal(1, human.CurrentHappiness);
+    }
+
+    [Fact]
+    public void TributeCost()
+    {
+        Player human = Human("Empire", "Farmers");
+        PlayerManager.Instance.TurnCount = 8;
+        Player farmers = PlayerManager.Instance.players.First(p => p.playerInfo.PlayerName == "AI Farmers");
+        ResourceCost tribute = GAMEPLAY_VARIABLES.GET_WAR_TRIBUTE_COST(farmers);
+        Assert.Equal(4, tribute.Cost);
+        Assert.Equal(ResourceType.Happiness, tribute.Type);
+
+        // The bandits are always at war: 9 material at turn 8, refused while unaffordable.
+        DiploClanItem bandits = Open("Diplomacy").GetComponentsInChildren<DiploClanItem>().Single(r => r.player.playerInfo.PlayerName == "Bandits");
+        Assert.Equal("PAY TRIBUTE: 9", bandits.PayButton.GetComponentInChildren<Text>().text);
+        human.CurrentMaterial = 8;
+        bandits.PayTribute();
+        Assert.Equal(8, human.CurrentMaterial);
+        Assert.True(bandits.player.IsAtWarWith(human));
+        human.CurrentMaterial = 9;
+        bandits.PayTribute();
+        Assert.Equal(0, human.CurrentMaterial);
+        Assert.False(bandits.player.IsAtWarWith(human));
     }
 }
