@@ -65,7 +65,7 @@ public static class Prefabs
         p.NameText = Comp<TextMeshPro>("Name", go);
         p.BeaconNameText = Comp<TextMeshPro>("BeaconName", go);
         p.WormholeGO = Obj("Wormhole", go, typeof(SpriteRenderer));
-        Obj("Highlight", p.WormholeGO, typeof(SpriteRenderer));
+        p.WormholeGO.AddComponent<Highlightable>().highlight = Inactive(Obj("Highlight", p.WormholeGO, typeof(SpriteRenderer)));
         p.WarningSign = Obj("WarningSign", go, typeof(SpriteRenderer));
         p.ScanIcon = Obj("ScanIcon", go, typeof(SpriteRenderer));
         p.animator = go.GetComponent<Animator>();

@@ -762,8 +762,8 @@ public class Planet : Highlightable
         // Loss is capped at the current population and the actual loss is returned.
         int max_loss = Mathf.Min(DynamicData.CurrentPopulation, amount);
         DynamicData.CurrentPopulation -= max_loss;
-        // Freed slots reset to -1, except the last entry, which the loop bound leaves untouched.
-        for (int i = DynamicData.CurrentPopulation; i < DynamicData.IncomesChosen.Count - 1; i++)
+        // Freed slots reset to -1.
+        for (int i = DynamicData.CurrentPopulation; i < DynamicData.IncomesChosen.Count; i++)
         {
             DynamicData.IncomesChosen[i] = -1;
         }

@@ -130,16 +130,17 @@ namespace UnityEngine
 
     public static class RectTransformUtility
     {
-        /// <summary>Screen point relative to the rect's own position (overlay canvas: world units are pixels).</summary>
+        /// <summary>Screen point relative to the rect's own position, through the canvas camera (none on an overlay
+        /// canvas: world units are pixels).</summary>
         public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
         {
-            localPoint = rect.InverseTransformPoint(screenPoint);
+            localPoint = rect.InverseTransformPoint(cam == null ? (Vector3)screenPoint : cam.ScreenToWorldPoint(screenPoint));
             return true;
         }
 
-        internal static bool Contains(RectTransform rect, Vector2 screenPoint)
+        internal static bool Contains(RectTransform rect, Vector2 screenPoint, Camera cam)
         {
-            Vector2 local = rect.InverseTransformPoint(screenPoint);
+            ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out Vector2 local);
             Rect r = rect.rect;
             return local.x >= r.xMin && local.x <= r.xMax && local.y >= r.yMin && local.y <= r.yMax;
         }
@@ -342,9 +343,11 @@ namespace UnityEngine.UI
         /// <summary>Every active raycast-target graphic under this canvas whose rect holds the pointer, topmost (last drawn) first.</summary>
         public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
         {
+            Canvas canvas = GetComponent<Canvas>();
+            Camera cam = canvas != null && canvas.renderMode != RenderMode.ScreenSpaceOverlay ? canvas.worldCamera : null;
             foreach (Graphic g in GetComponentsInChildren<Graphic>().Reverse())
             {
-                if (g.raycastTarget && g.rectTransform != null && RectTransformUtility.Contains(g.rectTransform, eventData.position))
+                if (g.raycastTarget && g.rectTransform != null && RectTransformUtility.Contains(g.rectTransform, eventData.position, cam))
                     resultAppendList.Add(new RaycastResult { gameObject = g.gameObject });
             }
         }

@@ -13,6 +13,7 @@ namespace UnityEngine
         internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
+            if (original is Material material) return new Material(material);
             if (original is ScriptableObject so)
             {
                 ScriptableObject copy = (ScriptableObject)Activator.CreateInstance(so.GetType());

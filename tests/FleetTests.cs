@@ -1,0 +1,458 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Jobs 13 to 16: move and explore, combat, upgrade and repair, fleet panels and touch routing.</summary>
+public class FleetTests
+{
+    static PlayMakerFSM Fsm { get { return GameScene.GameManagerFsm; } }
+
+    static Player Start(string human = "Empire")
+    {
+        TestGame.Boot(1);
+        PlayerManager pm = TestGame.Start(TestGame.Lineup(human, "Pirates"));
+        Engine.Step(20);
+        return pm.ActivePlayer;
+    }
+
+    static Player Pirates { get { return PlayerManager.Instance.players.First(p => p.playerInfo.PlayerName == "AI Pirates"); } }
+
+    static ShipModule Module(string name) { return Assets.Find<ShipModule>(name); }
+
+    /// <summary>The FSM's part: a variable set, a panel enabled or disabled.</summary>
+    static void Var(string name, Object value)
+    {
+        if (value is Component c) Fsm.FsmVariables.GetFsmGameObject(name).Value = c.gameObject;
+        Fsm.FsmVariables.GetFsmObject(name == "CURRENT FLEET" ? "fleetInfo" : "planetInfo").Value = value;
+    }
+
+    static T Panel<T>(bool on = true) where T : Component
+    {
+        T panel = Resources.FindObjectsOfTypeAll<T>().First();
+        panel.gameObject.SetActive(false);
+        Engine.FlushDestroy();
+        panel.gameObject.SetActive(on);
+        return panel;
+    }
+
+    static GameObject LastTouched { get { return PlayMakerGlobals.Instance.Variables.GetFsmGameObject("LAST TOUCHED").Value; } }
+
+    /// <summary>A press and release at a world point, over two frames; the events the GAME MANAGER FSM got.</summary>
+    static string[] Click(Vector3 world, Vector3? releaseAt = null)
+    {
+        int sent = Fsm.SentEvents.Count;
+        Input.Click(Camera.main.WorldToScreenPoint(world));
+        Engine.Step();
+        Input.Click(Camera.main.WorldToScreenPoint(releaseAt ?? world), false);
+        Engine.Step();
+        return Fsm.SentEvents.Skip(sent).ToArray();
+    }
+
+    static void Touch(GameObject button)
+    {
+        button.GetComponent<Button>().onClick.Invoke();
+    }
+
+    static int Total(Player p) { return p.CurrentMaterial + p.CurrentScience + p.CurrentHappiness; }
+
+    static int Icons(GameObject model) { return model.transform.parent.Cast<Transform>().Count(t => t.gameObject.activeSelf); }
+
+    [Fact]
+    public void MoveAndExplore()
+    {
+        Player human = Start();
+        Fleet fleet = human.OwnedFleets[0];
+        Assert.Equal(new[] { "TOUCH FLOTTE" }, Click(fleet.transform.position));
+        Assert.Equal(fleet.gameObject, LastTouched);
+        Var("CURRENT FLEET", fleet);
+        ShowAvailablePlanets marks = Panel<ShowAvailablePlanets>();
+        Planet target = fleet.GetAccessiblePlanets().First(p => !human.HasExploredThisPlanet(p));
+        Assert.True(target.MarkedForMovingFleet && target.highlight.activeSelf);
+        target.DynamicData.ExplorationValue = 1;
+        int before = Total(human);
+
+        Assert.Equal(new[] { "MOVE FLEET" }, Click(target.transform.position));
+        Assert.True(fleet.MoveToPlanet(LastTouched.GetComponent<Planet>()));
+        marks.gameObject.SetActive(false);
+        Assert.False(target.MarkedForMovingFleet || target.highlight.activeSelf);
+        Assert.Equal(0, fleet.ActionPoints);
+        Assert.Same(target, fleet.CurrentPlanet);
+        Assert.True(human.HasExploredThisPlanet(target));
+        Assert.False(target.UnexploredVisual.activeSelf);
+        Assert.True(target.Visual.activeSelf);
+        Engine.Step(20);
+        Assert.True(Vector3.Distance(target.transform.position + Vector3.left, fleet.transform.position) < 0.01f);
+
+        Var("CURRENT PLANET", target);
+        ExplorationPopup popup = Panel<ExplorationPopup>();
+        int gained = Total(human) - before;
+        Assert.InRange(gained, 1, 2);
+        Assert.True(popup.resFrame.gameObject.activeSelf);
+        Assert.False(popup.techImage.gameObject.activeSelf);
+        Assert.Equal(gained, Icons(popup.resFrame.mat) + Icons(popup.resFrame.sci) + Icons(popup.resFrame.hap));
+    }
+
+    [Fact]
+    public void Combat()
+    {
+        Player human = Start();
+        Fleet fleet = human.OwnedFleets[0];
+        Fleet enemy = Pirates.OwnedFleets[0];
+        enemy.ChangeCurrentPlanet(fleet.CurrentPlanet);
+        enemy.CurrentPV = 1;
+        Var("CURRENT FLEET", fleet);
+        Panel<ShowAvailableTarget>();
+        Assert.NotNull(enemy.transform.Find("TargetSign(Clone)"));
+        int happiness = human.CurrentHappiness, score = human.CurrentScore;
+
+        FightManager fight = FightManager.Instance;
+        fight.SetupUpBothPanels(fleet.gameObject, enemy.gameObject);
+        Assert.Equal("1", fight.ZoneB.HPText.text);
+        Assert.Equal("1", fight.ZoneA.AtkText.text);
+        while (fight.CanShoot())
+        {
+            fight.SHOOT();
+            Engine.Step(Flow.SHOT_FRAMES);
+        }
+        Assert.Equal("0", fight.ZoneB.HPText.text);
+        Assert.Contains("Die", fight.ZoneB.fleetGO.GetComponent<Animator>().Triggers);
+        fight.SolveCurrentFight();
+        fight.LeaveFight();
+
+        Assert.False(enemy);
+        Assert.DoesNotContain(enemy, Pirates.OwnedFleets);
+        Assert.True(fleet && fleet.CurrentPV > 0);
+        Assert.Equal(happiness + 2, human.CurrentHappiness);
+        Assert.Equal(score + 50, human.CurrentScore);
+        Assert.True(Pirates.IsAtWarWith(human));
+        Assert.Equal(0, fleet.gameObject.layer);
+    }
+
+    [Fact]
+    public void UpgradeAndRepair()
+    {
+        Player human = Start();
+        Fleet fleet = human.OwnedFleets[0];
+        human.LearnTech(Assets.Find<Tech>("MODULE1"));
+        human.CurrentMaterial = 20;
+        Var("CURRENT FLEET", fleet);
+        UpgradeManager screen = Panel<UpgradeManager>();
+        Assert.Equal("2/3/4", screen.ModuleCountText.text);
+        Assert.True(screen.AddSlotButton.activeSelf && screen.AddSlotButton.GetComponent<Button>().interactable);
+        Assert.Equal("4", screen.AddSlotPriceText.text);
+
+        fleet.AddModuleSlot();
+        screen = Panel<UpgradeManager>();
+        Assert.Equal(16, human.CurrentMaterial);
+        ShipSlotButton[] slots = screen.GetComponentsInChildren<ShipSlotButton>();
+        Assert.Equal(new[] { 0, 1, 2, 3 }, slots.Select(s => s.ID));
+        Assert.Equal(new[] { "Upgraded", "Upgraded", "Empty", "Empty" }, slots.Select(s => s.GetComponent<Animator>().PlayedState));
+        Assert.False(screen.AddSlotButton.activeSelf);
+
+        Fsm.FsmVariables.GetFsmInt("SELECTED SLOT").Value = 2;
+        ModulesListLayout list = screen.GetComponentInChildren<ModulesListLayout>(true);
+        list.gameObject.SetActive(true);
+        ShipUpgradeButton laser = list.GetComponentsInChildren<ShipUpgradeButton>().Single();
+        Assert.Equal("2", laser.transform.Find("Price/Price").GetComponent<Text>().text);
+        Touch(laser.gameObject);
+        Assert.Same(Module("LASER"), fleet.Modules[2]);
+        Assert.Equal(0, fleet.ActionPoints);
+        Assert.Equal(14, human.CurrentMaterial);
+        Assert.Equal("SHIP UPGRADE CHOSEN", Fsm.SentEvents.Last());
+
+        ModuleToDrag item = screen.GetComponentsInChildren<ModuleToDrag>().Single();
+        Click(item.transform.position, slots[3].transform.position);
+        Assert.Same(Module("LASER"), fleet.Modules[3]);
+        Assert.Equal(0, fleet.ActionPoints);
+        Assert.Equal(12, human.CurrentMaterial);
+        Assert.Equal("SHIP UPGRADE SLOT", Fsm.SentEvents.Last());
+        Assert.Equal("3", screen.AttackText.text);
+        Assert.Single(screen.GetComponentsInChildren<ModuleToDrag>());
+
+        fleet.ReinitActionPoints();
+        fleet.CurrentPV = 1;
+        Assert.True(fleet.CanRepair());
+        fleet.Repair();
+        Assert.Equal(3, fleet.CurrentPV);
+        Assert.Equal(0, fleet.ActionPoints);
+    }
+
+    [Fact]
+    public void FleetAndPlanetPanels()
+    {
+        Player human = Start();
+        Fleet fleet = human.OwnedFleets[0];
+        Var("CURRENT FLEET", fleet);
+        FleetInterface buttons = Panel<FleetInterface>();
+        Assert.True(fleet.highlight.activeSelf);
+        Assert.Equal(new[] { true, false, true, false }, new[] { buttons.MoveButton, buttons.AttackButton, buttons.UpgradeButton, buttons.RepairButton }
+            .Select(b => b.GetComponent<Button>().interactable));
+        buttons.gameObject.SetActive(false);
+        Assert.False(fleet.highlight.activeSelf);
+
+        DetailInterfaceLayout detail = Panel<DetailInterfaceLayout>();
+        Assert.Equal(new[] { "1", "3", "1", "2/3" }, new[] { detail.AttackText, detail.HealthText, detail.ActionPointsText, detail.ModuleCountText }.Select(t => t.text));
+        Image[] icons = detail.ModuleListParent.GetComponentsInChildren<Image>();
+        Assert.Equal(new[] { true, true, false, false }, icons.Select(i => i.enabled));
+        Assert.Same(Module("LASER").Icon, icons[0].sprite);
+        Engine.Step();
+        Touch(detail.ModuleListParent.Find("Module1").gameObject);
+        Assert.Equal("TECH_DESC/LASER", detail.ModuleDescriptionText.text);
+
+        PortraitLayout portraits = Panel<PortraitLayout>();
+        PortraitButton portrait = portraits.GetComponentsInChildren<PortraitButton>().Single();
+        Assert.Same(fleet, portrait.AttachedFleet);
+        Assert.Equal("A", portrait.IdText.text);
+        Assert.Equal(1, Icons(portrait.APModel));
+        Material own = portrait.Visual.GetComponent<Image>().material;
+        Assert.NotSame(portraits.Model.GetComponent<PortraitButton>().Visual.GetComponent<Image>().material, own);
+        Assert.Equal(0, own.GetFloat("_GrayscaleAmount"));
+        Touch(portrait.gameObject);
+        Assert.Equal("TOUCH PORTRAIT", Fsm.SentEvents.Last());
+        Assert.Equal(fleet.gameObject, LastTouched);
+
+        List<Planet> owned = human.OwnedPlanets;
+        Var("CURRENT PLANET", owned[0]);
+        ChangePlanetManager arrows = Panel<ChangePlanetManager>();
+        Assert.True(arrows.LeftArrow.activeSelf && arrows.RightArrow.activeSelf);
+        Touch(arrows.RightArrow);
+        Assert.Equal(owned[1].gameObject, LastTouched);
+        Touch(arrows.LeftArrow);
+        Assert.Equal(owned.Last().gameObject, LastTouched);
+        Assert.Equal("CHANGE PLANET", Fsm.SentEvents.Last());
+        Var("CURRENT PLANET", Pirates.OwnedPlanets[0]);
+        Panel<ChangePlanetManager>();
+        Assert.False(arrows.LeftArrow.activeSelf || arrows.RightArrow.activeSelf);
+    }
+
+    // Rules the jobs rest on.
+
+    [Fact]
+    public void TouchRouting()
+    {
+        Player human = Start();
+        Fleet fleet = human.OwnedFleets[0];
+        Planet home = fleet.CurrentPlanet;
+        Fleet enemy = Pirates.OwnedFleets[0];
+        enemy.ChangeCurrentPlanet(home);
+        home.UpdateFogOfWar(human);
+        Engine.Step(20);
+        Panel<TouchManager>();
+
+        Assert.Equal(new[] { "TOUCH FLOTTE", "TOUCH FLOTTE" }, Click(fleet.transform.position));
+        Assert.Equal(fleet.gameObject, Fsm.FsmVariables.GetFsmGameObject("CURRENT FLEET").Value);
+        Assert.Equal(new[] { "TOUCH OTHER FLEET" }, Click(enemy.transform.position));
+        Assert.Equal(enemy.gameObject, LastTouched);
+        Planet quiet = human.OwnedPlanets.First(p => !p.HasEnemyOrbiting(human));
+        Assert.Equal(new[] { "TOUCH OWNED PLANET", "TOUCH PLANET" }, Click(quiet.transform.position));
+        Assert.Equal(quiet.gameObject, Fsm.FsmVariables.GetFsmGameObject("CURRENT PLANET").Value);
+        Assert.Equal(new[] { "TOUCH OWNED PLANET" }, Click(home.transform.position));
+        Assert.Equal("TOUCH OCCUPIED PLANET", Click(Pirates.OwnedPlanets[0].transform.position)[0]);
+        Planet neutral = fleet.GetAccessiblePlanets().First(p => p.Owner == null);
+        Assert.Equal("TOUCH NEUTRAL PLANET", Click(neutral.transform.position)[0]);
+        neutral.MarkAsTargetForMovingFleet(true);
+        Assert.Equal(new[] { "DONE", "MOVE FLEET" }, Click(neutral.transform.position));
+        Assert.Equal(new[] { "TOUCH EMPTINESS", "TOUCH EMPTINESS" }, Click(new Vector3(-50, -50, 0)));
+
+        int sent = Fsm.SentEvents.Count;
+        Input.Pressed.Add(KeyCode.Escape);
+        Engine.Step();
+        Assert.Equal(new[] { "TOUCH EMPTINESS" }, Fsm.SentEvents.Skip(sent));
+
+        Var("CURRENT PLANET", home);
+        Assert.False(Panel<PlanetScanLayout>().scanButton.interactable);
+        Var("CURRENT PLANET", quiet);
+        Assert.True(Panel<PlanetScanLayout>().scanButton.interactable);
+    }
+
+    [Fact]
+    public void FightRules()
+    {
+        Player human = Start();
+        Fleet a = human.OwnedFleets[0];
+        Fleet b = Pirates.OwnedFleets[0];
+        ShipModule missile = Module("MISSILE"), laser = Module("LASER");
+
+        // Each weapon of a phase takes the next digit of the seed; the 0.8 missile misses on 9 and hits on 4.
+        a.Modules = new List<ShipModule> { missile, laser, missile };
+        FightManager.FIGHT_SEED_INDEXED = 0.94f;
+        Assert.Equal(1, a.GetAttackPointsAtPhase(0));
+        Assert.Equal(1, a.GetAttackPointsAtPhase(1));
+        Assert.Equal(0, a.GetAttackPointsAtPhase(2));
+
+        // Shields take the damage before the hull.
+        b.Modules = new List<ShipModule> { Module("SHIELD"), Module("SHIELD") };
+        b.ReinitActionPoints();
+        b.CurrentPV = 2;
+        b.LosePV(1);
+        Assert.Equal(new[] { 1, 2 }, new[] { b.CurrentShield, b.CurrentPV });
+        b.LosePV(2);
+        Assert.Equal(new[] { 0, 1 }, new[] { b.CurrentShield, b.CurrentPV });
+
+        // A kill is credited once, however often the wreck is hit.
+        a.Modules = new List<ShipModule> { laser };
+        int happiness = human.CurrentHappiness;
+        b.GetAttackedByFleet(a, 1);
+        b.GetAttackedByFleet(a, 1);
+        Assert.Equal(happiness + 2, human.CurrentHappiness);
+
+        // Both fleets die in the phase they shoot each other in.
+        b.Modules = new List<ShipModule> { laser };
+        a.CurrentPV = b.CurrentPV = 1;
+        FightManager.ComputeFightResults_NoDisplay(a, b);
+        Assert.False(a || b);
+        Assert.Empty(human.OwnedFleets);
+        Assert.Contains(human, PlayerManager.Instance.players);
+    }
+
+    [Fact]
+    public void BombingFreesPlanetAndDefeats()
+    {
+        Player human = Start("Ctulhu");
+        Player pirates = Pirates;
+        Fleet fleet = human.OwnedFleets[0];
+        foreach (Fleet f in pirates.OwnedFleets.ToList()) f.DIE();
+        Planet planet = pirates.OwnedPlanets.First(p => !p.HasEnemyOrbiting(human));
+        fleet.Modules[2] = Module("BOMB");
+        fleet.ChangeCurrentPlanet(planet);
+        planet.DynamicData.CurrentPopulation = planet.GetMaxPop();
+        for (int i = 0; i < planet.GetMaxPop(); i++) planet.DynamicData.IncomesChosen[i] = 0;
+        Var("CURRENT FLEET", fleet);
+        Panel<ShowAvailableTarget>();
+        Assert.NotNull(planet.transform.Find("TargetSign(Clone)"));
+        int happiness = human.CurrentHappiness;
+
+        fleet.AttackThisPlanet(planet);
+        Assert.Equal(planet.GetMaxPop() - 1, planet.DynamicData.CurrentPopulation);
+        Assert.False(planet.IsItIncomeChosen(planet.GetMaxPop() - 1, 0));
+        Assert.Equal(happiness + 3, human.CurrentHappiness);
+        Assert.Equal(0, fleet.ActionPoints);
+        Assert.True(pirates.IsAtWarWith(human));
+
+        foreach (Planet p in pirates.OwnedPlanets.Where(p => p != planet).ToList()) p.LosePop(99);
+        Assert.Contains(pirates, PlayerManager.Instance.players);
+        planet.LosePop(99);
+        Assert.Null(planet.Owner);
+        Assert.Empty(pirates.OwnedPlanets);
+        Assert.DoesNotContain(pirates, PlayerManager.Instance.players);
+    }
+
+    [Fact]
+    public void ModuleEffects()
+    {
+        Player human = Start();
+        Fleet fleet = human.OwnedFleets[0];
+        fleet.Modules = new[] { "ENERGY1", "ENERGY1", "DEF1", "DEF2", "SHIELD", "SHIELD", "AUTOREPAIR", "BOMB", "EXTRACTOR", "SHIPLAB" }.Select(Module).ToList();
+        fleet.CurrentPV = 1;
+        fleet.ReinitActionPoints();
+        Assert.Equal(3, fleet.ActionPoints);
+        Assert.Equal(5, fleet.GetMaxPv());
+        Assert.Equal(2, fleet.CurrentPV);
+        Assert.Equal(2, fleet.CurrentShield);
+        Assert.Equal(1, fleet.GetBombPoints());
+        Assert.Equal(0, fleet.GetAttackPoints());
+
+        ResourceType first = fleet.CurrentPlanet.GetFirstResource();
+        Assert.Equal(first == ResourceType.Material ? 1 : 0, fleet.GetMaterialIncome());
+        Assert.Equal(first == ResourceType.Happiness ? 1 : 0, fleet.GetHappinessIncome());
+        Assert.Equal(first == ResourceType.Science ? 2 : 1, fleet.GetScienceIncome());
+
+        // Only the first module of a turn costs an action point.
+        fleet.EquipModule(0, Module("LASER"));
+        fleet.EquipModule(1, Module("LASER"));
+        Assert.Equal(2, fleet.ActionPoints);
+        Assert.Equal(5, fleet.CurrentPV);
+    }
+
+    [Fact]
+    public void FleetLimits()
+    {
+        Player human = Start();
+        Fleet fleet = human.OwnedFleets[0];
+        Planet home = fleet.CurrentPlanet;
+        human.CurrentMaterial = 20;
+
+        human.ConstructNewFleet(home);
+        human.ConstructNewFleet(home);
+        Assert.Equal(new[] { "A", "B", "C" }, human.OwnedFleets.Select(f => f.IdText.text));
+        Assert.False(human.CouldBuildFleet());
+        human.LearnTech(Assets.Find<Tech>("FLEETMAX1"));
+        Assert.True(human.CouldBuildFleet());
+        human.OwnedFleets[1].DIE();
+        human.ConstructNewFleet(home);
+        Assert.Equal("B", human.OwnedFleets.Last().IdText.text);
+
+        fleet.AddModuleSlot();
+        Assert.Equal(3, fleet.Modules.Count);
+        human.LearnTech(Assets.Find<Tech>("MODULE1"));
+        fleet.AddModuleSlot();
+        fleet.AddModuleSlot();
+        Assert.Equal(4, fleet.Modules.Count);
+        human.LearnTech(Assets.Find<Tech>("MODULE2"));
+        fleet.AddModuleSlot();
+        Assert.Equal(5, fleet.Modules.Count);
+        Assert.Equal(12, human.CurrentMaterial);
+
+        fleet.Modules[2] = Module("EXTRACTOR");
+        Assert.False(fleet.CanEquipModule(Module("EXTRACTOR")));
+        Assert.True(fleet.CanEquipModule(Module("LASER")));
+        human.CurrentMaterial = 1;
+        Assert.False(fleet.CanEquipModule(Module("LASER")));
+    }
+
+    [Fact]
+    public void Reachability()
+    {
+        Player human = Start();
+        Fleet fleet = human.OwnedFleets[0];
+        Planet[] planets = Object.FindObjectsOfType<Planet>();
+        Planet from = planets.First(p => p.ConnectedPlanets.Any(c => c.Info.TechNeededToNavigate != null));
+        Planet nebula = from.ConnectedPlanets.First(c => c.Info.TechNeededToNavigate != null);
+        fleet.ChangeCurrentPlanet(from);
+        Assert.DoesNotContain(nebula, fleet.GetAccessiblePlanets());
+        Assert.False(fleet.MoveToPlanet(nebula));
+        Assert.Equal(1, fleet.ActionPoints);
+        human.LearnTech(nebula.Info.TechNeededToNavigate);
+        Assert.Contains(nebula, fleet.GetAccessiblePlanets());
+
+        fleet.Modules[2] = Module("TELEPORT");
+        Assert.Equal(planets.Length - 1, fleet.GetAccessiblePlanets().Count);
+
+        Planet hole = planets.First(p => p.DynamicData.HasWormhole);
+        fleet.ChangeCurrentPlanet(hole);
+        Var("CURRENT FLEET", fleet);
+        GameObject glow = hole.WormholeGO.GetComponent<Highlightable>().highlight;
+        Assert.False(glow.activeSelf);
+        Panel<ShowAvailablePlanets>();
+        Assert.False(glow.activeSelf);
+        fleet.Modules[2] = Module("NAV");
+        ShowAvailablePlanets marks = Panel<ShowAvailablePlanets>();
+        Assert.True(glow.activeSelf);
+        marks.gameObject.SetActive(false);
+        Assert.False(glow.activeSelf);
+        fleet.UseWormHole();
+        Assert.True(fleet.CurrentPlanet.DynamicData.HasWormhole);
+        Assert.Equal(0, fleet.ActionPoints);
+        Assert.False(fleet.UseWormHole());
+    }
+
+    [Fact]
+    public void ExplorationRewards()
+    {
+        Player human = Start();
+        Planet planet = human.OwnedFleets[0].GetAccessiblePlanets().First(p => !human.HasExploredThisPlanet(p));
+        Var("CURRENT PLANET", planet);
+        planet.DynamicData.ExplorationValue = 0;
+        ExplorationPopup popup = Panel<ExplorationPopup>();
+        Assert.Equal("DONE", Fsm.SentEvents.Last());
+
+        planet.DynamicData.ExplorationValue = 2;
+        int techs = human.LearnedTechs.Count;
+        for (int i = 0; i < 30 && human.LearnedTechs.Count == techs; i++) Panel<ExplorationPopup>();
+        Assert.True(popup.techImage.gameObject.activeSelf);
+        Assert.Same(human.LearnedTechs[techs].Icon, popup.techImage.sprite);
+        Assert.False(popup.resFrame.gameObject.activeSelf);
+    }
+}
