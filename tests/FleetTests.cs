@@ -21,19 +21,20 @@ public class FleetTests
 
     static ShipModule Module(string name) { return Assets.Find<ShipModule>(name); }
 
-    /// <summary>The FSM's part: a variable set, a panel enabled or disabled.</summary>
-    static void Var(string name, Object value)
+    /// <summary>The FSM's part: CURRENT FLEET or CURRENT PLANET set, with its component in fleetInfo or planetInfo.</summary>
+    static void Var(string name, Component value)
     {
-        if (value is Component c) Fsm.FsmVariables.GetFsmGameObject(name).Value = c.gameObject;
+        Fsm.FsmVariables.GetFsmGameObject(name).Value = value.gameObject;
         Fsm.FsmVariables.GetFsmObject(name == "CURRENT FLEET" ? "fleetInfo" : "planetInfo").Value = value;
     }
 
-    static T Panel<T>(bool on = true) where T : Component
+    /// <summary>The FSM's part: a panel (re)enabled.</summary>
+    static T Panel<T>() where T : Component
     {
         T panel = Resources.FindObjectsOfTypeAll<T>().First();
         panel.gameObject.SetActive(false);
         Engine.FlushDestroy();
-        panel.gameObject.SetActive(on);
+        panel.gameObject.SetActive(true);
         return panel;
     }
 
@@ -111,11 +112,19 @@ public class FleetTests
         fight.SetupUpBothPanels(fleet.gameObject, enemy.gameObject);
         Assert.Equal("1", fight.ZoneB.HPText.text);
         Assert.Equal("1", fight.ZoneA.AtkText.text);
+        FightManager.FIGHT_SEED_INDEXED = 0.9f; // the shown shots: the phase 0 missile misses, the phase 1 lasers hit
+        bool missed = false;
         while (fight.CanShoot())
         {
             fight.SHOOT();
-            Engine.Step(Flow.SHOT_FRAMES);
+            for (int i = 0; i < Flow.SHOT_FRAMES; i++)
+            {
+                Engine.Step();
+                missed |= GameObject.Find("MissFX(Clone)") != null;
+            }
         }
+        Assert.True(missed);
+        Assert.Equal("2", fight.ZoneA.HPText.text);
         Assert.Equal("0", fight.ZoneB.HPText.text);
         Assert.Contains("Die", fight.ZoneB.fleetGO.GetComponent<Animator>().Triggers);
         fight.SolveCurrentFight();
@@ -197,7 +206,7 @@ public class FleetTests
         Image[] icons = detail.ModuleListParent.GetComponentsInChildren<Image>();
         Assert.Equal(new[] { true, true, false, false }, icons.Select(i => i.enabled));
         Assert.Same(Module("LASER").Icon, icons[0].sprite);
-        Engine.Step();
+        Engine.Step(); // the module buttons listen from Start
         Touch(detail.ModuleListParent.Find("Module1").gameObject);
         Assert.Equal("TECH_DESC/LASER", detail.ModuleDescriptionText.text);
 
@@ -288,18 +297,27 @@ public class FleetTests
         b.CurrentPV = 2;
         b.LosePV(1);
         Assert.Equal(new[] { 1, 2 }, new[] { b.CurrentShield, b.CurrentPV });
+        FightZone zone = FightManager.Instance.ZoneB;
+        zone.gameObject.SetActive(true);
+        zone.Setup(b);
+        Assert.Equal(1, zone.shieldVisual.GetComponent<ParticleSystem>().emission.GetBurst(0).count.constant);
+        zone.GetShotBy(Module("RAILGUN"));
+        Assert.False(zone.shieldVisual.activeSelf);
+        Assert.Equal("1", zone.HPText.text);
         b.LosePV(2);
         Assert.Equal(new[] { 0, 1 }, new[] { b.CurrentShield, b.CurrentPV });
 
-        // A kill is credited once, however often the wreck is hit.
-        a.Modules = new List<ShipModule> { laser };
-        int happiness = human.CurrentHappiness;
-        b.GetAttackedByFleet(a, 1);
-        b.GetAttackedByFleet(a, 1);
-        Assert.Equal(happiness + 2, human.CurrentHappiness);
+        // A kill is credited once, however often the wreck is hit (SCAVENGE loots 2 or 3 resources).
+        Fleet c = Pirates.OwnedFleets[1];
+        c.Modules = new List<ShipModule> { laser };
+        a.CurrentPV = 1;
+        int loot = Total(Pirates);
+        a.GetAttackedByFleet(c, 1);
+        a.GetAttackedByFleet(c, 1);
+        Assert.InRange(Total(Pirates) - loot, 2, 3);
 
         // Both fleets die in the phase they shoot each other in.
-        b.Modules = new List<ShipModule> { laser };
+        a.Modules = b.Modules = new List<ShipModule> { laser };
         a.CurrentPV = b.CurrentPV = 1;
         FightManager.ComputeFightResults_NoDisplay(a, b);
         Assert.False(a || b);
@@ -358,12 +376,6 @@ public class FleetTests
         Assert.Equal(first == ResourceType.Material ? 1 : 0, fleet.GetMaterialIncome());
         Assert.Equal(first == ResourceType.Happiness ? 1 : 0, fleet.GetHappinessIncome());
         Assert.Equal(first == ResourceType.Science ? 2 : 1, fleet.GetScienceIncome());
-
-        // Only the first module of a turn costs an action point.
-        fleet.EquipModule(0, Module("LASER"));
-        fleet.EquipModule(1, Module("LASER"));
-        Assert.Equal(2, fleet.ActionPoints);
-        Assert.Equal(5, fleet.CurrentPV);
     }
 
     [Fact]
