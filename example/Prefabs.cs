@@ -42,6 +42,9 @@ public static class Prefabs
         gfv.Highlight = Obj("Highlight", visual, typeof(SpriteRenderer));
         gfv.Ownership = Obj("Ownership", visual, typeof(SpriteRenderer));
         gfv.ShipSprite = Comp<SpriteRenderer>("Ship", visual);
+        TaintAccordingToZoom taint = gfv.ShipSprite.gameObject.AddComponent<TaintAccordingToZoom>();
+        taint.spriteRenderer = gfv.ShipSprite;
+        taint.Taint = new Color(0.5f, 0.6f, 1f);
     }
 
     static GameObject MakePlanet(GameObject connection)
@@ -75,6 +78,9 @@ public static class Prefabs
         p.OwnershipLogo = Obj("OwnershipLogo", go, typeof(SpriteRenderer));
         go.AddComponent<CallToActionVisual>().Visual = Obj("CallToAction", go, typeof(SpriteRenderer));
         go.AddComponent<PlanetTouch>().OkSound = Sound("Ok");
+        // The blip keeps its size on screen; the planet's UI hides when zoomed far out.
+        p.BlipVisual.AddComponent<ScaleAccordingToZoom>();
+        ui.AddComponent<ShowAccordingToZoom>();
         return go;
     }
 

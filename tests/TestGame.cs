@@ -21,6 +21,7 @@ public static class TestGame
         PlayerManager.RecordedPlayers = null;
         Planet.CURRENT_PLANET_ID = 0;
         FadeToWhite.IS_FADING = false;
+        SoundManager.SFXVolume = SoundManager.MusicVolume = 1;
         return folder;
     }
 

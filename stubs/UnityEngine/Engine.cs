@@ -275,6 +275,7 @@ namespace UnityEngine
             foreach (GameObject go in objects.Where(g => !g.isAsset).ToList())
             {
                 go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
                 objects.Remove(go);
             }
             pendingAwake.Clear();
@@ -307,7 +308,7 @@ namespace UnityEngine
                     IEnumerator top = Stack.Peek();
                     bool more;
                     try { more = top.MoveNext(); }
-                    catch (Exception e) { Debug.LogException(e); more = false; Stack.Clear(); }
+                    catch (Exception e) { Debug.LogException(e); Stack.Clear(); break; }
                     if (!more) { Stack.Pop(); continue; }
                     object y = top.Current;
                     if (y is WaitForSeconds w) { waitUntil = Time.time + w.seconds; return; }
