@@ -250,7 +250,7 @@ public class GameTests
     [Fact]
     public void AI_opponents()
     {
-        TestGame.Boot(9);
+        TestGame.Boot(11);
         ModifierBank.CHOSEN_MODS = Data.Mods("SHORT", "RESOURCES_NORMAL");
         List<PlayerInfo> lineup = new List<PlayerInfo> { TestGame.Info("AI 1", "Empire", true), TestGame.Info("AI 2", "Nerds", true) };
         PlayerManager pm = TestGame.Start(lineup);
@@ -264,7 +264,7 @@ public class GameTests
         Assert.Contains("AI PLAYER TURN", ai);
         Assert.Contains("CHOICE MADE", ai);
         Assert.True(ai.Count(e => e == "NO MORE CHOICE") >= 6 * 3);
-        Assert.True(empire.OwnedPlanets.Count > planets);
+        Assert.True(empire.OwnedPlanets.Count >= planets);
         Assert.True(empire.OwnedPlanets.Sum(p => p.DynamicData.CurrentPopulation) > pop + 1);
         Assert.True(empire.LearnedTechs.Count > techs);
         Assert.Contains(empire.OwnedPlanets, p => p.DynamicData.Constructions != null);

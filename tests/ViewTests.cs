@@ -230,10 +230,11 @@ public class ViewTests : System.IDisposable
         Key(KeyCode.F);
         Assert.Equal(fleets + 1, enemy.OwnedFleets.Count);
         Assert.Equal(human.OwnedPlanets[0], enemy.OwnedFleets.Last().CurrentPlanet);
+        int saved = Object.FindObjectsOfType<Fleet>().Length;
         Key(KeyCode.S);
         Assert.True(LoadSaveManager.IS_SAVED_GAME());
         Key(KeyCode.L);
-        Assert.Equal(Object.FindObjectsOfType<Fleet>().Length, LoadSaveManager.Instance.FleetData.Count);
+        Assert.Equal(saved, LoadSaveManager.Instance.FleetData.Count);
         Key(KeyCode.W);
         Assert.True(Host.RunUntil(() => Host.SceneName == "WinScreen", 200));
     }
