@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -13,6 +14,8 @@ public static class TestGame
         string folder = Path.Combine(Path.GetTempPath(), "game-tests", System.Guid.NewGuid().ToString("N"));
         Host.Boot(folder);
         Random.InitState(seed);
+        // The tech tree's shuffle draws from a per-thread generator seeded by the clock: seeded here too.
+        typeof(ThreadSafeRandom).GetField("Local", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new System.Random(seed));
         GameSetup.PLAYERS_LINEUP = null;
         GameSetup.CHOSEN_MAP = null;
         ModifierBank.CHOSEN_MODS = null;
@@ -21,6 +24,7 @@ public static class TestGame
         PlayerManager.RecordedPlayers = null;
         Planet.CURRENT_PLANET_ID = 0;
         FadeToWhite.IS_FADING = false;
+        WorldSciencePopupLayout.TechToFocus = null;
         return folder;
     }
 

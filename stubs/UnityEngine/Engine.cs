@@ -101,7 +101,7 @@ namespace UnityEngine
         internal static void Deactivated(GameObject go)
         {
             if (go.isAsset) return;
-            foreach (GameObject g in Hierarchy(go).Where(g => g.activeSelf))
+            foreach (GameObject g in Hierarchy(go).Where(g => g == go || g.activeSelf))
             {
                 foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToList())
                 {
@@ -275,6 +275,7 @@ namespace UnityEngine
             foreach (GameObject go in objects.Where(g => !g.isAsset).ToList())
             {
                 go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
                 objects.Remove(go);
             }
             pendingAwake.Clear();
