@@ -78,7 +78,7 @@ public static partial class Menus
 
         // The hot-seat line-up: a block per player under `Vertical`.
         GameObject hotSeat = Obj("HotSeat", canvas);
-        Obj("Vertical", hotSeat, typeof(VerticalLayoutGroup));
+        Obj("Vertical", hotSeat);
         hotSeat.AddComponent<PlayerInfoLayout>().PlayerInfoBlock = LineupBlock();
     }
 

@@ -53,7 +53,6 @@ namespace HutongGames.PlayMaker
 {
 public class PlayMakerFSM : MonoBehaviour
 {
-    public string FsmName = "FSM";
     [NonSerialized] public FsmVariables FsmVariables = new FsmVariables();
     [NonSerialized] public readonly List<string> SentEvents = new List<string>();
     private readonly Dictionary<string, Action> handlers = new Dictionary<string, Action>();

@@ -13,10 +13,6 @@ namespace UnityEngine.Events
     {
         protected readonly List<Delegate> listeners = new List<Delegate>();
 
-        public int ListenerCount { get { return listeners.Count; } }
-
-        public void RemoveAllListeners() { listeners.Clear(); }
-
         /// <summary>A copy whose listeners aimed at objects of a copied hierarchy aim at their copies.</summary>
         internal UnityEventBase CopyRemapped(Dictionary<object, object> map)
         {
@@ -35,8 +31,6 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) { listeners.Add(call); }
 
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-
         public void Invoke()
         {
             foreach (UnityAction a in listeners.ToList()) a();
@@ -47,8 +41,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-
-        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
 
         public void Invoke(T0 arg)
         {
@@ -83,11 +75,6 @@ namespace UnityEngine.EventSystems
     public interface IPointerEnterHandler : IEventSystemHandler
     {
         void OnPointerEnter(PointerEventData eventData);
-    }
-
-    public interface IPointerClickHandler : IEventSystemHandler
-    {
-        void OnPointerClick(PointerEventData eventData);
     }
 
     public class EventSystem : UIBehaviour
@@ -163,27 +150,18 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         public string text = "";
-        public FontStyle fontStyle;
-        public int fontSize = 14;
     }
-
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
     public class Image : MaskableGraphic
     {
         public Sprite sprite;
         public float fillAmount = 1;
-        public bool preserveAspect;
         public Type type;
 
         public enum Type { Simple, Sliced, Tiled, Filled }
 
         public void SetNativeSize() { }
     }
-
-    public class RawImage : MaskableGraphic { }
-
-    public class Mask : UIBehaviour { }
 
     public struct Navigation
     {
@@ -194,7 +172,6 @@ namespace UnityEngine.UI
     {
         public bool interactable = true;
         public Navigation navigation;
-        public Graphic targetGraphic;
 
         /// <summary>The explicit down neighbour, else the nearest active selectable below this one.</summary>
         public Selectable FindSelectableOnDown()
@@ -223,7 +200,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] private bool isOnValue;
         public ToggleEvent onValueChanged = new ToggleEvent();
-        public ToggleGroup group;
 
         public bool isOn
         {
@@ -239,8 +215,6 @@ namespace UnityEngine.UI
         [Serializable]
         public class ToggleEvent : Events.UnityEvent<bool> { }
     }
-
-    public class ToggleGroup : UIBehaviour { }
 
     public class Slider : Selectable
     {
@@ -262,8 +236,6 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(v);
             }
         }
-
-        public float normalizedValue { get { return maxValue == minValue ? 0 : (value - minValue) / (maxValue - minValue); } }
 
         [Serializable]
         public class SliderEvent : Events.UnityEvent<float> { }
@@ -319,7 +291,7 @@ namespace UnityEngine.UI
         public class DropdownEvent : Events.UnityEvent<int> { }
     }
 
-    public class InputField : Selectable, IPointerClickHandler
+    public class InputField : Selectable
     {
         public string text = "";
         public int caretPosition;
@@ -333,9 +305,6 @@ namespace UnityEngine.UI
 
     public class ScrollRect : UIBehaviour
     {
-        public RectTransform content;
-        public float horizontalNormalizedPosition;
-        public float verticalNormalizedPosition;
     }
 
     public class GraphicRaycaster : BaseRaycaster
@@ -353,7 +322,4 @@ namespace UnityEngine.UI
         }
     }
 
-    public class LayoutElement : UIBehaviour { }
-    public class HorizontalLayoutGroup : UIBehaviour { }
-    public class VerticalLayoutGroup : UIBehaviour { }
 }

@@ -35,7 +35,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
         public int cullingMask = -1;
 
@@ -75,7 +74,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
 
     public class CanvasRenderer : Component { }
@@ -84,8 +82,6 @@ namespace UnityEngine
     public class LineRenderer : Renderer
     {
         public Color startColor = Color.white, endColor = Color.white;
-        public float startWidth = 1, endWidth = 1;
-        public int positionCount = 2;
         private readonly Dictionary<int, Vector3> positions = new Dictionary<int, Vector3>();
 
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
@@ -155,7 +151,6 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float gravityScale = 1;
-        public bool isKinematic;
 
         /// <summary>Moves every live body by its velocity over the frame.</summary>
         internal static void Move()
@@ -173,8 +168,6 @@ namespace UnityEngine
 
         public void SetTrigger(string name) { Triggers.Add(name); }
 
-        public void ResetTrigger(string name) { Triggers.Remove(name); }
-
         public void SetBool(string name, bool value) { Bools[name] = value; }
 
         public bool GetBool(string name) { return Bools.TryGetValue(name, out bool b) && b; }
@@ -191,38 +184,14 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public int EmittedCount;
-        public MainModule main { get { return new MainModule(this); } }
         public EmissionModule emission { get { return new EmissionModule(this); } }
-        internal Color startColorValue = Color.white;
-        internal bool emissionEnabled = true;
-        internal float rate = 10;
         internal readonly List<Burst> bursts = new List<Burst> { new Burst() };
-
-        public void Emit(int count) { EmittedCount += count; }
-
-        public void Play() { }
-
-        public void Stop() { }
-
-        public struct MainModule
-        {
-            private readonly ParticleSystem system;
-
-            internal MainModule(ParticleSystem system) { this.system = system; }
-
-            public MinMaxGradient startColor { get { return system.startColorValue; } set { system.startColorValue = value.color; } }
-        }
 
         public struct EmissionModule
         {
             private readonly ParticleSystem system;
 
             internal EmissionModule(ParticleSystem system) { this.system = system; }
-
-            public bool enabled { get { return system.emissionEnabled; } set { system.emissionEnabled = value; } }
-
-            public MinMaxCurve rateOverTime { get { return system.rate; } set { system.rate = value.constant; } }
 
             public Burst GetBurst(int index) { return system.bursts[index]; }
 
@@ -232,13 +201,6 @@ namespace UnityEngine
         public struct Burst
         {
             public MinMaxCurve count;
-        }
-
-        public struct MinMaxGradient
-        {
-            public Color color;
-
-            public static implicit operator MinMaxGradient(Color c) { return new MinMaxGradient { color = c }; }
         }
 
         public struct MinMaxCurve
@@ -266,11 +228,9 @@ namespace UnityEngine
         public float pitch = 1;
         public float spatialBlend, minDistance = 1, maxDistance = 500;
         public bool loop;
-        public bool mute;
         public bool playOnAwake;
         public Audio.AudioMixerGroup outputAudioMixerGroup;
         private float startTime = float.MaxValue;
-        private AudioClip lastOneShot;
 
         public bool isPlaying
         {
@@ -284,12 +244,6 @@ namespace UnityEngine
         public void Play() { startTime = Time.time; }
 
         public void PlayDelayed(float delay) { startTime = Time.time + delay; }
-
-        public void PlayOneShot(AudioClip oneShot) { lastOneShot = oneShot; }
-
-        public void PlayOneShot(AudioClip oneShot, float volumeScale) { lastOneShot = oneShot; }
-
-        public AudioClip LastOneShot { get { return lastOneShot; } }
 
         public void Stop() { startTime = float.MaxValue; }
     }

@@ -24,8 +24,6 @@ namespace UnityEngine
 
         public static int FrameCount { get; private set; }
 
-        public static event Action BeforeFrame;
-
         internal static void Register(GameObject go) { objects.Add(go); }
 
         internal static IEnumerable<GameObject> SceneObjects() { return objects.Where(g => !g.destroyed && !g.isAsset).ToList(); }
@@ -150,8 +148,6 @@ namespace UnityEngine
             FrameCount++;
             Time.deltaTime = DeltaTime;
             Time.time += DeltaTime;
-            Time.frameCount = FrameCount;
-            BeforeFrame?.Invoke();
             Input.DispatchMouse();
             List<MonoBehaviour> live = Live();
             foreach (MonoBehaviour mb in live)
@@ -327,14 +323,10 @@ namespace UnityEngine
         internal bool done;
     }
 
-    public class YieldInstruction { }
-
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal readonly float seconds;
 
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-
-    public class WaitForEndOfFrame : YieldInstruction { }
 }

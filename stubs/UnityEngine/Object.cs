@@ -15,8 +15,6 @@ namespace UnityEngine
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
 
-        public int GetInstanceID() { return instanceId; }
-
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         private static bool IsNull(Object o)
@@ -121,8 +119,6 @@ namespace UnityEngine
             get { return !destroyed && activeSelf_ && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
-        public bool isStatic { get; set; }
-
         public void SetActive(bool value)
         {
             if (value == activeSelf_) return;
@@ -171,11 +167,6 @@ namespace UnityEngine
 
         public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
 
-        public bool CompareTag(string t) { return tag == t; }
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
@@ -201,8 +192,6 @@ namespace UnityEngine
             }
             return Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
-
-        public static GameObject FindWithTag(string tag) { return Engine.SceneObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -255,10 +244,6 @@ namespace UnityEngine
         }
 
         public bool CompareTag(string t) { return gameObject.tag == t; }
-
-        public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
-
-        public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -289,13 +274,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
-        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
-
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(routine); }
-
         public void Invoke(string methodName, float time) { Engine.InvokeLater(this, methodName, time); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class ScriptableObject : Object

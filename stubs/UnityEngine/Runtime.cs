@@ -42,9 +42,6 @@ namespace UnityEngine
     {
         public static float deltaTime;
         public static float time;
-        public static int frameCount;
-        public static float unscaledDeltaTime { get { return deltaTime; } }
-        public static float timeScale = 1;
     }
 
     public static class Screen

@@ -6,7 +6,6 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    public string Method;
     public float delay;
     public float time = 1f;
     public Vector3? endPosition, endScale;
@@ -21,10 +20,9 @@ public class iTween : MonoBehaviour
         return h;
     }
 
-    private static iTween Launch(GameObject target, string method, Hashtable args)
+    private static iTween Launch(GameObject target, Hashtable args)
     {
         iTween tween = target.AddComponent<iTween>();
-        tween.Method = method;
         if (args.ContainsKey("time")) tween.time = System.Convert.ToSingle(args["time"]);
         if (args.ContainsKey("delay")) tween.delay = System.Convert.ToSingle(args["delay"]);
         tween.oncomplete = args["oncomplete"] as string;
@@ -34,30 +32,30 @@ public class iTween : MonoBehaviour
 
     public static void MoveTo(GameObject target, Vector3 position, float time)
     {
-        Launch(target, "MoveTo", Hash("time", time)).endPosition = position;
+        Launch(target, Hash("time", time)).endPosition = position;
     }
 
     public static void MoveBy(GameObject target, Vector3 amount, float time)
     {
-        Launch(target, "MoveBy", Hash("time", time)).endPosition = target.transform.position + amount;
+        Launch(target, Hash("time", time)).endPosition = target.transform.position + amount;
     }
 
     public static void ScaleTo(GameObject target, Vector3 scale, float time)
     {
-        Launch(target, "ScaleTo", Hash("time", time)).endScale = scale;
+        Launch(target, Hash("time", time)).endScale = scale;
     }
 
-    public static void PunchScale(GameObject target, Vector3 amount, float time) { Launch(target, "PunchScale", Hash("time", time)); }
+    public static void PunchScale(GameObject target, Vector3 amount, float time) { Launch(target, Hash("time", time)); }
 
-    public static void FadeFrom(GameObject target, float alpha, float time) { Launch(target, "FadeFrom", Hash("time", time)); }
+    public static void FadeFrom(GameObject target, float alpha, float time) { Launch(target, Hash("time", time)); }
 
-    public static void FadeFrom(GameObject target, Hashtable args) { Launch(target, "FadeFrom", args); }
+    public static void FadeFrom(GameObject target, Hashtable args) { Launch(target, args); }
 
-    public static void FadeTo(GameObject target, Hashtable args) { Launch(target, "FadeTo", args); }
+    public static void FadeTo(GameObject target, Hashtable args) { Launch(target, args); }
 
-    public static void AudioFrom(GameObject target, Hashtable args) { Launch(target, "AudioFrom", args); }
+    public static void AudioFrom(GameObject target, Hashtable args) { Launch(target, args); }
 
-    public static void AudioTo(GameObject target, Hashtable args) { Launch(target, "AudioTo", args); }
+    public static void AudioTo(GameObject target, Hashtable args) { Launch(target, args); }
 
     void Update()
     {
