@@ -1,5 +1,3 @@
-using System;
-
 public enum ResourceType
 {
     Material,
