@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
@@ -34,6 +35,23 @@ public static class Build
     }
 
     public static Text Text(string name, GameObject parent) { return Comp<Text>(name, parent); }
+
+    /// <summary>The object's button (added when it has none), its click wired to the action.</summary>
+    public static GameObject Click(GameObject go, UnityAction action)
+    {
+        Button button = go.GetComponent<Button>();
+        if (button == null) button = go.AddComponent<Button>();
+        button.onClick.AddListener(action);
+        return go;
+    }
+
+    /// <summary>A button whose click is the graph's UI event: the event sent to the game FSM.</summary>
+    public static GameObject EventButton(GameObject go, string eventName)
+    {
+        ButtonEvent e = go.AddComponent<ButtonEvent>();
+        e.EventName = eventName;
+        return Click(go, e.Send);
+    }
 
     public static Image Image(string name, GameObject parent) { return Comp<Image>(name, parent); }
 

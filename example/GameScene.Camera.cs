@@ -60,7 +60,7 @@ public static partial class GameScene
         GameObject bar = UnityEngine.Resources.FindObjectsOfTypeAll<ResourcesLayout>().First().gameObject;
         CameraTooFarDetector tooFar = Comp<CameraTooFarDetector>("CameraTooFar", bar);
         tooFar.CameraObject = camera;
-        tooFar.ObjectToShow = Inactive(Obj("BackToHomeWorld", bar, typeof(Button)));
+        tooFar.ObjectToShow = Inactive(EventButton(Obj("BackToHomeWorld", bar), "HOME BUTTON"));
 
         NappesManager nappes = Comp<NappesManager>("Music", null);
         nappes.Nappes = new[] { Clip("Nappe1"), Clip("Nappe2") };

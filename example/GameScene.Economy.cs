@@ -53,6 +53,7 @@ public static partial class GameScene
         {
             GameObject go = Obj(c.Name, shipyard.gameObject, typeof(Button), typeof(Animator), typeof(ConstructionButton));
             ConstructionButton cb = go.GetComponent<ConstructionButton>();
+            Click(go, cb.Construct);
             cb.construct = c;
             cb.PriceTag = PriceFrame("PriceTag", go);
             cb.ConstructionNameText = Text("Name", go);
@@ -67,6 +68,7 @@ public static partial class GameScene
         GameObject go = Obj(name, parent, typeof(Button), typeof(Animator), typeof(IncomeButton));
         IncomeButton button = go.GetComponent<IncomeButton>();
         button.animator = go.GetComponent<Animator>();
+        Click(go, button.OnTouch);
         button.priceTag = PriceFrame("PriceTag", go);
         button.techNeeded = Obj("TechNeeded", go, typeof(Image));
         button.SFX_SuccessfulSlotOpened = Sound("SlotOpened");
@@ -97,7 +99,8 @@ public static partial class GameScene
         trade.ToBuyText = Text("ToBuyAmount", screen);
         trade.slider = Comp<Slider>("Slider", screen);
         trade.slider.onValueChanged.AddListener(trade.OnSliderChange);
-        trade.confirmGroup = Obj("Confirm", screen);
+        trade.confirmGroup = Click(Obj("Confirm", screen), trade.OnConfirm);
+        Click(Obj("Cancel", screen), trade.OnCancel);
         trade.OnConfirmSound = Sound("Trade");
         trade.resButtonsGroup = Inactive(Obj("ResourceButtons", screen));
         foreach (bool toSell in new[] { true, false })
@@ -108,6 +111,7 @@ public static partial class GameScene
                 TradeResourceButton b = Comp<TradeResourceButton>(type.ToString().Substring(0, 3).ToLower(), group);
                 b.IsToSell = toSell;
                 b.Type = type;
+                Click(b.gameObject, b.OnTouch);
             }
         }
 
@@ -122,6 +126,7 @@ public static partial class GameScene
         TradeButton b = Obj(pay + "For" + get, parent, typeof(Button), typeof(TradeButton)).GetComponent<TradeButton>();
         b.Cost = new ResourceCost { Cost = 3, Type = pay };
         b.Gain = new ResourceCost { Cost = 1, Type = get };
+        Click(b.gameObject, b.OnTouch);
         b.CostFrame = PriceFrame("Cost", b.gameObject);
         b.GainFrame = PriceFrame("Gain", b.gameObject);
     }
@@ -134,7 +139,7 @@ public static partial class GameScene
         row.nameText = Text("Name", row.gameObject);
         row.PositiveSlider = Image("Positive", row.gameObject);
         row.NegativeSlider = Image("Negative", row.gameObject);
-        row.PayButton = Comp<Button>("Pay", row.gameObject);
+        row.PayButton = Click(Obj("Pay", row.gameObject), row.PayTribute).GetComponent<Button>();
         Text("Text", row.PayButton.gameObject);
         screen.GetComponent<DiplomacyLayout>().RaceTemplate = row.gameObject;
     }

@@ -18,10 +18,10 @@ public static partial class GameScene
         GameObject fleetUi = Inactive(Obj("FleetInterface", (Transform)null, typeof(Canvas)));
         FleetInterface buttons = fleetUi.AddComponent<FleetInterface>();
         buttons.FLOW = flow;
-        buttons.MoveButton = Obj("Move", fleetUi, typeof(Image), typeof(Button));
-        buttons.AttackButton = Obj("Attack", fleetUi, typeof(Image), typeof(Button));
-        buttons.UpgradeButton = Obj("Upgrade", fleetUi, typeof(Image), typeof(Button));
-        buttons.RepairButton = Obj("Repair", fleetUi, typeof(Image), typeof(Button));
+        buttons.MoveButton = EventButton(Obj("Move", fleetUi, typeof(Image)), "MOVE BUTTON");
+        buttons.AttackButton = EventButton(Obj("Attack", fleetUi, typeof(Image)), "ATTACK BUTTON");
+        buttons.UpgradeButton = EventButton(Obj("Upgrade", fleetUi, typeof(Image)), "UPGRADE BUTTON");
+        buttons.RepairButton = EventButton(Obj("Repair", fleetUi, typeof(Image)), "REPAIR BUTTON");
         buttons.DefendButton = Obj("Defend", fleetUi, typeof(Image), typeof(Button));
 
         Inactive(Obj("ShowAvailablePlanets", (Transform)null, typeof(ShowAvailablePlanets))).GetComponent<ShowAvailablePlanets>().FLOW = flow;
@@ -41,7 +41,7 @@ public static partial class GameScene
 
         PlanetScanLayout scan = Inactive(Obj("PlanetScanLayout", (Transform)null, typeof(PlanetScanLayout))).GetComponent<PlanetScanLayout>();
         scan.FLOW = flow;
-        scan.scanButton = Comp<Button>("Scan", scan.gameObject);
+        scan.scanButton = EventButton(Obj("Scan", scan.gameObject), "SCAN BUTTON").GetComponent<Button>();
 
         FightScreen(gameManager);
         UpgradeScreen(flow, cam);
@@ -108,7 +108,7 @@ public static partial class GameScene
 
         UpgradeManager upgrade = screen.AddComponent<UpgradeManager>();
         upgrade.FLOW = flow;
-        upgrade.AddSlotButton = Obj("AddSlot", screen, typeof(Image), typeof(Button));
+        upgrade.AddSlotButton = EventButton(Obj("AddSlot", screen, typeof(Image)), "ADD SLOT BUTTON");
         upgrade.AddSlotPriceText = Text("Price", upgrade.AddSlotButton);
         upgrade.AttackText = Text("Attack", screen);
         upgrade.HpText = Text("HP", screen);
@@ -117,9 +117,11 @@ public static partial class GameScene
         upgrade.PortraitImage = Image("Portrait", screen);
         upgrade.ShipVisual = Obj("ShipVisual", Obj("Ship", screen));
 
+        // The slots and the draggable modules are laid out in rows.
         ShipUpgradeLayout slots = Comp<ShipUpgradeLayout>("Slots", screen);
         slots.FLOW = flow;
-        GameObject slot = Obj("Slot", slots.gameObject, typeof(RectTransform), typeof(Image), typeof(Animator));
+        slots.gameObject.AddComponent<HorizontalLayoutGroup>().spacing = 20;
+        GameObject slot = EventButton(Obj("Slot", slots.gameObject, typeof(RectTransform), typeof(Image), typeof(Animator)), "SLOT BUTTON");
         slot.transform.localPosition = new Vector3(0, 200, 0);
         ShipSlotButton slotButton = slot.AddComponent<ShipSlotButton>();
         slotButton.FLOW = flow;
@@ -138,7 +140,7 @@ public static partial class GameScene
         list.ModuleButtonTemplate = moduleButton;
 
         ModuleScroller scroller = Comp<ModuleScroller>("ModuleScroller", screen);
-        GameObject item = Obj("Module", Obj("Content", scroller.gameObject), typeof(RectTransform), typeof(BoxCollider2D));
+        GameObject item = Obj("Module", Obj("Content", scroller.gameObject, typeof(HorizontalLayoutGroup)), typeof(RectTransform), typeof(BoxCollider2D));
         item.transform.localPosition = new Vector3(0, -200, 0);
         item.GetComponent<BoxCollider2D>().size = new Vector2(100, 100);
         ModuleToDrag drag = item.AddComponent<ModuleToDrag>();

@@ -54,7 +54,9 @@ public static partial class GameScene
         ScoreText score = Comp<ScoreText>("Score", pause);
         score.text = score.gameObject.AddComponent<Text>();
         Obj("Version", pause, typeof(Text), typeof(VersionText));
-        Comp<NavigationButton>("Quit", pause).NextState = "MainMenu";
+        NavigationButton quit = Comp<NavigationButton>("Quit", pause);
+        quit.NextState = "MainMenu";
+        Click(quit.gameObject, quit.GoToState);
 
         Obj("FPS", (Transform)null, typeof(Text), typeof(FPSCount), typeof(FPSTarget));
     }

@@ -117,6 +117,17 @@ public static partial class GameScene
         objectives.scoreFeedback = Engine.Prefab("ScoreFeedback", typeof(TMPro.TextMeshPro));
 
         Inactive(Obj("EndTurnCall", hud, typeof(EndTurnCall)));
+        TurnCount turn = Comp<TurnCount>("TurnCount", hud);
+        turn.text = Text("Text", turn.gameObject);
+        // The HUD's buttons: the graph ends the turn and opens the screens on their clicks.
+        EventButton(Obj("EndTurn", hud, typeof(Image)), "END TURN BUTTON");
+        EventButton(Obj("Trade", hud, typeof(Image)), "TRADE BUTTON");
+        EventButton(Obj("Diplomacy", hud, typeof(Image)), "DIPLOMACY BUTTON");
+        EventButton(Obj("Constructions", hud, typeof(Image)), "CONSTRUCTIONS BUTTON");
+        EventButton(Obj("Menu", hud, typeof(Image)), "MENU BUTTON");
+        // The banner the graph shows when a human's turn comes.
+        GameObject banner = Inactive(Obj("NewTurn", (Transform)null, typeof(Canvas)));
+        banner.AddComponent<NewTurnLayout>().txt = Text("Text", banner);
 
         GameObject resources = Inactive(Obj("Resources", (Transform)null, typeof(Canvas)));
         ResourcesLayout layout = resources.AddComponent<ResourcesLayout>();

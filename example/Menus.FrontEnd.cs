@@ -19,11 +19,17 @@ public static partial class Menus
 
         // A column of buttons walked downward with Tab.
         Button custom = Comp<Button>("CustomGameButton", canvas);
-        custom.gameObject.AddComponent<NavigationButton>().NextState = "CustomGame";
+        NavigationButton toCustom = custom.gameObject.AddComponent<NavigationButton>();
+        toCustom.NextState = "CustomGame";
+        custom.onClick.AddListener(toCustom.GoToState);
         Button tutorial = Comp<Button>("TutorialButton", canvas);
-        tutorial.gameObject.AddComponent<StartTutorial>().NextState = "Game";
+        StartTutorial startTutorial = tutorial.gameObject.AddComponent<StartTutorial>();
+        startTutorial.NextState = "Game";
+        tutorial.onClick.AddListener(startTutorial.GoToState);
         Button options = Comp<Button>("OptionsButton", canvas);
-        options.gameObject.AddComponent<OptionsGroup>().optionsGroup = Obj("Options", canvas);
+        OptionsGroup group = options.gameObject.AddComponent<OptionsGroup>();
+        group.optionsGroup = Obj("Options", canvas);
+        options.onClick.AddListener(group.Activate);
         tutorial.transform.localPosition = new Vector3(0, -100, 0);
         options.transform.localPosition = new Vector3(0, -200, 0);
         custom.navigation.selectOnDown = tutorial;
@@ -43,6 +49,7 @@ public static partial class Menus
 
         RaceSelector selector = Comp<RaceSelector>("RaceSelector", canvas);
         RaceButton button = Obj("RaceButton", selector.gameObject, typeof(Image), typeof(Button)).AddComponent<RaceButton>();
+        button.GetComponent<Button>().onClick.AddListener(button.OnTouch);
         button.Frame = button.GetComponent<Image>();
         button.Title = Text("Title", button.gameObject);
         button.starTemplate = Image("Star", Obj("Stars", button.gameObject)).gameObject;
@@ -69,12 +76,16 @@ public static partial class Menus
         ModifierChoice("Length", canvas, Assets.OfType<GameLengthModifier>());
         ModifierChoice("Resources", canvas, Assets.OfType<ResourcesModifier>());
         ModifierChoice("Galaxy", canvas, Assets.OfType<Modifier>().Where(m => m.GetType() == typeof(Modifier)));
-        Obj("Randomize", canvas, typeof(Button), typeof(RandomizeCusto));
+        GameObject randomize = Obj("Randomize", canvas, typeof(Button), typeof(RandomizeCusto));
+        Click(randomize, randomize.GetComponent<RandomizeCusto>().Randomize);
         MapDropdown maps = Obj("Map", canvas, typeof(Dropdown)).AddComponent<MapDropdown>();
         maps.MAPS = new[] { Prefabs.ProceduralMap, GameScene.TutorialMap };
         maps.GetComponent<Dropdown>().onValueChanged.AddListener(maps.MapSelection);
-        Obj("Play", canvas, typeof(Button), typeof(EndCustomGameButton));
-        Comp<NavigationButton>("Back", canvas).NextState = "MainMenu";
+        GameObject play = Obj("Play", canvas, typeof(EndCustomGameButton));
+        Click(play, play.GetComponent<EndCustomGameButton>().EndCustom);
+        NavigationButton back = Comp<NavigationButton>("Back", canvas);
+        back.NextState = "MainMenu";
+        Click(back.gameObject, back.GoToState);
 
         // The hot-seat line-up: a block per player under `Vertical`.
         GameObject hotSeat = Obj("HotSeat", canvas);

@@ -32,6 +32,8 @@ public static class Program
             Console.WriteLine("Stopped after " + FRAME_CAP + " frames without an end.");
             return 1;
         }
+        // The loaded screen's scripts run (the results are recorded) before the results are printed.
+        Engine.Step(2);
         Console.WriteLine("Ended on " + Host.SceneName + ".");
         foreach (Player p in (PlayerManager.RecordedPlayers ?? new System.Collections.Generic.List<Player>()).OrderByDescending(p => p.CurrentScore))
             Console.WriteLine("  " + p.playerInfo.PlayerName + " (" + p.playerInfo.ChosenRace.Name + "): score " + p.CurrentScore);

@@ -13,17 +13,26 @@ public class EconomyTests
         return TestGame.Start(TestGame.Lineup(race, ai)).ActivePlayer;
     }
 
-    /// <summary>The FSM's part: the current planet set, then the panel enabled.</summary>
-    static GameObject Open(string panel, Planet planet = null)
+    /// <summary>A touch on a planet the human has explored: its panel, which the FSM opens.</summary>
+    static GameObject Touch(Planet planet)
     {
-        if (planet != null) GameScene.GameManagerFsm.FsmVariables.GetFsmGameObject("CURRENT PLANET").Value = planet.gameObject;
-        GameObject go = GameObject.Find("ECONOMY UI").transform.Find(panel).gameObject;
-        go.SetActive(false);
-        go.SetActive(true);
-        return go;
+        planet.ExploreWith(PlayerManager.Instance.ActivePlayer);
+        Assert.Contains("TOUCH PLANET", TestGame.Touch(planet.transform.position));
+        return Shown("PlanetPanel");
     }
 
+    /// <summary>A press on one of the HUD's buttons; the screen it opens.</summary>
+    static GameObject Hud(string button, string screen)
+    {
+        TestGame.Press("HUD/" + button);
+        return Shown(screen);
+    }
+
+    static GameObject Shown(string panel) { return GameObject.Find("ECONOMY UI/" + panel); }
+
     static T Child<T>(GameObject panel, string path) { return panel.transform.Find(path).GetComponent<T>(); }
+
+    static void Press(GameObject panel, string path) { TestGame.Press(panel.transform.Find(path).gameObject); }
 
     static Planet FreeNeighbour(Player human)
     {
@@ -35,22 +44,21 @@ public class EconomyTests
     {
         Player human = Human();
         Planet target = FreeNeighbour(human);
-        target.ExploreWith(human);
         int cost = 3 + human.OwnedPlanets.Count, happiness = human.CurrentHappiness;
 
-        GameObject panel = Open("PlanetPanel", target);
+        GameObject panel = Touch(target);
         Assert.True(Child<Button>(panel, "ColonizeButton").interactable);
         Assert.Equal(cost.ToString(), Child<Text>(panel, "ColonizeButton/Price/Price").text);
-        IncomeButton slot = Child<IncomeButton>(panel, "Incomes/PopLevel0/Income0");
-        Assert.True(slot.GetComponent<Button>().enabled);
-        slot.OnTouch();
+        Press(panel, "Incomes/PopLevel0/Income0");
 
         Assert.Equal(human, target.Owner);
         Assert.Equal(1, target.DynamicData.CurrentPopulation);
         Assert.Equal(0, target.DynamicData.IncomesChosen[0]);
         Assert.Equal(happiness - cost, human.CurrentHappiness);
-        Assert.Contains("TOUCH COLONIZE BUTTON", GameScene.GameManagerFsm.SentEvents);
-        Assert.False(slot.GetComponent<Button>().enabled);
+        Assert.Equal("TOUCH COLONIZE BUTTON", GameScene.GameManagerFsm.SentEvents.Last());
+        Assert.False(Child<Button>(panel, "Incomes/PopLevel0/Income0").enabled);
+        Assert.False(Child<Button>(panel, "ColonizeButton").interactable);
+        Assert.True(Object.FindObjectOfType<ChangePlanetManager>().RightArrow.activeSelf);
     }
 
     [Fact]
@@ -64,20 +72,20 @@ public class EconomyTests
         int mat = human.GetMaterialIncome(), sci = human.GetScienceIncome();
 
         // A smaller planet first: the levels it hides come back for the homeworld.
-        Open("PlanetPanel", Object.FindObjectsOfType<Planet>().First(p => p.DynamicData.Incomes.Count < 3));
-        GameObject panel = Open("PlanetPanel", home);
+        Touch(Object.FindObjectsOfType<Planet>().First(p => p.DynamicData.Incomes.Count < 3 && !p.HasEnemyOrbiting(human)));
+        GameObject panel = Touch(home);
         Assert.True(Child<Button>(panel, "AddPopButton").interactable);
         Assert.Equal("3", Child<Text>(panel, "AddPopButton/Price/Price").text);
         Assert.Equal(4, panel.GetComponentsInChildren<PopLevelLayout>().Length);
 
-        Child<IncomeButton>(panel, "Incomes/PopLevel1/Income1").OnTouch();
+        Press(panel, "Incomes/PopLevel1/Income1");
         Assert.Equal(2, home.DynamicData.CurrentPopulation);
         Assert.Equal(1, home.DynamicData.IncomesChosen[1]);
         Assert.Equal(7, human.CurrentHappiness);
         Assert.Equal(mat + 2, human.GetMaterialIncome());
         Assert.Equal("+" + (mat + 2), ResourcesLayout.Instance.MatIncomeText.text);
 
-        Child<IncomeButton>(panel, "Incomes/PopLevel1/Income0").OnTouch();
+        Press(panel, "Incomes/PopLevel1/Income0");
         Assert.Equal(0, home.DynamicData.IncomesChosen[1]);
         Assert.Equal(7, human.CurrentHappiness);
         Assert.Equal(mat, human.GetMaterialIncome());
@@ -93,32 +101,31 @@ public class EconomyTests
         human.CurrentMaterial = 20;
         int fleets = human.OwnedFleets.Count;
 
-        GameObject panel = Open("PlanetPanel", home);
-        ConstructionButton shipyard = Child<ConstructionButton>(panel, "Shipyard/SHIPYARD");
-        ConstructionButton newFleet = Child<ConstructionButton>(panel, "Shipyard/NEW_FLEET");
-        Assert.True(shipyard.gameObject.activeSelf);
-        Assert.False(newFleet.gameObject.activeSelf);
-        shipyard.Construct();
+        GameObject panel = Touch(home);
+        Assert.True(panel.transform.Find("Shipyard/SHIPYARD").gameObject.activeSelf);
+        Assert.False(panel.transform.Find("Shipyard/NEW_FLEET").gameObject.activeSelf);
+        Press(panel, "Shipyard/SHIPYARD");
         Assert.True(home.ConstructionIcon.activeSelf);
         Assert.Equal(16, human.CurrentMaterial);
-        Assert.True(newFleet.gameObject.activeSelf);
-        newFleet.Construct();
+        Press(panel, "Shipyard/NEW_FLEET");
         Assert.Equal(fleets + 1, human.OwnedFleets.Count);
         Assert.Equal(12, human.CurrentMaterial);
+        Engine.Step();
+        Assert.Equal(fleets + 1, Object.FindObjectsOfType<PortraitButton>().Length);
 
         // The chooser: the RADAR option, then a touch on an owned planet explores its neighbours.
         human.LearnTech(Assets.Find<Tech>("RADAR"));
-        GameObject chooser = Open("ConstructionInterface");
+        GameObject chooser = Hud("Constructions", "ConstructionInterface");
         ConstructionChoseButton radar = chooser.GetComponentsInChildren<ConstructionChoseButton>().Single(b => b.construction.Name == "RADAR");
         radar.GetComponent<Toggle>().isOn = true;
         Assert.Equal(radar, chooser.GetComponent<ConstructionInterface>().chosenButton);
-        Assert.Single(chooser.GetComponentsInChildren<Toggle>().Where(t => t.isOn));
+        Assert.Single(chooser.GetComponentsInChildren<Toggle>(), t => t.isOn);
         Planet beacon = human.OwnedPlanets.First(p => p.GetOrbitingFleets().Count == 0);
-        Input.Click(Camera.main.WorldToScreenPoint(beacon.transform.position));
-        Engine.Step();
+        TestGame.Touch(beacon.transform.position);
         Assert.True(beacon.HasConstructedThis("RADAR"));
         Assert.All(beacon.ConnectedPlanets, p => Assert.True(human.HasExploredThisPlanet(p)));
         Assert.Equal(10, human.CurrentMaterial);
+        Assert.True(chooser.activeSelf);
     }
 
     [Fact]
@@ -129,7 +136,8 @@ public class EconomyTests
         human.CurrentScience = 5;
         human.CurrentHappiness = 2;
 
-        TradeScreenManager trade = Open("TradeScreen").GetComponent<TradeScreenManager>();
+        GameObject screen = Hud("Trade", "TradeScreen");
+        TradeScreenManager trade = screen.GetComponent<TradeScreenManager>();
         Assert.Equal(ResourceType.Material, trade.CurrentlySelling.Type);
         Assert.Equal(ResourceType.Happiness, trade.CurrentlyBuying.Type);
         Assert.True(trade.resButtonsGroup.transform.Find("ToSellButtons/mat").GetComponent<TradeResourceButton>().IsSelected);
@@ -138,23 +146,22 @@ public class EconomyTests
         Assert.Equal(6, trade.slider.value);
         Assert.Equal("-6", trade.ToSellText.text);
         Assert.Equal("2", trade.ToBuyText.text);
-        Assert.True(trade.confirmGroup.activeSelf);
-        trade.OnConfirm();
+        Press(screen, "Confirm");
         Assert.Equal(4, human.CurrentMaterial);
         Assert.Equal(4, human.CurrentHappiness);
         Assert.False(trade.confirmGroup.activeSelf);
 
-        trade.resButtonsGroup.transform.Find("ToBuyButtons/sci").GetComponent<TradeResourceButton>().OnTouch();
+        Press(screen, "ResourceButtons/ToBuyButtons/sci");
         trade.slider.value = 4;
         Assert.Equal(1, trade.CurrentlyBuying.Cost);
-        trade.OnCancel();
+        Press(screen, "Cancel");
         Assert.Equal(0, trade.CurrentlySelling.Cost);
         Assert.Equal(ResourceType.Science, trade.CurrentlySelling.Type);
         Assert.Equal(5, human.CurrentScience);
 
         // The fixed-price buttons: three material for one happiness, the other button refreshed.
-        GameObject buttons = Open("TradeButtons");
-        Child<TradeButton>(buttons, "MaterialForHappiness").OnTouch();
+        GameObject buttons = Shown("TradeButtons");
+        Press(buttons, "MaterialForHappiness");
         Assert.Equal(1, human.CurrentMaterial);
         Assert.Equal(5, human.CurrentHappiness);
         Assert.False(Child<Button>(buttons, "MaterialForHappiness").interactable);
@@ -166,21 +173,20 @@ public class EconomyTests
     {
         Player human = Human();
         Player ai = PlayerManager.Instance.players.First(p => p.playerInfo.PlayerName == "AI Pirates");
-        GameObject screen = Open("Diplomacy");
+        GameObject screen = Hud("Diplomacy", "Diplomacy");
         Assert.Equal(PlayerManager.Instance.players.Count - 1, screen.GetComponentsInChildren<DiploClanItem>().Length);
         Assert.False(screen.GetComponentsInChildren<DiploClanItem>().Single(r => r.player == ai).PayButton.interactable);
 
-        ai.playerInfo.ChosenRace.AIProfile.OnAttackedBy(human, ai);
-        screen = Open("Diplomacy");
+        ai.GetRelationshipWith(human).relationship = PlayerRelationship.Relationship.War;
+        screen = Hud("Diplomacy", "Diplomacy");
         Engine.Step();
         DiploClanItem row = screen.GetComponentsInChildren<DiploClanItem>().Single(r => r.player == ai);
         Assert.Equal("Pirates", row.nameText.text);
         Assert.Equal(1, row.NegativeSlider.fillAmount);
-        Assert.True(row.PayButton.interactable);
         Assert.Equal("PAY TRIBUTE: 1", row.PayButton.GetComponentInChildren<Text>().text);
 
         int material = human.CurrentMaterial;
-        row.PayTribute();
+        TestGame.Press(row.PayButton.gameObject);
         Assert.Equal(material - 1, human.CurrentMaterial);
         Assert.False(ai.IsAtWarWith(human));
         Assert.Equal(1, row.PositiveSlider.fillAmount);
@@ -225,7 +231,7 @@ public class EconomyTests
         Tech labs = Assets.Find<Tech>("LABS");
         near.DynamicData.Incomes[0][0] = new UnlockableResource { Income = new MixedResourcesInfo { Science = 2 }, TechToUnlock = labs };
         Assert.False(near.CouldColonize(human));
-        GameObject panel = Open("PlanetPanel", near);
+        GameObject panel = Touch(near);
         IncomeButton slot = Child<IncomeButton>(panel, "Incomes/PopLevel0/Income0");
         Assert.True(slot.techNeeded.activeSelf);
         Assert.False(slot.priceTag.activeSelf);
@@ -326,16 +332,17 @@ public class EconomyTests
         Assert.Equal(2, human.GetTradePrice(ResourceType.Material, ResourceType.Happiness));
         Assert.Equal(3, human.GetTradePrice(ResourceType.Happiness, ResourceType.Material));
 
-        TradeScreenManager trade = Open("TradeScreen").GetComponent<TradeScreenManager>();
+        GameObject screen = Hud("Trade", "TradeScreen");
+        TradeScreenManager trade = screen.GetComponent<TradeScreenManager>();
         trade.slider.value = 7;
         Assert.Equal(6, trade.CurrentlySelling.Cost);
         Assert.Equal(3, trade.CurrentlyBuying.Cost);
-        trade.resButtonsGroup.transform.Find("ToBuyButtons/mat").GetComponent<TradeResourceButton>().OnTouch();
+        Press(screen, "ResourceButtons/ToBuyButtons/mat");
         Assert.False(trade.slider.interactable);
 
-        GameObject buttons = Open("TradeButtons");
+        GameObject buttons = Shown("TradeButtons");
         Assert.Equal("1", Child<Text>(buttons, "MaterialForHappiness/Cost/Price").text);
-        Child<TradeButton>(buttons, "MaterialForHappiness").OnTouch();
+        Press(buttons, "MaterialForHappiness");
         Assert.Equal(9, human.CurrentMaterial);
         Assert.Equal(1, human.CurrentHappiness);
     }
@@ -351,14 +358,14 @@ public class EconomyTests
         Assert.Equal(ResourceType.Happiness, tribute.Type);
 
         // The bandits are always at war: 9 material at turn 8, refused while unaffordable.
-        DiploClanItem bandits = Open("Diplomacy").GetComponentsInChildren<DiploClanItem>().Single(r => r.player.playerInfo.PlayerName == "Bandits");
+        DiploClanItem bandits = Hud("Diplomacy", "Diplomacy").GetComponentsInChildren<DiploClanItem>().Single(r => r.player.playerInfo.PlayerName == "Bandits");
         Assert.Equal("PAY TRIBUTE: 9", bandits.PayButton.GetComponentInChildren<Text>().text);
         human.CurrentMaterial = 8;
-        bandits.PayTribute();
+        TestGame.Press(bandits.PayButton.gameObject);
         Assert.Equal(8, human.CurrentMaterial);
         Assert.True(bandits.player.IsAtWarWith(human));
         human.CurrentMaterial = 9;
-        bandits.PayTribute();
+        TestGame.Press(bandits.PayButton.gameObject);
         Assert.Equal(0, human.CurrentMaterial);
         Assert.False(bandits.player.IsAtWarWith(human));
     }

@@ -38,22 +38,20 @@ public class FleetTests
         return panel;
     }
 
+    /// <summary>A shown panel of the scene.</summary>
+    static T Shown<T>() where T : Component { return Object.FindObjectOfType<T>(); }
+
     static GameObject LastTouched { get { return PlayMakerGlobals.Instance.Variables.GetFsmGameObject("LAST TOUCHED").Value; } }
 
-    /// <summary>A press and release at a world point, over two frames; the events the GAME MANAGER FSM got.</summary>
-    static string[] Click(Vector3 world, Vector3? releaseAt = null)
-    {
-        int sent = Fsm.SentEvents.Count;
-        Input.Click(Camera.main.WorldToScreenPoint(world));
-        Engine.Step();
-        Input.Click(Camera.main.WorldToScreenPoint(releaseAt ?? world), false);
-        Engine.Step();
-        return Fsm.SentEvents.Skip(sent).ToArray();
-    }
+    static string[] Click(Vector3 world, Vector3? releaseAt = null) { return TestGame.Touch(world, releaseAt); }
 
-    static void Touch(GameObject button)
+    static void Touch(GameObject button) { TestGame.Press(button); }
+
+    /// <summary>A touch on the fleet, then a press on one of its panel's buttons.</summary>
+    static void Order(Fleet fleet, System.Func<FleetInterface, GameObject> button)
     {
-        button.GetComponent<Button>().onClick.Invoke();
+        Click(fleet.transform.position);
+        Touch(button(Shown<FleetInterface>()));
     }
 
     static int Total(Player p) { return p.CurrentMaterial + p.CurrentScience + p.CurrentHappiness; }
@@ -67,16 +65,13 @@ public class FleetTests
         Fleet fleet = human.OwnedFleets[0];
         Assert.Equal(new[] { "TOUCH FLOTTE" }, Click(fleet.transform.position));
         Assert.Equal(fleet.gameObject, LastTouched);
-        Var("CURRENT FLEET", fleet);
-        ShowAvailablePlanets marks = Panel<ShowAvailablePlanets>();
+        Touch(Shown<FleetInterface>().MoveButton);
         Planet target = fleet.GetAccessiblePlanets().First(p => !human.HasExploredThisPlanet(p));
         Assert.True(target.MarkedForMovingFleet && target.highlight.activeSelf);
         target.DynamicData.ExplorationValue = 1;
         int before = Total(human);
 
         Assert.Equal(new[] { "MOVE FLEET" }, Click(target.transform.position));
-        Assert.True(fleet.MoveToPlanet(LastTouched.GetComponent<Planet>()));
-        marks.gameObject.SetActive(false);
         Assert.False(target.MarkedForMovingFleet || target.highlight.activeSelf);
         Assert.Equal(0, fleet.ActionPoints);
         Assert.Same(target, fleet.CurrentPlanet);
@@ -86,13 +81,14 @@ public class FleetTests
         Engine.Step(20);
         Assert.True(Vector3.Distance(target.transform.position + Vector3.left, fleet.transform.position) < 0.01f);
 
-        Var("CURRENT PLANET", target);
-        ExplorationPopup popup = Panel<ExplorationPopup>();
+        ExplorationPopup popup = Shown<ExplorationPopup>();
         int gained = Total(human) - before;
         Assert.InRange(gained, 1, 2);
         Assert.True(popup.resFrame.gameObject.activeSelf);
         Assert.False(popup.techImage.gameObject.activeSelf);
         Assert.Equal(gained, Icons(popup.resFrame.mat) + Icons(popup.resFrame.sci) + Icons(popup.resFrame.hap));
+        Click(new Vector3(-50, -50, 0));
+        Assert.Null(Shown<ExplorationPopup>());
     }
 
     [Fact]
@@ -103,40 +99,30 @@ public class FleetTests
         Fleet enemy = Pirates.OwnedFleets[0];
         enemy.ChangeCurrentPlanet(fleet.CurrentPlanet);
         enemy.CurrentPV = 1;
-        Var("CURRENT FLEET", fleet);
-        Panel<ShowAvailableTarget>();
+        fleet.CurrentPlanet.UpdateFogOfWar(human);
+        Engine.Step(20);
+        Order(fleet, f => f.AttackButton);
         Assert.NotNull(enemy.transform.Find("TargetSign(Clone)"));
         int happiness = human.CurrentHappiness, score = human.CurrentScore;
 
         FightManager fight = FightManager.Instance;
-        fight.SetupUpBothPanels(fleet.gameObject, enemy.gameObject);
+        Assert.Equal(new[] { "TOUCH OTHER FLEET" }, Click(enemy.transform.position));
         Assert.Equal("1", fight.ZoneB.HPText.text);
         Assert.Equal("1", fight.ZoneA.AtkText.text);
-        FightManager.FIGHT_SEED_INDEXED = 0.9f; // the shown shots: the phase 0 missile misses, the phase 1 lasers hit
-        bool missed = false;
-        while (fight.CanShoot())
-        {
-            fight.SHOOT();
-            for (int i = 0; i < Flow.SHOT_FRAMES; i++)
-            {
-                Engine.Step();
-                missed |= GameObject.Find("MissFX(Clone)") != null;
-            }
-        }
-        Assert.True(missed);
-        Assert.Equal("2", fight.ZoneA.HPText.text);
-        Assert.Equal("0", fight.ZoneB.HPText.text);
+        Assert.Equal(0, fleet.ActionPoints);
+        Assert.True(Host.RunUntil(() => fight.ZoneB.HPText.text == "0", 200));
         Assert.Contains("Die", fight.ZoneB.fleetGO.GetComponent<Animator>().Triggers);
-        fight.SolveCurrentFight();
-        fight.LeaveFight();
+        Assert.True(Host.RunUntil(() => !fight.ZoneA.gameObject.activeSelf, 400));
 
         Assert.False(enemy);
         Assert.DoesNotContain(enemy, Pirates.OwnedFleets);
         Assert.True(fleet && fleet.CurrentPV > 0);
+        Assert.Equal(fleet.CurrentPV.ToString(), fight.ZoneA.HPText.text);
         Assert.Equal(happiness + 2, human.CurrentHappiness);
         Assert.Equal(score + 50, human.CurrentScore);
         Assert.True(Pirates.IsAtWarWith(human));
         Assert.Equal(0, fleet.gameObject.layer);
+        Assert.True(Flow.Instance.HumanTurn);
     }
 
     [Fact]
@@ -146,31 +132,32 @@ public class FleetTests
         Fleet fleet = human.OwnedFleets[0];
         human.LearnTech(Assets.Find<Tech>("MODULE1"));
         human.CurrentMaterial = 20;
-        Var("CURRENT FLEET", fleet);
-        UpgradeManager screen = Panel<UpgradeManager>();
+        Order(fleet, f => f.UpgradeButton);
+        UpgradeManager screen = Shown<UpgradeManager>();
         Assert.Equal("2/3/4", screen.ModuleCountText.text);
-        Assert.True(screen.AddSlotButton.activeSelf && screen.AddSlotButton.GetComponent<Button>().interactable);
         Assert.Equal("4", screen.AddSlotPriceText.text);
 
-        fleet.AddModuleSlot();
-        screen = Panel<UpgradeManager>();
+        Touch(screen.AddSlotButton);
+        Engine.Step();
         Assert.Equal(16, human.CurrentMaterial);
         ShipSlotButton[] slots = screen.GetComponentsInChildren<ShipSlotButton>();
         Assert.Equal(new[] { 0, 1, 2, 3 }, slots.Select(s => s.ID));
         Assert.Equal(new[] { "Upgraded", "Upgraded", "Empty", "Empty" }, slots.Select(s => s.GetComponent<Animator>().PlayedState));
         Assert.False(screen.AddSlotButton.activeSelf);
 
-        Fsm.FsmVariables.GetFsmInt("SELECTED SLOT").Value = 2;
-        ModulesListLayout list = screen.GetComponentInChildren<ModulesListLayout>(true);
-        list.gameObject.SetActive(true);
-        ShipUpgradeButton laser = list.GetComponentsInChildren<ShipUpgradeButton>().Single();
+        Touch(slots[2].gameObject);
+        ShipUpgradeButton laser = screen.GetComponentsInChildren<ShipUpgradeButton>().Single();
         Assert.Equal("2", laser.transform.Find("Price/Price").GetComponent<Text>().text);
         Touch(laser.gameObject);
         Assert.Same(Module("LASER"), fleet.Modules[2]);
         Assert.Equal(0, fleet.ActionPoints);
         Assert.Equal(14, human.CurrentMaterial);
         Assert.Equal("SHIP UPGRADE CHOSEN", Fsm.SentEvents.Last());
+        Assert.Null(Shown<ModulesListLayout>());
 
+        // The module dragged onto the last slot of the row, once the row is laid out.
+        Engine.Step(2);
+        slots = screen.GetComponentsInChildren<ShipSlotButton>();
         ModuleToDrag item = screen.GetComponentsInChildren<ModuleToDrag>().Single();
         Click(item.transform.position, slots[3].transform.position);
         Assert.Same(Module("LASER"), fleet.Modules[3]);
@@ -180,10 +167,11 @@ public class FleetTests
         Assert.Equal("3", screen.AttackText.text);
         Assert.Single(screen.GetComponentsInChildren<ModuleToDrag>());
 
+        TestGame.Key(KeyCode.Escape);
+        Assert.Null(Shown<UpgradeManager>());
         fleet.ReinitActionPoints();
         fleet.CurrentPV = 1;
-        Assert.True(fleet.CanRepair());
-        fleet.Repair();
+        Order(fleet, f => f.RepairButton);
         Assert.Equal(3, fleet.CurrentPV);
         Assert.Equal(0, fleet.ActionPoints);
     }
@@ -193,15 +181,13 @@ public class FleetTests
     {
         Player human = Start();
         Fleet fleet = human.OwnedFleets[0];
-        Var("CURRENT FLEET", fleet);
-        FleetInterface buttons = Panel<FleetInterface>();
+        Click(fleet.transform.position);
+        FleetInterface buttons = Shown<FleetInterface>();
         Assert.True(fleet.highlight.activeSelf);
         Assert.Equal(new[] { true, false, true, false }, new[] { buttons.MoveButton, buttons.AttackButton, buttons.UpgradeButton, buttons.RepairButton }
             .Select(b => b.GetComponent<Button>().interactable));
-        buttons.gameObject.SetActive(false);
-        Assert.False(fleet.highlight.activeSelf);
 
-        DetailInterfaceLayout detail = Panel<DetailInterfaceLayout>();
+        DetailInterfaceLayout detail = Shown<DetailInterfaceLayout>();
         Assert.Equal(new[] { "1", "3", "1", "2/3" }, new[] { detail.AttackText, detail.HealthText, detail.ActionPointsText, detail.ModuleCountText }.Select(t => t.text));
         Image[] icons = detail.ModuleListParent.GetComponentsInChildren<Image>();
         Assert.Equal(new[] { true, true, false, false }, icons.Select(i => i.enabled));
@@ -209,8 +195,11 @@ public class FleetTests
         Engine.Step(); // the module buttons listen from Start
         Touch(detail.ModuleListParent.Find("Module1").gameObject);
         Assert.Equal("TECH_DESC/LASER", detail.ModuleDescriptionText.text);
+        Click(new Vector3(-50, -50, 0));
+        Assert.False(fleet.highlight.activeSelf);
+        Assert.Null(Shown<DetailInterfaceLayout>());
 
-        PortraitLayout portraits = Panel<PortraitLayout>();
+        PortraitLayout portraits = Shown<PortraitLayout>();
         PortraitButton portrait = portraits.GetComponentsInChildren<PortraitButton>().Single();
         Assert.Same(fleet, portrait.AttachedFleet);
         Assert.Equal("A", portrait.IdText.text);
@@ -220,19 +209,23 @@ public class FleetTests
         Assert.Equal(0, own.GetFloat("_GrayscaleAmount"));
         Touch(portrait.gameObject);
         Assert.Equal("TOUCH PORTRAIT", Fsm.SentEvents.Last());
-        Assert.Equal(fleet.gameObject, LastTouched);
+        Assert.Contains("Pressed", portrait.animator.Triggers);
+        Assert.True(fleet.highlight.activeSelf);
 
         List<Planet> owned = human.OwnedPlanets;
-        Var("CURRENT PLANET", owned[0]);
-        ChangePlanetManager arrows = Panel<ChangePlanetManager>();
+        Assert.Equal(new[] { "TOUCH PLANET" }, Click(owned[0].transform.position));
+        ChangePlanetManager arrows = Shown<ChangePlanetManager>();
+        Assert.Null(Shown<FleetInterface>());
         Assert.True(arrows.LeftArrow.activeSelf && arrows.RightArrow.activeSelf);
         Touch(arrows.RightArrow);
-        Assert.Equal(owned[1].gameObject, LastTouched);
+        Assert.Equal(owned[1].gameObject, Fsm.FsmVariables.GetFsmGameObject("CURRENT PLANET").Value);
         Touch(arrows.LeftArrow);
-        Assert.Equal(owned.Last().gameObject, LastTouched);
+        Touch(arrows.LeftArrow);
+        Assert.Equal(owned.Last().gameObject, Fsm.FsmVariables.GetFsmGameObject("CURRENT PLANET").Value);
         Assert.Equal("CHANGE PLANET", Fsm.SentEvents.Last());
-        Var("CURRENT PLANET", Pirates.OwnedPlanets[0]);
-        Panel<ChangePlanetManager>();
+        Planet neutral = owned.SelectMany(p => p.ConnectedPlanets).First(p => p.Owner == null && !p.HasEnemyOrbiting(human));
+        neutral.ExploreWith(human);
+        Click(neutral.transform.position);
         Assert.False(arrows.LeftArrow.activeSelf || arrows.RightArrow.activeSelf);
     }
 

@@ -1,8 +1,11 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
 
 /// <summary>
 /// Starts the game as a new process would: fresh engine and statics, a seed, its own save folder.
@@ -49,5 +52,32 @@ public static class TestGame
         SceneManager.LoadScene("Game");
         Host.RunUntil(() => PlayerManager.Instance != null && PlayerManager.Instance.ActivePlayer != null, 200);
         return PlayerManager.Instance;
+    }
+
+    /// <summary>A press on a shown button, which must be enabled and interactable as a player finds it.</summary>
+    public static void Press(GameObject go)
+    {
+        Button button = go.GetComponent<Button>();
+        Assert.True(go.activeInHierarchy && button.enabled && button.interactable, go.name + " cannot be pressed");
+        button.onClick.Invoke();
+    }
+
+    public static void Press(string path) { Press(GameObject.Find(path)); }
+
+    /// <summary>A touch at a world point (released there or elsewhere) over two frames; the events the game FSM got.</summary>
+    public static string[] Touch(Vector3 world, Vector3? releaseAt = null)
+    {
+        int sent = GameScene.GameManagerFsm.SentEvents.Count;
+        Input.Click(Camera.main.WorldToScreenPoint(world));
+        Engine.Step();
+        Input.Click(Camera.main.WorldToScreenPoint(releaseAt ?? world), false);
+        Engine.Step();
+        return GameScene.GameManagerFsm.SentEvents.Skip(sent).ToArray();
+    }
+
+    public static void Key(KeyCode key)
+    {
+        Input.Pressed.Add(key);
+        Engine.Step();
     }
 }

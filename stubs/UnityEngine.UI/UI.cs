@@ -307,6 +307,23 @@ namespace UnityEngine.UI
     {
     }
 
+    /// <summary>Places its active children in a row, each by its width and the spacing, as the layout pass before drawing does.</summary>
+    public class HorizontalLayoutGroup : UIBehaviour
+    {
+        public float spacing;
+
+        private void LateUpdate()
+        {
+            float x = 0;
+            foreach (Transform child in transform)
+            {
+                if (!child.gameObject.activeSelf) continue;
+                child.localPosition = new Vector3(x, child.localPosition.y, child.localPosition.z);
+                x += (child is RectTransform rect ? rect.sizeDelta.x : 0) + spacing;
+            }
+        }
+    }
+
     public class GraphicRaycaster : BaseRaycaster
     {
         /// <summary>Every active raycast-target graphic under this canvas whose rect holds the pointer, topmost (last drawn) first.</summary>
