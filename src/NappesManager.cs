@@ -35,8 +35,7 @@ public class NappesManager : MonoBehaviour {
         //NAPPE TIME
         if (nappeSource.isPlaying == false)
         {
-            // Chosen while not playing; the PlayDelayed wait counts as not playing, so this can
-            // run again during the delay.
+            // Chosen while not playing; the PlayDelayed wait counts as playing.
             nappeSource.clip = Nappes[Random.Range(0, Nappes.Length)];
             nappeSource.PlayDelayed(Random.Range(0f, 15f));
 

@@ -11,7 +11,7 @@ public class FleetTests
 
     static Player Start(string human = "Empire")
     {
-        TestGame.Boot(2);
+        TestGame.Boot(4);
         PlayerManager pm = TestGame.Start(TestGame.Lineup(human, "Pirates"));
         Engine.Step(20);
         return pm.ActivePlayer;

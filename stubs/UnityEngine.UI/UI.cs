@@ -155,7 +155,8 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public Sprite sprite;
-        public float fillAmount = 1;
+        [SerializeField] private float fill = 1;
+        public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
         public Type type;
 
         public enum Type { Simple, Sliced, Tiled, Filled }

@@ -228,7 +228,7 @@ namespace UnityEngine
         public float pitch = 1;
         public float spatialBlend, minDistance = 1, maxDistance = 500;
         public bool loop;
-        public bool playOnAwake;
+        public bool playOnAwake = true;
         public Audio.AudioMixerGroup outputAudioMixerGroup;
         private float startTime = float.MaxValue;
 
@@ -236,7 +236,7 @@ namespace UnityEngine
         {
             get
             {
-                if (clip == null || Time.time < startTime) return false;
+                if (clip == null || startTime == float.MaxValue) return false;
                 return loop || Time.time < startTime + clip.length;
             }
         }
@@ -246,6 +246,8 @@ namespace UnityEngine
         public void PlayDelayed(float delay) { startTime = Time.time + delay; }
 
         public void Stop() { startTime = float.MaxValue; }
+
+        internal void Awake() { if (playOnAwake && clip != null) Play(); }
     }
 }
 

@@ -11,7 +11,7 @@ namespace UnityEngine
     public static class Engine
     {
         private static readonly List<GameObject> objects = new List<GameObject>();
-        private static readonly List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
+        private static readonly List<Behaviour> pendingAwake = new List<Behaviour>();
         private static readonly List<Object> pendingDestroy = new List<Object>();
         private static readonly List<CoroutineRun> coroutines = new List<CoroutineRun>();
         private static readonly List<(float time, Action action)> timers = new List<(float, Action)>();
@@ -54,19 +54,21 @@ namespace UnityEngine
         {
             while (pendingAwake.Count > 0)
             {
-                List<MonoBehaviour> batch = pendingAwake.ToList();
+                List<Behaviour> batch = pendingAwake.ToList();
                 pendingAwake.Clear();
-                batch.RemoveAll(mb => mb.gameObject.isAsset || mb.destroyed || !mb.gameObject.activeInHierarchy);
-                foreach (MonoBehaviour mb in batch) if (!mb.awoken) Wake(mb, false);
-                foreach (MonoBehaviour mb in batch) if (mb.enabled && mb.gameObject.activeInHierarchy && !mb.destroyed) Call(mb, "OnEnable", null);
+                batch.RemoveAll(b => b.gameObject.isAsset || b.destroyed || !b.gameObject.activeInHierarchy);
+                foreach (AudioSource source in batch.OfType<AudioSource>()) source.Awake();
+                foreach (MonoBehaviour mb in batch.OfType<MonoBehaviour>()) if (!mb.awoken) Wake(mb, false);
+                foreach (MonoBehaviour mb in batch.OfType<MonoBehaviour>()) if (mb.enabled && mb.gameObject.activeInHierarchy && !mb.destroyed) Call(mb, "OnEnable", null);
             }
         }
 
         internal static void Awaken(Component c)
         {
-            if (!(c is MonoBehaviour mb) || mb.destroyed || mb.gameObject.isAsset || !mb.gameObject.activeInHierarchy) return;
-            if (deferring > 0) { if (!pendingAwake.Contains(mb)) pendingAwake.Add(mb); return; }
-            Wake(mb, true);
+            if (!(c is MonoBehaviour || c is AudioSource) || c.destroyed || c.gameObject.isAsset || !c.gameObject.activeInHierarchy) return;
+            if (deferring > 0) { if (!pendingAwake.Contains((Behaviour)c)) pendingAwake.Add((Behaviour)c); return; }
+            if (c is AudioSource source) source.Awake();
+            else Wake((MonoBehaviour)c, true);
         }
 
         private static void Wake(MonoBehaviour mb, bool enable)
@@ -92,7 +94,7 @@ namespace UnityEngine
             Batch(() =>
             {
                 foreach (GameObject g in Hierarchy(go).Where(g => g.activeInHierarchy))
-                    foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToList()) Awaken(mb);
+                    foreach (Behaviour b in g.components.OfType<Behaviour>().ToList()) Awaken(b);
             });
         }
 
