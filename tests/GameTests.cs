@@ -122,6 +122,10 @@ public class GameTests
         Assert.Empty(bandits.OwnedPlanets);
         Assert.NotEmpty(bandits.OwnedFleets);
         Assert.All(bandits.OwnedFleets, f => Assert.Contains(f.CurrentPlanet, GameSetup.Instance.ProtectedWorlds));
+        // Their fleets reach every kind of world the pools make: one popped on a nebula stays there.
+        Planet nebula = Planets().First(p => p.Info.TechNeededToNavigate != null);
+        bandits.ConstructNewFleet(nebula);
+        Assert.Same(nebula, bandits.OwnedFleets.Last().CurrentPlanet);
         Assert.All(pm.players.Take(3), p => Assert.True(bandits.IsAtWarWith(p)));
         Assert.False(pm.players[0].IsAtWarWith(pm.players[1]));
 
