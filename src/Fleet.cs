@@ -487,6 +487,7 @@ public class Fleet : Highlightable
     {
         // Perks reward 3 happiness or science per population point actually removed, as LosePop
         // reports it.
+        Player victim = p.Owner;
         int popDecrease = p.LosePop(GetBombPoints());
 
         if (Owner.HasPerk("HAPONKILLPOP"))
@@ -501,7 +502,7 @@ public class Fleet : Highlightable
             Owner.GetResource(cost);
         }
 
-        if (p.Owner != null && p.Owner.playerInfo.ChosenRace.AIProfile != null) p.Owner.playerInfo.ChosenRace.AIProfile.OnAttackedBy(this.Owner, p.Owner);
+        if (victim != null && victim.playerInfo.ChosenRace.AIProfile != null) victim.playerInfo.ChosenRace.AIProfile.OnAttackedBy(this.Owner, victim);
 
         UseActionPoint();
     }

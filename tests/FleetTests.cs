@@ -351,7 +351,11 @@ public class FleetTests
 
         foreach (Planet p in pirates.OwnedPlanets.Where(p => p != planet).ToList()) p.LosePop(99);
         Assert.Contains(pirates, PlayerManager.Instance.players);
-        planet.LosePop(99);
+        // Bombing the last pop away frees the planet and makes war all the same.
+        pirates.MakePeaceWith(human);
+        planet.DynamicData.CurrentPopulation = 1;
+        fleet.AttackThisPlanet(planet);
+        Assert.True(pirates.IsAtWarWith(human));
         Assert.Null(planet.Owner);
         Assert.Empty(pirates.OwnedPlanets);
         Assert.DoesNotContain(pirates, PlayerManager.Instance.players);
