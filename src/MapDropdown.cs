@@ -21,6 +21,7 @@ public class MapDropdown : MonoBehaviour
         }
 
         drop.options = options;
+        MapSelection(drop.value);
     }
 
     /// <summary>

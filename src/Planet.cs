@@ -611,7 +611,8 @@ public class Planet : Highlightable
 
         this.TriggerAnim("Colonized");
 
-        ObjectiveManager.Instance?.OnPlanetColonized(player, this);
+        if (ObjectiveManager.Instance != null)
+            ObjectiveManager.Instance.OnPlanetColonized(player, this);
 
         Owner.OnActionDone();
 

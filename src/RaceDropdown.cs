@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class RaceDropdown : MonoBehaviour
 {
 
-    void Start()
+    void Awake()
     {
         Dropdown drop = GetComponentInChildren<Dropdown>();
 

@@ -66,6 +66,13 @@ public class FrontEndTests
         Assert.Equal(25, pm.MaxTurnCount);
         Assert.Equal("Bandits", pm.players[1].playerInfo.PlayerName);
         Assert.Equal(4, Object.FindObjectsOfType<Planet>().Length);
+
+        // A second visit plays the map it shows; the second game starts unscored, as the first.
+        SceneManager.LoadScene("CustomGame");
+        Engine.Step(2);
+        Assert.Same(Prefabs.ProceduralMap, GameSetup.CHOSEN_MAP);
+        Find<EndCustomGameButton>().EndCustom();
+        Assert.All(AwaitGame().players, p => Assert.Equal(0, p.CurrentScore));
     }
 
     [Fact]
@@ -76,6 +83,7 @@ public class FrontEndTests
         Assert.Equal(new[] { "Player 0", "Player 1", "Player 2" }, blocks.Select(b => b.Title.text));
         Assert.Equal(new[] { "NomRandom0", "NomRandom1", "NomRandom2" }, blocks.Select(b => b.PlayerName.text));
         Assert.Equal(new[] { 0, 1, 1 }, blocks.Select(b => b.AIDP.value));
+        Assert.Equal(new[] { 0, 1, 2 }, blocks.Select(b => b.RaceDP.value));
         foreach (PlayerInfoBlock b in blocks) Assert.Equal(RaceBank.Instance.RACES.Select(r => r.Name), Options(b.RaceDP));
 
         Find<PlayerInfoLayout>().UpdateBlocks(3);
