@@ -8,7 +8,7 @@ public static partial class GameScene
 {
     private static GameObject tutorialMap;
 
-    /// <summary>The tutorial's hand-made map: planet proxies, the first one the player's starting world.</summary>
+    /// <summary>The tutorial's hand-made map: placeholders linked in a chain, the first one the player's starting world, the last one guarded.</summary>
     public static GameObject TutorialMap
     {
         get
@@ -16,14 +16,22 @@ public static partial class GameScene
             if (tutorialMap != null) return tutorialMap;
             tutorialMap = Engine.Prefab("TutorialMap");
             Vector3[] spots = { new Vector3(0, 0, 0), new Vector3(3, 1, 0), new Vector3(6, 0, 0), new Vector3(4, -3, 0) };
+            LinkedDummy[] dummies = new LinkedDummy[spots.Length];
             for (int i = 0; i < spots.Length; i++)
             {
-                PlanetProxy proxy = Comp<PlanetProxy>("PlanetProxy" + i, tutorialMap);
-                proxy.transform.position = spots[i];
-                proxy.Pool = Assets.Find<PlanetGenPool>("POOL_INNER");
-                proxy.PlanetPrefab = Prefabs.Planet;
-                proxy.IsPlayerStartingWorld = i == 0;
-                proxy.MenaceLevel = i == spots.Length - 1 ? 2 : 0;
+                LinkedDummy dummy = dummies[i] = Comp<LinkedDummy>("LinkedDummy" + i, tutorialMap);
+                dummy.transform.position = spots[i];
+                dummy.PlanetPool = Assets.Find<PlanetGenPool>("POOL_INNER");
+                dummy.PlanetPrefab = Prefabs.Planet;
+                dummy.IsStartingWorld = i == 0;
+                // Menace 2 with the BANDITS faction (threshold 0.5, max 4); three links from home, none taken off.
+                dummy.SamplingValue = i == spots.Length - 1 ? 0.9f : 0;
+            }
+            // Linked by hand both ways, in a chain.
+            for (int i = 1; i < spots.Length; i++)
+            {
+                dummies[i - 1].LINKED.Add(dummies[i]);
+                dummies[i].LINKED.Add(dummies[i - 1]);
             }
             return tutorialMap;
         }

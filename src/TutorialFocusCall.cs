@@ -26,6 +26,7 @@ public class TutorialFocusCall : MonoBehaviour {
             particles = Instantiate(transform.Find("particles").gameObject, obj.transform);
 
             transform.Find("particles").gameObject.SetActive(false);
+            particles.SetActive(true);
         }
     }
 

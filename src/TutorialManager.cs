@@ -44,6 +44,8 @@ public class TutorialManager : MonoBehaviour
     private void setup()
     {
         FindObjectOfType<GameSetup>().DefaultMap = GalaxyMap;
+        GameSetup.CHOSEN_MAP = null;
+        ModifierBank.CHOSEN_MODS = null;
 
         // The lineup becomes a single human player using the tutorial race.
         GameSetup.PLAYERS_LINEUP = new List<PlayerInfo>();

@@ -95,7 +95,10 @@ public class FrontEndTests
     public void Tutorial()
     {
         Menu("MainMenu", 0);
+        // What a custom game played before leaves.
         GameSetup.PLAYERS_LINEUP = TestGame.Lineup("Pirates", "Nerds");
+        GameSetup.CHOSEN_MAP = Prefabs.ProceduralMap;
+        ModifierBank.CHOSEN_MODS = Data.Mods("SHORT", "MINERAL");
         Find<StartTutorial>().GoToState();
         PlayerManager pm = AwaitGame();
         TutorialManager tutorial = TutorialManager.Instance;
@@ -107,6 +110,9 @@ public class FrontEndTests
         Assert.Empty(ModifierBank.Instance.DefaultMods);
         Assert.Same(tutorial.TutoTechTree, TechTreeGenerator.Instance.LinkedTechs);
         Assert.Equal(4, Object.FindObjectsOfType<Planet>().Length);
+        // Linked in a chain: the fleet reaches the next world, the guarded last one holds the monsters.
+        Assert.Same(player.OwnedPlanets[0].ConnectedPlanets.Single(), player.OwnedFleets[0].GetAccessiblePlanets().Single());
+        Assert.NotEmpty(pm.players[1].OwnedFleets);
 
         tutorial.ManuelEvent("NEXT STEP");
         Assert.Contains("NEXT STEP", tutorial.GetComponent<PlayMakerFSM>().SentEvents);
@@ -134,14 +140,17 @@ public class FrontEndTests
         Engine.Step(10);
         Assert.True(Vector3.Distance(cam.position, target) < before / 2);
 
-        // The focus circle copies its particles under the HUD while enabled.
+        // The focus circle shows a copy of its particles under the HUD while enabled, each time.
         GameObject focus = tutorial.GetComponentInChildren<TutorialFocusCall>(true).gameObject;
-        focus.SetActive(true);
-        Assert.NotNull(GameObject.Find("HUD").transform.Find("particles(Clone)"));
-        Assert.False(focus.transform.Find("particles").gameObject.activeSelf);
-        focus.SetActive(false);
-        Engine.Step();
-        Assert.Null(GameObject.Find("HUD").transform.Find("particles(Clone)"));
+        for (int i = 0; i < 2; i++)
+        {
+            focus.SetActive(true);
+            Assert.True(GameObject.Find("HUD").transform.Find("particles(Clone)").gameObject.activeSelf);
+            Assert.False(focus.transform.Find("particles").gameObject.activeSelf);
+            focus.SetActive(false);
+            Engine.Step();
+            Assert.Null(GameObject.Find("HUD").transform.Find("particles(Clone)"));
+        }
 
         // Turns are not counted and nothing is saved.
         Flow.Instance.EndHumanTurn();
