@@ -9,6 +9,7 @@ public static partial class ResultScenes
     public static void BuildWin()
     {
         Camera();
+        Obj("SaveEraser", (Transform)null, typeof(SaveEraser));
         GameObject canvas = Obj("Results", (Transform)null, typeof(Canvas));
 
         // The recorder comes first: its Start saves the rank the unlock gauge reads in its own Start.
@@ -65,6 +66,7 @@ public static partial class ResultScenes
     public static void BuildGameover()
     {
         Camera();
+        Obj("SaveEraser", (Transform)null, typeof(SaveEraser));
     }
 
     static void Camera()

@@ -82,6 +82,7 @@ public class ProgressionTests
         PlayerManager pm = TestGame.Start(TestGame.Lineup("Empire", "Pirates"));
         pm.ActivePlayer.CurrentScore = 500;
         pm.TurnCount = pm.MaxTurnCount - 1;
+        Engine.Broadcast("OnApplicationFocus", false);
         Flow.Instance.EndHumanTurn();
         Assert.True(Host.RunUntil(() => Host.SceneName == "WinScreen", 5000));
         Engine.Step();
@@ -115,8 +116,10 @@ public class ProgressionTests
         Engine.Step(30);
         Assert.InRange(unlocks.Jauge.value, 5f, 5.1f);
 
+        // The won game, saved on losing focus, is no longer offered.
         SceneManager.LoadScene("MainMenu");
         Engine.Step();
+        Assert.Null(GameObject.Find("Progression/ContinueGame"));
         Assert.NotNull(GameObject.Find("Progression/UnlockedAtRank1"));
         Touch("Progression/ResetRank");
         Assert.Equal("CustomGame", Host.SceneName);
@@ -255,8 +258,8 @@ public class ProgressionTests
         Assert.NotNull(GameObject.Find("Progression/ContinueGame"));
         Assert.Equal(0, TestGame.Start().TurnCount);
 
-        // An erased save loads nothing even when asked to.
-        new GameObject("SaveEraser", typeof(SaveEraser));
+        // The game-over screen erases the save: nothing loads even when asked to.
+        SceneManager.LoadScene("GameoverScreen");
         Engine.Step();
         Assert.False(LoadSaveManager.IS_SAVED_GAME());
         LoadSaveManager.IS_LOADED = true;
