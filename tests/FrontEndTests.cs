@@ -66,6 +66,13 @@ public class FrontEndTests
         Assert.Equal(25, pm.MaxTurnCount);
         Assert.Equal("Bandits", pm.players[1].playerInfo.PlayerName);
         Assert.Equal(4, Object.FindObjectsOfType<Planet>().Length);
+
+        // A second visit plays the map it shows; the second game starts unscored, as the first.
+        SceneManager.LoadScene("CustomGame");
+        Engine.Step(2);
+        Assert.Same(Prefabs.ProceduralMap, GameSetup.CHOSEN_MAP);
+        Find<EndCustomGameButton>().EndCustom();
+        Assert.All(AwaitGame().players, p => Assert.Equal(0, p.CurrentScore));
     }
 
     [Fact]
@@ -76,6 +83,7 @@ public class FrontEndTests
         Assert.Equal(new[] { "Player 0", "Player 1", "Player 2" }, blocks.Select(b => b.Title.text));
         Assert.Equal(new[] { "NomRandom0", "NomRandom1", "NomRandom2" }, blocks.Select(b => b.PlayerName.text));
         Assert.Equal(new[] { 0, 1, 1 }, blocks.Select(b => b.AIDP.value));
+        Assert.Equal(new[] { 0, 1, 2 }, blocks.Select(b => b.RaceDP.value));
         foreach (PlayerInfoBlock b in blocks) Assert.Equal(RaceBank.Instance.RACES.Select(r => r.Name), Options(b.RaceDP));
 
         Find<PlayerInfoLayout>().UpdateBlocks(3);
@@ -87,7 +95,10 @@ public class FrontEndTests
     public void Tutorial()
     {
         Menu("MainMenu", 0);
+        // What a custom game played before leaves.
         GameSetup.PLAYERS_LINEUP = TestGame.Lineup("Pirates", "Nerds");
+        GameSetup.CHOSEN_MAP = Prefabs.ProceduralMap;
+        ModifierBank.CHOSEN_MODS = Data.Mods("SHORT", "MINERAL");
         Find<StartTutorial>().GoToState();
         PlayerManager pm = AwaitGame();
         TutorialManager tutorial = TutorialManager.Instance;
@@ -99,6 +110,9 @@ public class FrontEndTests
         Assert.Empty(ModifierBank.Instance.DefaultMods);
         Assert.Same(tutorial.TutoTechTree, TechTreeGenerator.Instance.LinkedTechs);
         Assert.Equal(4, Object.FindObjectsOfType<Planet>().Length);
+        // Linked in a chain: the fleet reaches the next world, the guarded last one holds the monsters.
+        Assert.Same(player.OwnedPlanets[0].ConnectedPlanets.Single(), player.OwnedFleets[0].GetAccessiblePlanets().Single());
+        Assert.NotEmpty(pm.players[1].OwnedFleets);
 
         tutorial.ManuelEvent("NEXT STEP");
         Assert.Contains("NEXT STEP", tutorial.GetComponent<PlayMakerFSM>().SentEvents);
@@ -126,14 +140,17 @@ public class FrontEndTests
         Engine.Step(10);
         Assert.True(Vector3.Distance(cam.position, target) < before / 2);
 
-        // The focus circle copies its particles under the HUD while enabled.
+        // The focus circle shows a copy of its particles under the HUD while enabled, each time.
         GameObject focus = tutorial.GetComponentInChildren<TutorialFocusCall>(true).gameObject;
-        focus.SetActive(true);
-        Assert.NotNull(GameObject.Find("HUD").transform.Find("particles(Clone)"));
-        Assert.False(focus.transform.Find("particles").gameObject.activeSelf);
-        focus.SetActive(false);
-        Engine.Step();
-        Assert.Null(GameObject.Find("HUD").transform.Find("particles(Clone)"));
+        for (int i = 0; i < 2; i++)
+        {
+            focus.SetActive(true);
+            Assert.True(GameObject.Find("HUD").transform.Find("particles(Clone)").gameObject.activeSelf);
+            Assert.False(focus.transform.Find("particles").gameObject.activeSelf);
+            focus.SetActive(false);
+            Engine.Step();
+            Assert.Null(GameObject.Find("HUD").transform.Find("particles(Clone)"));
+        }
 
         // Turns are not counted and nothing is saved.
         Flow.Instance.EndHumanTurn();
