@@ -8,7 +8,7 @@ public static partial class GameScene
 {
     private static GameObject tutorialMap;
 
-    /// <summary>The tutorial's hand-made map: placeholders linked in a chain, the first one the player's starting world, the last one guarded.</summary>
+    /// <summary>The tutorial's hand-made map: placeholders linked in a chain (worlds any fleet can reach), the first one the player's starting world, the last one guarded.</summary>
     public static GameObject TutorialMap
     {
         get
@@ -21,7 +21,7 @@ public static partial class GameScene
             {
                 LinkedDummy dummy = dummies[i] = Comp<LinkedDummy>("LinkedDummy" + i, tutorialMap);
                 dummy.transform.position = spots[i];
-                dummy.PlanetPool = Assets.Find<PlanetGenPool>("POOL_INNER");
+                dummy.PlanetPool = Assets.Find<PlanetGenPool>("POOL_OUTER");
                 dummy.PlanetPrefab = Prefabs.Planet;
                 dummy.IsStartingWorld = i == 0;
                 // Menace 2 with the BANDITS faction (threshold 0.5, max 4); three links from home, none taken off.
