@@ -21,23 +21,6 @@ public class FleetTests
 
     static ShipModule Module(string name) { return Assets.Find<ShipModule>(name); }
 
-    /// <summary>The FSM's part: CURRENT FLEET or CURRENT PLANET set, with its component in fleetInfo or planetInfo.</summary>
-    static void Var(string name, Component value)
-    {
-        Fsm.FsmVariables.GetFsmGameObject(name).Value = value.gameObject;
-        Fsm.FsmVariables.GetFsmObject(name == "CURRENT FLEET" ? "fleetInfo" : "planetInfo").Value = value;
-    }
-
-    /// <summary>The FSM's part: a panel (re)enabled.</summary>
-    static T Panel<T>() where T : Component
-    {
-        T panel = Resources.FindObjectsOfTypeAll<T>().First();
-        panel.gameObject.SetActive(false);
-        Engine.FlushDestroy();
-        panel.gameObject.SetActive(true);
-        return panel;
-    }
-
     /// <summary>A shown panel of the scene.</summary>
     static T Shown<T>() where T : Component { return Object.FindObjectOfType<T>(); }
 
@@ -241,7 +224,8 @@ public class FleetTests
         enemy.ChangeCurrentPlanet(home);
         home.UpdateFogOfWar(human);
         Engine.Step(20);
-        Panel<TouchManager>();
+        // The other touch router of the scene, which the FSM keeps off.
+        Resources.FindObjectsOfTypeAll<TouchManager>().First().gameObject.SetActive(true);
 
         Assert.Equal(new[] { "TOUCH FLOTTE", "TOUCH FLOTTE" }, Click(fleet.transform.position));
         Assert.Equal(fleet.gameObject, Fsm.FsmVariables.GetFsmGameObject("CURRENT FLEET").Value);
@@ -263,10 +247,14 @@ public class FleetTests
         Engine.Step();
         Assert.Equal(new[] { "TOUCH EMPTINESS" }, Fsm.SentEvents.Skip(sent));
 
-        Var("CURRENT PLANET", home);
-        Assert.False(Panel<PlanetScanLayout>().scanButton.interactable);
-        Var("CURRENT PLANET", quiet);
-        Assert.True(Panel<PlanetScanLayout>().scanButton.interactable);
+        // The scan: refused under an enemy's orbit, else the planet scanned.
+        Click(home.transform.position);
+        Assert.False(Shown<PlanetScanLayout>().scanButton.interactable);
+        neutral.MarkAsTargetForMovingFleet(false);
+        Click(neutral.transform.position);
+        Assert.False(human.HasScannedThisPlanet(neutral));
+        Touch(Shown<PlanetScanLayout>().scanButton.gameObject);
+        Assert.True(human.HasScannedThisPlanet(neutral));
     }
 
     [Fact]
@@ -328,14 +316,15 @@ public class FleetTests
         Planet planet = pirates.OwnedPlanets.First(p => !p.HasEnemyOrbiting(human));
         fleet.Modules[2] = Module("BOMB");
         fleet.ChangeCurrentPlanet(planet);
+        planet.ExploreWith(human);
         planet.DynamicData.CurrentPopulation = planet.GetMaxPop();
         for (int i = 0; i < planet.GetMaxPop(); i++) planet.DynamicData.IncomesChosen[i] = 0;
-        Var("CURRENT FLEET", fleet);
-        Panel<ShowAvailableTarget>();
+        Engine.Step(20);
+        Order(fleet, f => f.AttackButton);
         Assert.NotNull(planet.transform.Find("TargetSign(Clone)"));
         int happiness = human.CurrentHappiness;
 
-        fleet.AttackThisPlanet(planet);
+        Assert.Equal(new[] { "TOUCH PLANET" }, Click(planet.transform.position));
         Assert.Equal(planet.GetMaxPop() - 1, planet.DynamicData.CurrentPopulation);
         Assert.False(planet.IsItIncomeChosen(planet.GetMaxPop() - 1, 0));
         Assert.Equal(happiness + 3, human.CurrentHappiness);
@@ -347,7 +336,9 @@ public class FleetTests
         // Bombing the last pop away frees the planet and makes war all the same.
         pirates.MakePeaceWith(human);
         planet.DynamicData.CurrentPopulation = 1;
-        fleet.AttackThisPlanet(planet);
+        fleet.ActionPoints = 1;
+        Order(fleet, f => f.AttackButton);
+        Click(planet.transform.position);
         Assert.True(pirates.IsAtWarWith(human));
         Assert.Null(planet.Owner);
         Assert.Empty(pirates.OwnedPlanets);
@@ -431,15 +422,15 @@ public class FleetTests
 
         Planet hole = planets.First(p => p.DynamicData.HasWormhole);
         fleet.ChangeCurrentPlanet(hole);
-        Var("CURRENT FLEET", fleet);
+        Engine.Step(20);
         GameObject glow = hole.WormholeGO.GetComponent<Highlightable>().highlight;
         Assert.False(glow.activeSelf);
-        Panel<ShowAvailablePlanets>();
+        Order(fleet, f => f.MoveButton);
         Assert.False(glow.activeSelf);
         fleet.Modules[2] = Module("NAV");
-        ShowAvailablePlanets marks = Panel<ShowAvailablePlanets>();
+        Order(fleet, f => f.MoveButton);
         Assert.True(glow.activeSelf);
-        marks.gameObject.SetActive(false);
+        TestGame.Key(KeyCode.Escape);
         Assert.False(glow.activeSelf);
         fleet.UseWormHole();
         Assert.True(fleet.CurrentPlanet.DynamicData.HasWormhole);
@@ -451,15 +442,21 @@ public class FleetTests
     public void ExplorationRewards()
     {
         Player human = Start();
-        Planet planet = human.OwnedFleets[0].GetAccessiblePlanets().First(p => !human.HasExploredThisPlanet(p));
-        Var("CURRENT PLANET", planet);
-        planet.DynamicData.ExplorationValue = 0;
-        ExplorationPopup popup = Panel<ExplorationPopup>();
-        Assert.Equal("DONE", Fsm.SentEvents.Last());
-
-        planet.DynamicData.ExplorationValue = 2;
+        Fleet fleet = human.OwnedFleets[0];
+        Planet[] pair = { fleet.CurrentPlanet, fleet.GetAccessiblePlanets().First(p => !p.HasEnemyOrbiting(human)) };
         int techs = human.LearnedTechs.Count;
-        for (int i = 0; i < 30 && human.LearnedTechs.Count == techs; i++) Panel<ExplorationPopup>();
+        // Level 2: a tech (only the tech shown) or resources, visit after visit until a tech comes.
+        for (int i = 1; i < 30 && human.LearnedTechs.Count == techs; i++)
+        {
+            Planet to = pair[i % 2];
+            human.ExploredPlanets.Remove(to);
+            to.DynamicData.ExplorationValue = 2;
+            fleet.ActionPoints = 1;
+            Order(fleet, f => f.MoveButton);
+            Click(to.transform.position);
+            Engine.Step(20);
+        }
+        ExplorationPopup popup = Shown<ExplorationPopup>();
         Assert.True(popup.techImage.gameObject.activeSelf);
         Assert.Same(human.LearnedTechs[techs].Icon, popup.techImage.sprite);
         Assert.False(popup.resFrame.gameObject.activeSelf);

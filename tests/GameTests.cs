@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Galaxy generation, game setup, the turn cycle and the AI opponents, through the Game scene the host builds.</summary>
@@ -162,6 +164,13 @@ public class GameTests
         Assert.Empty(Object.FindObjectsOfType<PlanetProxy>());
     }
 
+    /// <summary>The HUD's end-turn button, pressed.</summary>
+    static void EndTurn() { TestGame.Press("HUD/EndTurn"); }
+
+    static string HudTurn { get { return GameObject.Find("HUD/TurnCount/Text").GetComponent<Text>().text; } }
+
+    static GameObject Prompt { get { return Resources.FindObjectsOfTypeAll<EndTurnCall>()[0].gameObject; } }
+
     [Fact]
     public void Turn_cycle()
     {
@@ -176,40 +185,54 @@ public class GameTests
         Assert.Contains("HUMAN PLAYER TURN", GameScene.GameManagerFsm.SentEvents);
         Assert.True(Object.FindObjectOfType<ResourcesLayout>() != null);
         Assert.Equal(human.CurrentMaterial.ToString(), ResourcesLayout.Instance.MatText.text);
+        Assert.Equal("1/15", HudTurn);
+        Assert.Equal("UI/TURN 1", Object.FindObjectOfType<NewTurnLayout>().txt.text);
 
-        // Ending the human turn: the AI plays, then the next human gets its income and full fleets.
+        // Ending the human turn: the AI plays (a second press does nothing), then the next human gets its income.
         human.OwnedFleets[0].ActionPoints = 0;
         int material = human2.CurrentMaterial + human2.GetMaterialIncome();
-        Flow.Instance.EndHumanTurn();
+        EndTurn();
         Assert.Same(ai, pm.ActivePlayer);
         Assert.Same(human, pm.LastHumanPlayer);
+        Assert.Null(Object.FindObjectOfType<NewTurnLayout>());
+        EndTurn();
+        Assert.Same(ai, pm.ActivePlayer);
         Assert.True(Host.RunUntil(() => pm.ActivePlayer == human2, 2000));
         Assert.Equal(material, human2.CurrentMaterial);
         Assert.Same(human2, pm.LastHumanPlayer);
+        Assert.NotNull(Object.FindObjectOfType<NewTurnLayout>());
 
         // Back to the first player a turn later, with action points refilled.
-        Flow.Instance.EndHumanTurn();
+        EndTurn();
         Assert.True(Host.RunUntil(() => pm.ActivePlayer == human, 2000));
         Assert.Equal(1, pm.TurnCount);
+        Assert.Equal("2/15", HudTurn);
         Assert.Equal(human.OwnedFleets[0].GetMaxActionPoints(), human.OwnedFleets[0].ActionPoints);
 
-        // Nothing left to do shows the end-turn prompt.
-        GameObject prompt = Resources.FindObjectsOfTypeAll<EndTurnCall>()[0].gameObject;
+        // Nothing left to do once the last fleet has moved shows the end-turn prompt; the next turn begins without it.
         human.CurrentHappiness = human.CurrentMaterial = human.CurrentScience = 0;
-        human.OwnedFleets.ForEach(f => f.ActionPoints = 0);
-        human.OnActionDone();
-        Assert.True(prompt.activeSelf);
-        human.CurrentScience = 100;
-        human.OnActionDone();
-        Assert.False(prompt.activeSelf);
+        human.OwnedFleets.Skip(1).ToList().ForEach(f => f.ActionPoints = 0);
+        Fleet fleet = human.OwnedFleets[0];
+        TestGame.Touch(fleet.transform.position);
+        TestGame.Press("FleetInterface/Move");
+        TestGame.Touch(fleet.GetAccessiblePlanets()[0].transform.position);
+        Assert.True(Prompt.activeSelf);
+        EndTurn();
+        Assert.True(Host.RunUntil(() => pm.ActivePlayer == human2, 2000));
+        Assert.False(Prompt.activeSelf);
 
-        // The turn limit ends the game on the win screen.
+        // The turn limit ends the game on the win screen, loaded once.
+        int wins = 0;
+        SceneManager.sceneLoaded += (scene, mode) => { if (scene.name == "WinScreen") wins++; };
         pm.TurnCount = pm.MaxTurnCount - 1;
         Assert.True(Host.RunUntil(() =>
         {
-            if (Flow.Instance != null && Flow.Instance.HumanTurn) Flow.Instance.EndHumanTurn();
+            if (Flow.Instance != null && Flow.Instance.HumanTurn) EndTurn();
             return Host.SceneName == "WinScreen";
         }, 2000));
+        Engine.Step(200);
+        Assert.Equal(1, wins);
+        Assert.Equal(pm.MaxTurnCount, pm.TurnCount);
         Assert.Equal(3, PlayerManager.RecordedPlayers.Count(p => p.playerInfo.ChosenRace.Name != "Bandits"));
     }
 
@@ -256,18 +279,28 @@ public class GameTests
     {
         TestGame.Boot(11);
         ModifierBank.CHOSEN_MODS = Data.Mods("SHORT", "RESOURCES_NORMAL");
-        List<PlayerInfo> lineup = new List<PlayerInfo> { TestGame.Info("AI 1", "Empire", true), TestGame.Info("AI 2", "Nerds", true) };
-        PlayerManager pm = TestGame.Start(lineup);
-        Player empire = pm.players[0];
+        PlayerManager pm = TestGame.Start(TestGame.Lineup("Farmers", "Empire"));
+        Player human = pm.players[0], empire = pm.players[1];
         int planets = empire.OwnedPlanets.Count, pop = empire.OwnedPlanets.Sum(p => p.DynamicData.CurrentPopulation);
         int techs = empire.LearnedTechs.Count;
         int monsters = pm.players.Last().OwnedFleets.Count;
+        // An Empire fleet at war in orbit of the human's home world, where the human's fleet waits.
+        Fleet raider = empire.OwnedFleets[0], prey = human.OwnedFleets[0];
+        raider.MoveToPlanet(prey.CurrentPlanet, true);
+        empire.GetRelationshipWith(human).relationship = PlayerRelationship.Relationship.War;
+        int hull = prey.CurrentPV;
 
-        Assert.True(Host.RunUntil(() => pm.TurnCount >= 6, 20000));
+        Assert.True(Host.RunUntil(() =>
+        {
+            if (Flow.Instance.HumanTurn) EndTurn();
+            return pm.TurnCount >= 6;
+        }, 20000));
         List<string> ai = GameScene.AIFlow.SentEvents;
-        Assert.Contains("AI PLAYER TURN", ai);
         Assert.Contains("CHOICE MADE", ai);
-        Assert.True(ai.Count(e => e == "NO MORE CHOICE") >= 6 * 3);
+        Assert.Contains("START FIGHT", ai);
+        Assert.True(!prey || prey.CurrentPV < hull);
+        Assert.Equal(ai.Count(e => e == "AI PLAYER TURN"), ai.Count(e => e == "NO MORE CHOICE") + (pm.ActivePlayer.IsUserPlayer() ? 0 : 1));
+        Assert.True(ai.Count(e => e == "AI PLAYER TURN") >= 6 * 2);
         Assert.True(empire.OwnedPlanets.Count >= planets);
         Assert.True(empire.OwnedPlanets.Sum(p => p.DynamicData.CurrentPopulation) > pop + 1);
         Assert.True(empire.LearnedTechs.Count > techs);
