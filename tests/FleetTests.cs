@@ -81,6 +81,7 @@ public class FleetTests
         Fleet fleet = human.OwnedFleets[0];
         Fleet enemy = Pirates.OwnedFleets[0];
         enemy.ChangeCurrentPlanet(fleet.CurrentPlanet);
+        enemy.Modules = new List<ShipModule> { Module("LASER") };
         enemy.CurrentPV = 1;
         fleet.CurrentPlanet.UpdateFogOfWar(human);
         Engine.Step(20);
@@ -93,9 +94,10 @@ public class FleetTests
         Assert.Equal("1", fight.ZoneB.HPText.text);
         Assert.Equal("1", fight.ZoneA.AtkText.text);
         Assert.Equal(0, fleet.ActionPoints);
-        Assert.True(Host.RunUntil(() => fight.ZoneB.HPText.text == "0", 200));
-        Assert.Contains("Die", fight.ZoneB.fleetGO.GetComponent<Animator>().Triggers);
+        // The screen closes once every phase's shots have landed: it shows what the solved fight left.
         Assert.True(Host.RunUntil(() => !fight.ZoneA.gameObject.activeSelf, 400));
+        Assert.Equal("0", fight.ZoneB.HPText.text);
+        Assert.Contains("Die", fight.ZoneB.fleetGO.GetComponent<Animator>().Triggers);
 
         Assert.False(enemy);
         Assert.DoesNotContain(enemy, Pirates.OwnedFleets);

@@ -290,11 +290,19 @@ public class GameTests
         empire.GetRelationshipWith(human).relationship = PlayerRelationship.Relationship.War;
         int hull = prey.CurrentPV;
 
+        // The turn waits while the fight screen is up.
+        GameObject screen = FightManager.Instance.ZoneA.gameObject;
+        Player fighting = null;
+        bool passedInFight = false;
         Assert.True(Host.RunUntil(() =>
         {
+            if (!screen.activeSelf) fighting = null;
+            else if (fighting == null) fighting = pm.ActivePlayer;
+            else passedInFight |= fighting != pm.ActivePlayer;
             if (Flow.Instance.HumanTurn) EndTurn();
             return pm.TurnCount >= 6;
         }, 20000));
+        Assert.False(passedInFight);
         List<string> ai = GameScene.AIFlow.SentEvents;
         Assert.Contains("CHOICE MADE", ai);
         Assert.Contains("START FIGHT", ai);
