@@ -35,9 +35,12 @@ public class FrontEndTests
     [Fact]
     public void CustomGameSetup()
     {
-        Menu("CustomGame", 2);
+        Menu("MainMenu", 2);
+        TestGame.Press("Canvas/CustomGameButton");
+        Assert.True(Host.RunUntil(() => Host.SceneName == "CustomGame", 100));
+        Engine.Step(2);
         RaceButton nerds = Object.FindObjectsOfType<RaceButton>().Single(b => b.race != null && b.race.Name == "Nerds");
-        nerds.OnTouch();
+        TestGame.Press(nerds.gameObject);
         Assert.Same(nerds.race, RaceSelected.Instance.SelectedRace);
         Assert.Equal("FACTION_NAME/Nerds", RaceSelected.Instance.Title.text);
 
@@ -45,18 +48,18 @@ public class FrontEndTests
         HashSet<int> lengths = new HashSet<int>();
         for (int i = 0; i < 20; i++)
         {
-            Find<RandomizeCusto>().Randomize();
+            TestGame.Press("Canvas/Randomize");
             picked.Add(RaceSelected.Instance.SelectedRace);
             lengths.Add(Dropdown("Length").GetComponent<Dropdown>().value);
         }
         Assert.True(picked.Count > 1 && picked.All(RaceSelector.Instance.CandidateFactions.Contains));
         Assert.Equal(new HashSet<int> { 0, 1 }, lengths);
 
-        nerds.OnTouch();
+        TestGame.Press(nerds.gameObject);
         Dropdown("Length").GetComponent<Dropdown>().value = 1;
         Find<MapDropdown>().GetComponent<Dropdown>().value = 1;
         Assert.Same(GameScene.TutorialMap, GameSetup.CHOSEN_MAP);
-        Find<EndCustomGameButton>().EndCustom();
+        TestGame.Press("Canvas/Play");
 
         PlayerManager pm = AwaitGame();
         Player human = pm.players[0];
@@ -99,7 +102,7 @@ public class FrontEndTests
         GameSetup.PLAYERS_LINEUP = TestGame.Lineup("Pirates", "Nerds");
         GameSetup.CHOSEN_MAP = Prefabs.ProceduralMap;
         ModifierBank.CHOSEN_MODS = Data.Mods("SHORT", "MINERAL");
-        Find<StartTutorial>().GoToState();
+        TestGame.Press("Canvas/TutorialButton");
         PlayerManager pm = AwaitGame();
         TutorialManager tutorial = TutorialManager.Instance;
         Player player = pm.ActivePlayer;
@@ -153,7 +156,7 @@ public class FrontEndTests
         }
 
         // Turns are not counted and nothing is saved.
-        Flow.Instance.EndHumanTurn();
+        TestGame.Press("HUD/EndTurn");
         Assert.True(Host.RunUntil(() => Flow.Instance.HumanTurn, 400));
         Assert.Equal(0, pm.TurnCount);
         LoadSaveManager.SAVE_GAME();
@@ -169,15 +172,15 @@ public class FrontEndTests
         Engine.Step();
         Assert.Equal(30, float.Parse(GameObject.Find("FPS").GetComponent<Text>().text), 3);
         pm.ActivePlayer.CurrentScore = 42;
-        GameObject pause = Resources.FindObjectsOfTypeAll<ModsUsedText>().Single().transform.parent.gameObject;
-        pause.SetActive(true);
+        TestGame.Press("HUD/Menu");
+        GameObject pause = GameObject.Find("PauseMenu");
         Engine.Step();
         Assert.Equal("Modifiers: MOD_NAME/LONGPLAY; MOD_NAME/BANDITS; MOD_NAME/RESOURCES_NORMAL; ", Find<ModsUsedText>().text.text);
         Assert.Equal("42", Find<ScoreText>().text.text);
         Assert.Equal("v" + Application.version, pause.transform.Find("Version").GetComponent<Text>().text);
 
         // The scene changes only once the fade has covered the screen; the fade then clears itself.
-        pause.GetComponentInChildren<NavigationButton>().GoToState();
+        TestGame.Press("PauseMenu/Quit");
         Engine.Step(5);
         Assert.Equal("Game", Host.SceneName);
         Assert.True(Host.RunUntil(() => Host.SceneName == "MainMenu", 60));
@@ -201,6 +204,15 @@ public class FrontEndTests
             selected.Add(events.currentSelectedGameObject.name);
         }
         Assert.Equal(new[] { "CustomGameButton", "TutorialButton", "OptionsButton", "CustomGameButton" }, selected);
+
+        // The options open on their button; the custom game screen's Back leads back here.
+        TestGame.Press("Canvas/OptionsButton");
+        Assert.NotNull(GameObject.Find("Canvas/Options"));
+        TestGame.Press("Canvas/CustomGameButton");
+        Assert.True(Host.RunUntil(() => Host.SceneName == "CustomGame", 100));
+        Engine.Step(2);
+        TestGame.Press("Canvas/Back");
+        Assert.True(Host.RunUntil(() => Host.SceneName == "MainMenu", 100));
     }
 
     [Fact]

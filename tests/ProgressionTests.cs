@@ -83,7 +83,7 @@ public class ProgressionTests
         pm.ActivePlayer.CurrentScore = 500;
         pm.TurnCount = pm.MaxTurnCount - 1;
         Engine.Broadcast("OnApplicationFocus", false);
-        Flow.Instance.EndHumanTurn();
+        TestGame.Press("HUD/EndTurn");
         Assert.True(Host.RunUntil(() => Host.SceneName == "WinScreen", 5000));
         Engine.Step();
 
@@ -137,7 +137,7 @@ public class ProgressionTests
         PlayerManager pm = TestGame.Start(TestGame.Lineup("Empire", "Pirates"));
         for (int i = 0; i < 2; i++)
         {
-            Flow.Instance.EndHumanTurn();
+            TestGame.Press("HUD/EndTurn");
             Assert.True(Host.RunUntil(() => Flow.Instance.HumanTurn, 5000));
         }
         string planets = Planets(), players = Players();

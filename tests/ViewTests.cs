@@ -142,7 +142,7 @@ public class ViewTests : System.IDisposable
         Assert.False(back.activeSelf);
         Engine.Step(120);
         Assert.True(back.activeSelf);
-        Key(KeyCode.Space);
+        TestGame.Press(back);
         Settle();
         Assert.False(back.activeSelf);
 
