@@ -133,7 +133,7 @@ public class Flow : MonoBehaviour
         OnHuman(game, "ADD SLOT BUTTON", () => { if (CurrentFleet.CanAddModuleSlot()) { CurrentFleet.AddModuleSlot(); OpenUpgrade(); } });
         OnHuman(game, "TOUCH PLANET", () => TouchPlanet(Touched<Planet>()));
         foreach (string touch in new[] { "TOUCH OWNED PLANET", "TOUCH NEUTRAL PLANET", "TOUCH OCCUPIED PLANET" })
-            OnHuman(game, touch, () => ShowPlanet(game.FsmVariables.GetFsmGameObject("CURRENT PLANET").Value.GetComponent<Planet>()));
+            OnHuman(game, touch, () => TouchPlanet(game.FsmVariables.GetFsmGameObject("CURRENT PLANET").Value.GetComponent<Planet>()));
         OnHuman(game, "CHANGE PLANET", () => ShowPlanet(Touched<Planet>()));
         OnHuman(game, "TOUCH COLONIZE BUTTON", () => ShowPlanet(CurrentPlanet));
         OnHuman(game, "CONSTRUCTION CHOSEN", () => { ShowPlanet(CurrentPlanet); Open(Get<PortraitLayout>().gameObject); });
