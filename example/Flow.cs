@@ -19,6 +19,7 @@ public class Flow : MonoBehaviour
     private readonly Queue<Action> next = new Queue<Action>();
     public bool HumanTurn;
     private bool fighting;
+    private FadeToWhite[] arrival;
 
     public static Flow Instance;
 
@@ -29,7 +30,7 @@ public class Flow : MonoBehaviour
         ai.On("AI PLAYER TURN", () => flow.Later(Solve));
         // The fight state takes no CHOICE MADE: the fight's end resumes the AI.
         ai.On("CHOICE MADE", () => { if (!flow.fighting) flow.Later(Solve); });
-        ai.On("NO MORE CHOICE", () => flow.Later(() => PlayerManager.Instance.NEW_TURN()));
+        ai.On("NO MORE CHOICE", () => flow.Later(NewTurn));
         ai.On("START FIGHT", () => flow.StartCoroutine(flow.Fight()));
         game.On("HUMAN PLAYER TURN", flow.BeginHumanTurn);
         flow.WireHumanTurn(game);
@@ -38,9 +39,18 @@ public class Flow : MonoBehaviour
     /// <summary>Runs an action on a later frame, as a state's transition does.</summary>
     public void Later(Action action) { next.Enqueue(action); }
 
+    /// <summary>A fade to another scene has begun (not the one that brought this scene in): the game is over.</summary>
+    static bool Leaving { get { return FadeToWhite.IS_FADING && FindObjectsOfType<FadeToWhite>().Except(Instance.arrival).Any(); } }
+
+    // The graph does not outrun the end of the game: once it is leaving, no solve and no turn start.
     static void Solve()
     {
-        PlayerManager.Instance.ActivePlayer.AISolve(GameScene.AIFlow);
+        if (!Leaving) PlayerManager.Instance.ActivePlayer.AISolve(GameScene.AIFlow);
+    }
+
+    static void NewTurn()
+    {
+        if (!Leaving) PlayerManager.Instance.NEW_TURN();
     }
 
     void BeginHumanTurn()
@@ -62,10 +72,14 @@ public class Flow : MonoBehaviour
         ClosePanels();
         Get<EndTurnCall>().gameObject.SetActive(false);
         Get<NewTurnLayout>().gameObject.SetActive(false);
-        PlayerManager.Instance.NEW_TURN();
+        NewTurn();
     }
 
-    void Awake() { Instance = this; }
+    void Awake()
+    {
+        Instance = this;
+        arrival = FindObjectsOfType<FadeToWhite>();
+    }
 
     IEnumerator Start()
     {

@@ -114,6 +114,9 @@ public static partial class GameScene
         objectives.unlockedStar = Sprite("StarUnlocked");
         objectives.previouslyUnlockedStar = Sprite("StarPrevious");
         objectives.scoreFillImage = Image("Fill", gauge);
+        // No point yet: the editor's text and an empty gauge.
+        objectives.scoreText.text = "0";
+        objectives.scoreFillImage.fillAmount = 0;
         objectives.scoreFeedback = Engine.Prefab("ScoreFeedback", typeof(TMPro.TextMeshPro));
 
         Inactive(Obj("EndTurnCall", hud, typeof(EndTurnCall)));

@@ -15,6 +15,11 @@ public static partial class Menus
         continueGame.gameInfoText = Text("Info", cont);
         cont.GetComponent<Button>().onClick.AddListener(continueGame.OnTouch);
 
+        // The rank texts read the recorded rank when the menu opens.
+        GameObject rank = Obj("PlayerRank", canvas, typeof(Text));
+        rank.AddComponent<PlayerRankText>().text = rank.GetComponent<Text>();
+        GameObject science = Obj("ScienceRank", canvas, typeof(Text));
+        science.AddComponent<ScienceRankText>().text = science.GetComponent<Text>();
         Obj("UnlockedAtRank1", canvas, typeof(HideAccordingToPlayerRank));
         GameObject reset = Obj("ResetRank", canvas, typeof(Button), typeof(HideAccordingToPlayerRank));
         reset.GetComponent<Button>().onClick.AddListener(reset.AddComponent<ResetPlayerRank>().OnTouch);

@@ -49,10 +49,6 @@ public static partial class ResultScenes
         unlocks.Jauge.maxValue = unlocks.Unlockables.Length;
         unlocks.hitbox = Obj("Hitbox", unlocks.gameObject, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
 
-        GameObject rank = Obj("PlayerRank", canvas, typeof(Text));
-        rank.AddComponent<PlayerRankText>().text = rank.GetComponent<Text>();
-        GameObject science = Obj("ScienceRank", canvas, typeof(Text));
-        science.AddComponent<ScienceRankText>().text = science.GetComponent<Text>();
         ColorMeAccordingToRace banner = Obj("WinnerBanner", canvas, typeof(Image)).AddComponent<ColorMeAccordingToRace>();
         banner.targetPlayer = ColorMeAccordingToRace.PickPlayerOnEnable.Winner;
     }

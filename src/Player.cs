@@ -56,8 +56,8 @@ public class Player : MonoBehaviour {
 
         var chosenRace = playerInfo.ChosenRace;
         // The cast to MinorRace is only valid if Race derives from MinorRace; a Race that does not
-        // would throw here. Any other race keeps the field defaults (2 of each resource); a
-        // monster race gets only its starting techs.
+        // would throw here. Any other race keeps the field defaults (2 of each resource) and
+        // whatever LearnedTechs already held.
         if (chosenRace.GetType() == typeof(Race) ||  chosenRace.GetType() == typeof(MinorRace)) {
             LearnedTechs = new List<Tech>(((MinorRace) chosenRace).StartingTechs);
 
@@ -69,7 +69,6 @@ public class Player : MonoBehaviour {
         OwnedFleets = new List<Fleet>();
         // Monster races start with wandering fleets spread over the protected worlds instead of
         // starting resources.
-        if (chosenRace.GetType() == typeof(MonsterRace)) LearnedTechs = new List<Tech>(((MonsterRace) chosenRace).StartingTechs);
         if (playerInfo.ChosenRace.GetType() == typeof(MonsterRace)) PopWanderingFleets();
 
         Diplomacy = new List<PlayerRelationship>();

@@ -95,7 +95,7 @@ public class GameTests
     [Fact]
     public void Game_setup()
     {
-        TestGame.Boot(4);
+        TestGame.Boot(5);
         PlayerManager pm = TestGame.Start(TestGame.Lineup("Farmers", "Empire", "Pirates"));
         Assert.Equal(new[] { "Farmers", "Empire", "Pirates", "Bandits" }, pm.players.Select(p => p.playerInfo.ChosenRace.Name));
         Assert.IsType<UserPlayer>(pm.players[0]);
@@ -124,10 +124,9 @@ public class GameTests
         Assert.Empty(bandits.OwnedPlanets);
         Assert.NotEmpty(bandits.OwnedFleets);
         Assert.All(bandits.OwnedFleets, f => Assert.Contains(f.CurrentPlanet, GameSetup.Instance.ProtectedWorlds));
-        // Their fleets reach every kind of world the pools make: one popped on a nebula stays there.
-        Planet nebula = Planets().First(p => p.Info.TechNeededToNavigate != null);
-        bandits.ConstructNewFleet(nebula);
-        Assert.Same(nebula, bandits.OwnedFleets.Last().CurrentPlanet);
+        // Every one of their fleets, the bombers too, fits within the menace a world reaches (spent on its fleets).
+        int reach = bandits.OwnedFleets.GroupBy(f => f.CurrentPlanet).Max(g => g.Sum(f => f.Info.MenaceValue));
+        Assert.All(((MonsterRace)bandits.playerInfo.ChosenRace).Fleets, f => Assert.InRange(f.MenaceValue, 1, reach));
         Assert.All(pm.players.Take(3), p => Assert.True(bandits.IsAtWarWith(p)));
         Assert.False(pm.players[0].IsAtWarWith(pm.players[1]));
 
@@ -242,6 +241,9 @@ public class GameTests
         TestGame.Boot(7);
         PlayerManager pm = TestGame.Start(TestGame.Lineup("Farmers", "Pirates"));
         Player human = pm.players[0];
+        // Defeated during the AIs' last turn: the turns stop with the fade, so the turn limit loads no win screen.
+        pm.TurnCount = pm.MaxTurnCount - 1;
+        EndTurn();
         foreach (Fleet f in human.OwnedFleets) Object.DestroyImmediate(f.gameObject);
         human.TestDefeat();
         Assert.Contains(human, pm.players);
@@ -249,8 +251,8 @@ public class GameTests
         human.TestDefeat();
         Assert.DoesNotContain(human, pm.players);
         Assert.True(Host.RunUntil(() => Host.SceneName == "GameoverScreen", 200));
-
-        // Monsters never die.
+        Engine.Step(200);
+        Assert.Equal("GameoverScreen", Host.SceneName);
         Assert.True(PlayerManager.RecordedPlayers == null);
     }
 

@@ -56,6 +56,8 @@ public class ProgressionTests
         Assert.Equal(thresholds[0] * 346f / thresholds[2], objectives.StarSlots[0].GetComponent<RectTransform>().anchoredPosition.x, 2);
         Assert.Equal(346f, objectives.Stars[2].GetComponent<RectTransform>().anchoredPosition.x, 2);
 
+        Assert.Equal("0", objectives.scoreText.text);
+        Assert.Equal(0, objectives.scoreFillImage.fillAmount);
         int start = human.CurrentScore;
         objectives.OnPlanetColonized(human, human.OwnedPlanets[0]);
         Assert.Equal(start + 20, human.CurrentScore);
@@ -101,9 +103,6 @@ public class ProgressionTests
         Assert.Equal(new[] { false, true, true }, new[] { scores.FactionBestNew, scores.LengthBestNew, scores.FactionLengthBestNew }.Select(g => g.activeSelf));
         Assert.Equal(new[] { 900, score, score }, new[] { "EmpireBEST", "LONGPLAYBEST", "EmpireLONGPLAYBEST" }.Select(k => ES3.Load<int>(k)));
 
-        // The rank texts read the rank on enabling, before the recorder's Start saves the new one.
-        Assert.Equal("UI/PLAYERRANK4", GameObject.Find("Results/PlayerRank").GetComponent<Text>().text);
-        Assert.Equal("UI/SCIENCELEVEL 2", GameObject.Find("Results/ScienceRank").GetComponent<Text>().text);
         Assert.Equal(Assets.Find<Race>("Empire").ColorA, GameObject.Find("Results/WinnerBanner").GetComponent<Image>().color);
 
         UnlocksJauge unlocks = Object.FindObjectOfType<UnlocksJauge>();
@@ -120,6 +119,8 @@ public class ProgressionTests
         SceneManager.LoadScene("MainMenu");
         Engine.Step();
         Assert.Null(GameObject.Find("Progression/ContinueGame"));
+        Assert.Equal("UI/PLAYERRANK5", GameObject.Find("Progression/PlayerRank").GetComponent<Text>().text);
+        Assert.Equal("UI/SCIENCELEVEL 2", GameObject.Find("Progression/ScienceRank").GetComponent<Text>().text);
         Assert.NotNull(GameObject.Find("Progression/UnlockedAtRank1"));
         Touch("Progression/ResetRank");
         Assert.Equal("CustomGame", Host.SceneName);
@@ -128,6 +129,7 @@ public class ProgressionTests
         Engine.Step();
         Assert.Null(GameObject.Find("Progression/UnlockedAtRank1"));
         Assert.Null(GameObject.Find("Progression/ResetRank"));
+        Assert.Equal("UI/PLAYERRANK0", GameObject.Find("Progression/PlayerRank").GetComponent<Text>().text);
     }
 
     [Fact]
