@@ -157,6 +157,7 @@ public class Flow : MonoBehaviour
         OnHuman(game, "DIPLOMACY BUTTON", () => { ClosePanels(); Open(Get<DiplomacyLayout>().gameObject); });
         OnHuman(game, "CONSTRUCTIONS BUTTON", () => { ClosePanels(); Open(Get<ConstructionInterface>().gameObject); });
         OnHuman(game, "MENU BUTTON", () => { ClosePanels(); Open(Get<ModsUsedText>().transform.parent.gameObject); });
+        OnHuman(game, "SCIENCE SCREEN BUTTON", () => { ClosePanels(); Open(Get<ScienceScreenLayout>().gameObject); });
         OnHuman(game, "HOME BUTTON", () => CameraManager.Instance.SetPosOnPlayerHomeWorld(PlayerManager.Instance.ActivePlayer));
     }
 
@@ -192,7 +193,8 @@ public class Flow : MonoBehaviour
     {
         foreach (Component panel in new Component[] { Get<ShowAvailablePlanets>(), Get<ShowAvailableTarget>(), Get<FleetInterface>(), Get<DetailInterfaceLayout>(),
             Get<ExplorationPopup>(), Get<UpgradeManager>(), Get<PlanetIncomeLayout>().transform.parent, Get<PlanetScanLayout>(), Get<ChangePlanetManager>(),
-            Get<ConstructionInterface>(), Get<TradeScreenManager>(), Get<TradeButton>().transform.parent, Get<DiplomacyLayout>(), Get<ModsUsedText>().transform.parent })
+            Get<ConstructionInterface>(), Get<TradeScreenManager>(), Get<TradeButton>().transform.parent, Get<DiplomacyLayout>(), Get<ModsUsedText>().transform.parent,
+            Get<WorldSciencePopupLayout>(), Get<ScienceScreenLayout>() })
             panel.gameObject.SetActive(false);
     }
 

@@ -130,7 +130,8 @@ public static partial class GameScene
 
         ModulesListLayout list = Inactive(Obj("ModulesList", screen)).AddComponent<ModulesListLayout>();
         list.FLOW = flow;
-        list.ScienceButton = Obj("Science", list.gameObject, typeof(Image), typeof(Button));
+        // With no module learned, the list's Science button: the graph opens the science screen on its click.
+        list.ScienceButton = EventButton(Obj("Science", list.gameObject, typeof(Image)), "SCIENCE SCREEN BUTTON");
         GameObject moduleButton = Obj("Module", Obj("Buttons", list.gameObject), typeof(Image), typeof(Button));
         ShipUpgradeButton upgradeButton = moduleButton.AddComponent<ShipUpgradeButton>();
         upgradeButton.FLOW = flow;

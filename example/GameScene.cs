@@ -128,6 +128,8 @@ public static partial class GameScene
         EventButton(Obj("Diplomacy", hud, typeof(Image)), "DIPLOMACY BUTTON");
         EventButton(Obj("Constructions", hud, typeof(Image)), "CONSTRUCTIONS BUTTON");
         EventButton(Obj("Menu", hud, typeof(Image)), "MENU BUTTON");
+        // The HUD's science button: the shortcut outside an income button opens the popup with no tech in focus.
+        ScienceShortcut(Obj("Science", hud, typeof(Image)));
         // The banner the graph shows when a human's turn comes.
         GameObject banner = Inactive(Obj("NewTurn", (Transform)null, typeof(Canvas)));
         banner.AddComponent<NewTurnLayout>().txt = Text("Text", banner);

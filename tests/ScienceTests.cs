@@ -22,9 +22,10 @@ public class ScienceTests
         return Object.FindObjectsOfType<BuyTechButton>().Single(b => b.tech == tech);
     }
 
+    /// <summary>The HUD's science button pressed.</summary>
     static void OpenPopup()
     {
-        GameScene.GameManagerFsm.SendEvent("TOUCH SCIENCE BUTTON");
+        TestGame.Press("HUD/Science");
         Engine.Step();
     }
 
@@ -78,7 +79,7 @@ public class ScienceTests
         Assert.True(Popup(next.tech).animator.GetBool("locked"));
         Assert.False(Popup(next.tech).buyButton.interactable);
         int score = human.CurrentScore;
-        Click(Popup(first).buyButton);
+        TestGame.Press(Popup(first).buyButton.gameObject);
         Assert.True(human.HasTech(first));
         Assert.Equal(50 - GAMEPLAY_VARIABLES.GET_TECH_COST(first.Level, human).Cost, human.CurrentScience);
         Assert.Equal(score + (first.Level + 1) * 10, human.CurrentScore);
@@ -87,29 +88,54 @@ public class ScienceTests
         LineRenderer link = GameScene.SciencePopup.GetComponentsInChildren<LineRenderer>()
             .Single(l => l.GetPosition(0) == Popup(next.tech).transform.position && l.GetPosition(1) == Popup(first).transform.position);
         Assert.Equal(new Color(1, 1, 1, 0.5f), link.startColor);
-        Click(Popup(next.tech).buyButton);
+        TestGame.Press(Popup(next.tech).buyButton.gameObject);
         Assert.True(human.HasTech(next.tech));
         link = GameScene.SciencePopup.GetComponentsInChildren<LineRenderer>().Single(l => l.GetPosition(0) == Popup(next.tech).transform.position);
         Assert.Equal(human.playerInfo.ChosenRace.ColorA, link.endColor);
 
-        // Closing gives the camera back its bounds.
-        GameScene.SciencePopup.gameObject.SetActive(false);
+        // A touch on empty space closes it and gives the camera back its bounds.
+        TestGame.Touch(new Vector3(-50, -50, 0));
+        Assert.False(GameScene.SciencePopup.gameObject.activeSelf);
         Assert.Equal(bounds, CameraManager.Instance.Boundaries);
 
-        // The science screen: NAV bought with its bonus tech ASTRONAV, its button then shows it owned.
+        // A later turn: opened again, it offers every tech the rules allow; NAV bought with its bonus tech ASTRONAV; Escape closes it.
+        TestGame.Press("HUD/EndTurn");
+        Assert.True(Host.RunUntil(() => Flow.Instance.HumanTurn, 3000));
         LinkedTech nav = tree.Single(l => l.tech.Name == "NAV");
         human.LearnTech(nav.NeededTech1);
         human.LearnTech(nav.NeededTech2);
         Assert.False(human.HasTech("ASTRONAV"));
-        human.CurrentScience = 10;
-        GameScene.ScienceScreen.gameObject.SetActive(true);
-        Engine.Step();
-        Assert.Equal(tree.Count, Object.FindObjectsOfType<BuyTechButton>().Length);
-        Assert.Equal("10", Screen(nav.tech).GetComponentInChildren<PriceTag>().GetComponentInChildren<Text>().text);
-        Click(Screen(nav.tech).GetComponent<Button>());
+        human.CurrentScience = 50;
+        OpenPopup();
+        items = Object.FindObjectsOfType<WorldScienceButton>();
+        Assert.All(items, i => Assert.Equal(!human.HasTech(i.tech.tech) && TechTreeGenerator.Instance.CanPlayerBuyThisTech(i.tech.tech, human), i.buyButton.interactable));
+        TestGame.Press(Popup(nav.tech).buyButton.gameObject);
         Assert.True(human.HasTech("NAV") && human.HasTech("ASTRONAV"));
-        Assert.Equal(0, human.CurrentScience);
-        Assert.True(Screen(nav.tech).GetComponent<Animator>().GetBool("Bought"));
+        TestGame.Key(KeyCode.Escape);
+        Assert.False(GameScene.SciencePopup.gameObject.activeSelf);
+        Assert.Equal(bounds, CameraManager.Instance.Boundaries);
+
+        // The science screen, from the modules list's Science button (no module learned): a tech bought for its price, no score.
+        human.LearnedTechs.RemoveAll(t => t is ShipModule);
+        human.CurrentScience = 10;
+        TestGame.Touch(human.OwnedFleets[0].transform.position);
+        TestGame.Press(Object.FindObjectOfType<FleetInterface>().UpgradeButton);
+        TestGame.Press(Object.FindObjectOfType<ShipSlotButton>().gameObject);
+        TestGame.Press(Object.FindObjectOfType<ModulesListLayout>().ScienceButton);
+        Engine.Step();
+        Assert.Null(Object.FindObjectOfType<UpgradeManager>());
+        Assert.Equal(tree.Count, Object.FindObjectsOfType<BuyTechButton>().Length);
+        Tech bought = tree.First(l => !human.HasTech(l.tech) && TechTreeGenerator.Instance.CanPlayerBuyThisTech(l.tech, human)).tech;
+        int cost = GAMEPLAY_VARIABLES.GET_TECH_COST(bought.Level, human).Cost;
+        Assert.Equal(cost.ToString(), Screen(bought).GetComponentInChildren<PriceTag>().GetComponentInChildren<Text>().text);
+        score = human.CurrentScore;
+        TestGame.Press(Screen(bought).gameObject);
+        Assert.True(human.HasTech(bought));
+        Assert.Equal(10 - cost, human.CurrentScience);
+        Assert.Equal(score, human.CurrentScore);
+        Assert.True(Screen(bought).GetComponent<Animator>().GetBool("Bought"));
+        TestGame.Key(KeyCode.Escape);
+        Assert.False(GameScene.ScienceScreen.gameObject.activeSelf);
     }
 
     [Fact]
