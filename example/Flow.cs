@@ -136,6 +136,9 @@ public class Flow : MonoBehaviour
             OnHuman(game, touch, () => TouchPlanet(game.FsmVariables.GetFsmGameObject("CURRENT PLANET").Value.GetComponent<Planet>()));
         OnHuman(game, "CHANGE PLANET", () => ShowPlanet(Touched<Planet>()));
         OnHuman(game, "TOUCH COLONIZE BUTTON", () => ShowPlanet(CurrentPlanet));
+        // The planet panel's buttons: the active player colonises CURRENT PLANET or adds a pop there, then the panel is read afresh.
+        OnHuman(game, "COLONIZE BUTTON", () => { if (CurrentPlanet.CanColonize(PlayerManager.Instance.ActivePlayer)) CurrentPlanet.Colonize(PlayerManager.Instance.ActivePlayer); ShowPlanet(CurrentPlanet); });
+        OnHuman(game, "ADD POP BUTTON", () => { if (CurrentPlanet.Owner == PlayerManager.Instance.ActivePlayer && CurrentPlanet.CanAddPop()) CurrentPlanet.AddPop(); ShowPlanet(CurrentPlanet); });
         OnHuman(game, "CONSTRUCTION CHOSEN", () => { ShowPlanet(CurrentPlanet); Open(Get<PortraitLayout>().gameObject); });
         OnHuman(game, "SCAN BUTTON", () => PlayerManager.Instance.ActivePlayer.ScanThisPlanet(CurrentPlanet));
         OnHuman(game, "TOUCH EMPTINESS", ClosePanels);

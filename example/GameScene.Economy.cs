@@ -40,10 +40,11 @@ public static partial class GameScene
             incomes.PopLevels[i] = go;
         }
 
-        GameObject colonize = Obj("ColonizeButton", panel, typeof(Button), typeof(ColonizeButton));
+        // The graph answers both buttons' clicks on CURRENT PLANET.
+        GameObject colonize = EventButton(Obj("ColonizeButton", panel, typeof(Button), typeof(ColonizeButton)), "COLONIZE BUTTON");
         colonize.GetComponent<ColonizeButton>().FLOW = GameManagerFsm;
         PriceFrame("Price", colonize);
-        GameObject addPop = Obj("AddPopButton", panel, typeof(Button), typeof(AddPopButton), typeof(AddPopButtonLayout));
+        GameObject addPop = EventButton(Obj("AddPopButton", panel, typeof(Button), typeof(AddPopButton), typeof(AddPopButtonLayout)), "ADD POP BUTTON");
         addPop.GetComponent<AddPopButton>().FLOW = GameManagerFsm;
         PriceFrame("Price", addPop);
 

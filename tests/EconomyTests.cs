@@ -45,17 +45,20 @@ public class EconomyTests
         Player human = Human();
         Planet target = FreeNeighbour(human);
         int cost = 3 + human.OwnedPlanets.Count, happiness = human.CurrentHappiness;
+        human.CurrentHappiness = cost - 1;
+        Assert.False(Child<Button>(Touch(target), "ColonizeButton").interactable);
+        human.CurrentHappiness = happiness;
 
         GameObject panel = Touch(target);
         Assert.True(Child<Button>(panel, "ColonizeButton").interactable);
         Assert.Equal(cost.ToString(), Child<Text>(panel, "ColonizeButton/Price/Price").text);
-        Press(panel, "Incomes/PopLevel0/Income0");
+        Press(panel, "ColonizeButton");
 
         Assert.Equal(human, target.Owner);
         Assert.Equal(1, target.DynamicData.CurrentPopulation);
         Assert.Equal(0, target.DynamicData.IncomesChosen[0]);
         Assert.Equal(happiness - cost, human.CurrentHappiness);
-        Assert.Equal("TOUCH COLONIZE BUTTON", GameScene.GameManagerFsm.SentEvents.Last());
+        Assert.Equal("COLONIZE BUTTON", GameScene.GameManagerFsm.SentEvents.Last());
         Assert.False(Child<Button>(panel, "Incomes/PopLevel0/Income0").enabled);
         Assert.False(Child<Button>(panel, "ColonizeButton").interactable);
         Assert.True(Object.FindObjectOfType<ChangePlanetManager>().RightArrow.activeSelf);
@@ -91,6 +94,12 @@ public class EconomyTests
         Assert.Equal(mat, human.GetMaterialIncome());
         Assert.Equal(sci + 2, human.GetScienceIncome());
         Assert.Equal("+" + (sci + 2), ResourcesLayout.Instance.SciIncomeText.text);
+
+        // The add-pop button charges the price of the pop after the slot's, then reads the next one.
+        Press(panel, "AddPopButton");
+        Assert.Equal((3, 1), (home.DynamicData.CurrentPopulation, human.CurrentHappiness));
+        Assert.Equal("10", Child<Text>(panel, "AddPopButton/Price/Price").text);
+        Assert.False(Child<Button>(panel, "AddPopButton").interactable);
     }
 
     [Fact]
