@@ -38,6 +38,7 @@ public static partial class GameScene
         popup.resFrame.sci = Obj("Sci", Obj("SciIcons", popup.resFrame.gameObject), typeof(Image));
         popup.resFrame.hap = Obj("Hap", Obj("HapIcons", popup.resFrame.gameObject), typeof(Image));
         popup.techImage = Image("Tech", explo);
+        EventButton(Obj("OK", explo), "DONE");
 
         PlanetScanLayout scan = Inactive(Obj("PlanetScanLayout", (Transform)null, typeof(PlanetScanLayout))).GetComponent<PlanetScanLayout>();
         scan.FLOW = flow;

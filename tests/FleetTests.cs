@@ -70,7 +70,7 @@ public class FleetTests
         Assert.True(popup.resFrame.gameObject.activeSelf);
         Assert.False(popup.techImage.gameObject.activeSelf);
         Assert.Equal(gained, Icons(popup.resFrame.mat) + Icons(popup.resFrame.sci) + Icons(popup.resFrame.hap));
-        Click(new Vector3(-50, -50, 0));
+        Touch(popup.transform.Find("OK").gameObject);
         Assert.Null(Shown<ExplorationPopup>());
     }
 
