@@ -55,6 +55,7 @@ public static partial class ResultScenes
         science.AddComponent<ScienceRankText>().text = science.GetComponent<Text>();
         ColorMeAccordingToRace banner = Obj("WinnerBanner", canvas, typeof(Image)).AddComponent<ColorMeAccordingToRace>();
         banner.targetPlayer = ColorMeAccordingToRace.PickPlayerOnEnable.Winner;
+        BackToMenu(canvas);
     }
 
     static Unlockable Unlock(Kind type, string name = "")
@@ -67,6 +68,15 @@ public static partial class ResultScenes
     {
         Camera();
         Obj("SaveEraser", (Transform)null, typeof(SaveEraser));
+        BackToMenu(Obj("Gameover", (Transform)null, typeof(Canvas)));
+    }
+
+    /// <summary>The button back to the main menu.</summary>
+    static void BackToMenu(GameObject canvas)
+    {
+        NavigationButton back = Comp<NavigationButton>("MainMenu", canvas);
+        back.NextState = "MainMenu";
+        Click(back.gameObject, back.GoToState);
     }
 
     static void Camera()

@@ -252,6 +252,8 @@ public class GameTests
 
         // Monsters never die.
         Assert.True(PlayerManager.RecordedPlayers == null);
+        TestGame.Press("Gameover/MainMenu");
+        Assert.True(Host.RunUntil(() => Host.SceneName == "MainMenu", 100));
     }
 
     [Fact]

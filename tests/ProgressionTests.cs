@@ -117,7 +117,8 @@ public class ProgressionTests
         Assert.InRange(unlocks.Jauge.value, 5f, 5.1f);
 
         // The won game, saved on losing focus, is no longer offered.
-        SceneManager.LoadScene("MainMenu");
+        TestGame.Press("Results/MainMenu");
+        Assert.True(Host.RunUntil(() => Host.SceneName == "MainMenu", 100));
         Engine.Step();
         Assert.Null(GameObject.Find("Progression/ContinueGame"));
         Assert.NotNull(GameObject.Find("Progression/UnlockedAtRank1"));
