@@ -73,12 +73,8 @@ public static partial class GameScene
         ambience.gameObject.AddComponent<MusicVolumeController>();
 
         OptionsGroup group = options.AddComponent<OptionsGroup>();
-        group.optionsGroup = panel;
         ClickSoundButton("OptionsButton", options).onClick.AddListener(group.Activate);
-        ClickSoundButton("Close", panel).onClick.AddListener(group.Deactivate);
-        Obj("MusicSlider", panel, typeof(Slider), typeof(MusicSlider));
-        Obj("SFXSlider", panel, typeof(Slider), typeof(SFXSlider)).GetComponent<SFXSlider>().soundOnChange = Sound("Sample");
-        Obj("PanSpeedSlider", panel, typeof(Slider), typeof(PanSpeedSlider));
+        OptionsPanel(group, panel);
 
         Obj("GameCheats", (Transform)null, typeof(GameCheats));
 
@@ -87,6 +83,16 @@ public static partial class GameScene
         unique.prefabs = new[] { Engine.Prefab("Cube"), Engine.Prefab("Sphere") };
         unique.sceneObjects = new[] { Obj("SceneCube", unique.gameObject), Obj("SceneSphere", unique.gameObject) };
         unique.gameObject.AddComponent<UniqueGameLogic>();
+    }
+
+    /// <summary>The options panel of a group (the Game scene's and the main menu's): music, SFX and pan-speed sliders and Close.</summary>
+    public static void OptionsPanel(OptionsGroup group, GameObject panel)
+    {
+        group.optionsGroup = panel;
+        ClickSoundButton("Close", panel).onClick.AddListener(group.Deactivate);
+        Obj("MusicSlider", panel, typeof(Slider), typeof(MusicSlider));
+        Obj("SFXSlider", panel, typeof(Slider), typeof(SFXSlider)).GetComponent<SFXSlider>().soundOnChange = Sound("Sample");
+        Obj("PanSpeedSlider", panel, typeof(Slider), typeof(PanSpeedSlider));
     }
 
     static T CameraControl<T>(GameObject go, PlatformExclusiveControl.TargetDevice device) where T : PlatformExclusiveControl

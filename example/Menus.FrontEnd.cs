@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Audio;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using static Build;
@@ -28,8 +29,10 @@ public static partial class Menus
         tutorial.onClick.AddListener(startTutorial.GoToState);
         Button options = Comp<Button>("OptionsButton", canvas);
         OptionsGroup group = options.gameObject.AddComponent<OptionsGroup>();
-        group.optionsGroup = Obj("Options", canvas);
         options.onClick.AddListener(group.Activate);
+        // The Game scene's options panel, and the sound manager its SFX slider plays through.
+        GameScene.OptionsPanel(group, Inactive(Obj("Options", canvas)));
+        Comp<SoundManager>("SoundManager", null).SFXMixerGroups = new[] { new AudioMixerGroup { name = "SFX" } };
         tutorial.transform.localPosition = new Vector3(0, -100, 0);
         options.transform.localPosition = new Vector3(0, -200, 0);
         custom.navigation.selectOnDown = tutorial;
@@ -90,7 +93,14 @@ public static partial class Menus
         // The hot-seat line-up: a block per player under `Vertical`.
         GameObject hotSeat = Obj("HotSeat", canvas);
         Obj("Vertical", hotSeat);
-        hotSeat.AddComponent<PlayerInfoLayout>().PlayerInfoBlock = LineupBlock();
+        PlayerInfoLayout lineup = hotSeat.AddComponent<PlayerInfoLayout>();
+        lineup.PlayerInfoBlock = LineupBlock();
+        // The player count: an option a block, one block more than its value, shown at Start's 2.
+        Dropdown count = Comp<Dropdown>("PlayerCount", hotSeat);
+        count.captionText = Text("Label", count.gameObject);
+        count.AddOptions(Enumerable.Range(1, races.RACES.Length).Select(n => n.ToString()).ToList());
+        count.value = 2;
+        count.onValueChanged.AddListener(lineup.UpdateBlocks);
     }
 
     static void ModifierChoice(string name, GameObject parent, IEnumerable<Modifier> modifiers)

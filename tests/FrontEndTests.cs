@@ -89,9 +89,14 @@ public class FrontEndTests
         Assert.Equal(new[] { 0, 1, 2 }, blocks.Select(b => b.RaceDP.value));
         foreach (PlayerInfoBlock b in blocks) Assert.Equal(RaceBank.Instance.RACES.Select(r => r.Name), Options(b.RaceDP));
 
-        Find<PlayerInfoLayout>().UpdateBlocks(3);
-        Engine.Step();
-        Assert.Equal(4, GameObject.Find("Vertical").GetComponentsInChildren<PlayerInfoBlock>().Length);
+        Dropdown count = GameObject.Find("Canvas/HotSeat/PlayerCount").GetComponent<Dropdown>();
+        Assert.Equal(2, count.value);
+        foreach (int players in new[] { 2, 4 })
+        {
+            count.value = players - 1;
+            Engine.Step();
+            Assert.Equal(players, GameObject.Find("Vertical").GetComponentsInChildren<PlayerInfoBlock>().Length);
+        }
     }
 
     [Fact]
@@ -207,7 +212,12 @@ public class FrontEndTests
 
         // The options open on their button; the custom game screen's Back leads back here.
         TestGame.Press("Canvas/OptionsButton");
-        Assert.NotNull(GameObject.Find("Canvas/Options"));
+        Engine.Step();
+        foreach ((string slider, float value) in new[] { ("MusicSlider", 0.25f), ("SFXSlider", 0.5f), ("PanSpeedSlider", 3f) })
+            GameObject.Find("Canvas/Options/" + slider).GetComponent<Slider>().value = value;
+        TestGame.Press("Canvas/Options/Close");
+        Assert.Null(GameObject.Find("Canvas/Options"));
+        Assert.Equal((0.25f, 0.5f, 3f), (SoundManager.MusicVolume, SoundManager.SFXVolume, ES3.Load("PAN_SPEED", 6f)));
         TestGame.Press("Canvas/CustomGameButton");
         Assert.True(Host.RunUntil(() => Host.SceneName == "CustomGame", 100));
         Engine.Step(2);
