@@ -51,6 +51,7 @@ public static partial class ResultScenes
 
         ColorMeAccordingToRace banner = Obj("WinnerBanner", canvas, typeof(Image)).AddComponent<ColorMeAccordingToRace>();
         banner.targetPlayer = ColorMeAccordingToRace.PickPlayerOnEnable.Winner;
+        BackToMenu(canvas);
     }
 
     static Unlockable Unlock(Kind type, string name = "")
@@ -63,6 +64,15 @@ public static partial class ResultScenes
     {
         Camera();
         Obj("SaveEraser", (Transform)null, typeof(SaveEraser));
+        BackToMenu(Obj("Gameover", (Transform)null, typeof(Canvas)));
+    }
+
+    /// <summary>The button back to the main menu.</summary>
+    static void BackToMenu(GameObject canvas)
+    {
+        NavigationButton back = Comp<NavigationButton>("MainMenu", canvas);
+        back.NextState = "MainMenu";
+        Click(back.gameObject, back.GoToState);
     }
 
     static void Camera()

@@ -254,6 +254,8 @@ public class GameTests
         Engine.Step(200);
         Assert.Equal("GameoverScreen", Host.SceneName);
         Assert.True(PlayerManager.RecordedPlayers == null);
+        TestGame.Press("Gameover/MainMenu");
+        Assert.True(Host.RunUntil(() => Host.SceneName == "MainMenu", 100));
     }
 
     [Fact]
