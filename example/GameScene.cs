@@ -20,7 +20,8 @@ public static partial class GameScene
         camera.tag = "MainCamera";
         camera.transform.position = new Vector3(10, 10, -10);
         camera.GetComponent<Camera>().orthographicSize = 10;
-        camera.AddComponent<CameraManager>();
+        // Bounds over the tutorial's map, as the inspector holds them; a generated map sets its own.
+        camera.AddComponent<CameraManager>().Boundaries = new Rect(-4, -7, 14, 12);
 
         TutorialManager tutorial = Comp<TutorialManager>("TutorialManager", null);
         tutorial.gameObject.AddComponent<PlayMakerFSM>();
