@@ -8,7 +8,10 @@ public static partial class GameScene
 {
     private static GameObject tutorialMap;
 
-    /// <summary>The tutorial's hand-made map: placeholders linked in a chain (worlds any fleet can reach), the first one the player's starting world, the last one guarded.</summary>
+    /// <summary>
+    /// The tutorial's hand-made map: placeholders linked in a chain (worlds any fleet can reach), the first one the
+    /// player's starting world, the last one guarded; each under a holder named for its part, which keeps its planet.
+    /// </summary>
     public static GameObject TutorialMap
     {
         get
@@ -16,10 +19,11 @@ public static partial class GameScene
             if (tutorialMap != null) return tutorialMap;
             tutorialMap = Engine.Prefab("TutorialMap");
             Vector3[] spots = { new Vector3(0, 0, 0), new Vector3(3, 1, 0), new Vector3(6, 0, 0), new Vector3(4, -3, 0) };
+            string[] parts = { "Home", "Colony", "Waypoint", "Guarded" };
             LinkedDummy[] dummies = new LinkedDummy[spots.Length];
             for (int i = 0; i < spots.Length; i++)
             {
-                LinkedDummy dummy = dummies[i] = Comp<LinkedDummy>("LinkedDummy" + i, tutorialMap);
+                LinkedDummy dummy = dummies[i] = Comp<LinkedDummy>("LinkedDummy" + i, Obj(parts[i], tutorialMap));
                 dummy.transform.position = spots[i];
                 dummy.PlanetPool = Assets.Find<PlanetGenPool>("POOL_OUTER");
                 dummy.PlanetPrefab = Prefabs.Planet;
@@ -40,7 +44,8 @@ public static partial class GameScene
     static partial void FrontEnd(TutorialManager tutorial)
     {
         tutorial.GalaxyMap = TutorialMap;
-        tutorial.race = Assets.Find<Race>("Empire");
+        // A race with one starting world, so the neighbour is left to colonise.
+        tutorial.race = Assets.Find<Race>("Nerds");
         tutorial.Modifiers = Data.Mods("SHORT", "RESOURCES_NORMAL", "BANDITS");
         tutorial.TutoTechTree = new List<LinkedTech>
         {
@@ -51,10 +56,17 @@ public static partial class GameScene
         tutorial.ShipyardTechToGivePlayer = Assets.Find<Tech>("SHIPYARD");
         tutorial.BombTechToGivePlayer = Assets.Find<Tech>("BOMB");
         tutorial.ShipyardToGivePlayer = Assets.Find<Construction>("SHIPYARD");
-        // A focus circle a tutorial step enables around the HUD.
-        GameObject focus = Inactive(Obj("FocusHUD", tutorial.gameObject, typeof(TutorialFocusCall)));
-        focus.GetComponent<TutorialFocusCall>().FocusOnObjectWithName = "HUD";
-        Obj("particles", focus, typeof(ParticleSystem));
+        // The focus circles the tutorial's steps enable, each around the object to touch.
+        string map = "GALAXY/TutorialMap(Clone)/";
+        string[,] focuses = { { "FocusHome", map + "Home/Planet(Clone)" }, { "FocusColony", map + "Colony/Planet(Clone)" },
+            { "FocusShip", "FLEET(Clone)" }, { "FocusEnemy", "NMI_FLEET(Clone)" } };
+        for (int i = 0; i < focuses.GetLength(0); i++)
+        {
+            GameObject focus = Inactive(Obj(focuses[i, 0], tutorial.gameObject, typeof(TutorialFocusCall)));
+            focus.GetComponent<TutorialFocusCall>().FocusOnObjectWithName = focuses[i, 1];
+            Obj("particles", focus, typeof(ParticleSystem));
+        }
+        Tutorial.Wire(tutorial);
 
         GameObject pause = Inactive(Obj("PauseMenu", (Transform)null, typeof(Canvas)));
         ModsUsedText mods = Comp<ModsUsedText>("ModsUsed", pause);

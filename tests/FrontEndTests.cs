@@ -117,50 +117,93 @@ public class FrontEndTests
         Assert.Same(player.OwnedPlanets[0].ConnectedPlanets.Single(), player.OwnedFleets[0].GetAccessiblePlanets().Single());
         Assert.NotEmpty(pm.players[1].OwnedFleets);
 
-        tutorial.ManuelEvent("NEXT STEP");
-        Assert.Contains("NEXT STEP", tutorial.GetComponent<PlayMakerFSM>().SentEvents);
-
-        int mat = player.CurrentMaterial, sci = player.CurrentScience, hap = player.CurrentHappiness;
-        tutorial.GivePlayerMaterial(5);
-        tutorial.GivePlayerScience(4);
-        tutorial.GivePlayerHappiness(3);
-        Assert.Equal((mat + 5, sci + 4, hap + 3), (player.CurrentMaterial, player.CurrentScience, player.CurrentHappiness));
-        player.LearnedTechs.Remove(tutorial.ShipyardTechToGivePlayer);
-        tutorial.GivePlayerShipyardTech();
-        Assert.Contains(tutorial.ShipyardTechToGivePlayer, player.LearnedTechs);
-        tutorial.EquipPlayerShipsWithBombs();
-        Assert.All(player.OwnedFleets, f => Assert.Same(tutorial.BombTechToGivePlayer, f.Modules[2]));
-        tutorial.ConstructShipyardOnHomePlanet();
-        Assert.True(player.OwnedPlanets[0].HasConstructedThis(tutorial.ShipyardToGivePlayer));
-        Assert.Equal(0, player.OwnedFleets[0].ActionPoints);
-
+        Planet home = player.OwnedPlanets[0], colony = home.ConnectedPlanets.Single();
+        Fleet fleet = player.OwnedFleets[0];
         Transform cam = Camera.main.transform;
-        Rect bounds = CameraManager.Instance.Boundaries;
-        Vector3 home = player.OwnedPlanets[0].transform.position;
-        Vector3 target = new Vector3(Mathf.Clamp(home.x, bounds.xMin, bounds.xMax), Mathf.Clamp(home.y, bounds.yMin, bounds.yMax), cam.position.z);
-        float before = Vector3.Distance(cam.position, target);
-        tutorial.MoveCameraTo("planet");
-        Engine.Step(10);
-        Assert.True(Vector3.Distance(cam.position, target) < before / 2);
+        int mat = 0, sci = 0;
 
-        // The focus circle shows a copy of its particles under the HUD while enabled, each time.
-        GameObject focus = tutorial.GetComponentInChildren<TutorialFocusCall>(true).gameObject;
-        for (int i = 0; i < 2; i++)
+        // The graph's steps, each one's circle and the camera on the object to touch until its event.
+        TutorialStep(home, () =>
         {
-            focus.SetActive(true);
-            Assert.True(GameObject.Find("HUD").transform.Find("particles(Clone)").gameObject.activeSelf);
-            Assert.False(focus.transform.Find("particles").gameObject.activeSelf);
-            focus.SetActive(false);
+            // The arrows pan the camera past every world of the map, both ways.
+            foreach (int dir in new[] { -1, 1 })
+            {
+                for (int i = 0; i < 90; i++)
+                {
+                    Input.Axes["Horizontal"] = Input.Axes["Vertical"] = dir;
+                    Engine.Step();
+                }
+                Assert.All(Object.FindObjectsOfType<Planet>(), p => Assert.True(dir * (cam.position.x - p.transform.position.x) >= 0 && dir * (cam.position.y - p.transform.position.y) >= 0));
+            }
+            TestGame.Touch(home.transform.position);
+            TestGame.Press("ECONOMY UI/PlanetPanel/Incomes/PopLevel1/Income0");
+        });
+        TutorialStep(colony, () =>
+        {
+            // The fleet explores the neighbour first.
+            TutorialMove(fleet, colony);
+            TestGame.Touch(colony.transform.position);
+            mat = player.CurrentMaterial;
+            TestGame.Press("ECONOMY UI/PlanetPanel/Incomes/PopLevel0/Income0");
+        });
+        // The next step's helpers: 8 material given, the shipyard built on the home world for 4.
+        Assert.Equal(mat + 4, player.CurrentMaterial);
+        Assert.True(home.HasConstructedThis(tutorial.ShipyardToGivePlayer));
+        TutorialStep(home, () =>
+        {
+            TestGame.Touch(home.transform.position);
+            TestGame.Press("ECONOMY UI/PlanetPanel/Shipyard/NEW_FLEET");
+        });
+        TutorialStep(fleet, () =>
+        {
+            TestGame.Touch(fleet.transform.position);
+            TestGame.Press(Find<FleetInterface>().UpgradeButton);
+            Engine.Step(2);
+            UpgradeManager screen = Find<UpgradeManager>();
+            TestGame.Touch(screen.GetComponentInChildren<ModuleToDrag>().transform.position, screen.GetComponentsInChildren<ShipSlotButton>()[2].transform.position);
+        });
+        Assert.Equal(2, player.OwnedFleets.Count);
+        Assert.All(player.OwnedFleets, f => Assert.Same(tutorial.BombTechToGivePlayer, f.Modules[2]));
+        // The bandits come to the waypoint while the turn passes.
+        TutorialStep(pm.players[1].OwnedFleets[0], () =>
+        {
+            TestGame.Press("HUD/EndTurn");
+            Assert.True(Host.RunUntil(() => Flow.Instance.HumanTurn, 400));
+            sci = player.CurrentScience;
+            TutorialMove(fleet, colony.ConnectedPlanets.Last());
+        });
+        Assert.Equal(sci + 3, player.CurrentScience);
+        TutorialStep(home, () =>
+        {
+            TestGame.Touch(home.transform.position);
+            TestGame.Press("ECONOMY UI/PlanetPanel/Incomes/PopLevel3/Income0/TechNeeded");
             Engine.Step();
-            Assert.Null(GameObject.Find("HUD").transform.Find("particles(Clone)"));
-        }
+            TestGame.Press(Object.FindObjectsOfType<WorldScienceButton>().Single(b => b.tech.tech.Name == "FARMING").buyButton.gameObject);
+        });
+        Assert.True(player.HasTech("FARMING"));
 
         // Turns are not counted and nothing is saved.
-        TestGame.Press("HUD/EndTurn");
-        Assert.True(Host.RunUntil(() => Flow.Instance.HumanTurn, 400));
         Assert.Equal(0, pm.TurnCount);
         LoadSaveManager.SAVE_GAME();
         Assert.False(ES3.KeyExists("GAME_SAVED"));
+    }
+
+    /// <summary>A tutorial step under way: its circle and the camera on the object to touch; the touches end it, its circle removed.</summary>
+    static void TutorialStep(Component target, System.Action touches)
+    {
+        Engine.Step(60);
+        Assert.True(target.transform.Find("particles(Clone)").gameObject.activeSelf);
+        Assert.True(Vector2.Distance(Camera.main.transform.position, target.transform.position) < 0.5f);
+        touches();
+        Engine.Step();
+        Assert.Null(target.transform.Find("particles(Clone)"));
+    }
+
+    static void TutorialMove(Fleet fleet, Planet to)
+    {
+        TestGame.Touch(fleet.transform.position);
+        TestGame.Press(Find<FleetInterface>().MoveButton);
+        TestGame.Touch(to.transform.position);
     }
 
     [Fact]
