@@ -56,9 +56,9 @@ public class DetailInterfaceLayout : MonoBehaviour
                     moduleButton.GetComponent<DetailModuleButton>().Module = currentFleet.Modules[i];
                 }else
                 {
-                    // An empty or absent module hides the icon but leaves the button's previous
-                    // Module reference in place.
+                    // An empty or absent module hides the icon and clears the button's module.
                     moduleImage.enabled = false;
+                    moduleButton.GetComponent<DetailModuleButton>().Module = null;
                 }
             }
         }

@@ -203,7 +203,7 @@ public class Fleet : Highlightable
         Animator[] childreen = GetComponentsInChildren<Animator>();
         foreach (Animator anim in childreen)
         {
-            anim.Play("Disabled");
+            anim.Play(animName);
         }
     }
     public void SetPilotId(int id)
@@ -226,6 +226,7 @@ public class Fleet : Highlightable
         {
             accessiblePlanets = new List<Planet>(FindObjectsOfType<Planet>());
             accessiblePlanets.Remove(CurrentPlanet);
+            accessiblePlanets.RemoveAll(p => !Owner.HasTech(p.Info.TechNeededToNavigate));
             return accessiblePlanets;
         }
 
@@ -239,8 +240,8 @@ public class Fleet : Highlightable
             }
         }
 
-        // Teleport ignores both planet connections and the navigation tech, so any planet but the
-        // current one is a valid target.
+        // Teleport ignores planet connections but not the navigation tech, so any navigable planet
+        // but the current one is a valid target.
         return accessiblePlanets;
     }
 

@@ -37,12 +37,14 @@ public class NappesManager : MonoBehaviour {
         {
             // Chosen while not playing; the PlayDelayed wait counts as playing.
             nappeSource.clip = Nappes[Random.Range(0, Nappes.Length)];
-            nappeSource.PlayDelayed(Random.Range(0f, 15f));
+            float startDelay = Random.Range(0f, 15f);
+            nappeSource.PlayDelayed(startDelay);
 
-            iTween.AudioFrom(nappeSource.gameObject, iTween.Hash("audiosource", nappeSource, "volume", 0, "time", 3f));
-            // Fade out over the last 3 seconds; clips shorter than 3 seconds give a negative
-            // delay.
-            iTween.AudioTo(nappeSource.gameObject, iTween.Hash("audiosource", nappeSource, "volume", 0, "delay", nappeSource.clip.length - 3f, "time", 3f));
+            // Fades in as the clip starts, after its start delay.
+            iTween.AudioFrom(nappeSource.gameObject, iTween.Hash("audiosource", nappeSource, "volume", 0, "delay", startDelay, "time", 3f));
+            // Fade out over the clip's last 3 seconds; clips shorter than 3 seconds start it
+            // before the clip does.
+            iTween.AudioTo(nappeSource.gameObject, iTween.Hash("audiosource", nappeSource, "volume", 0, "delay", startDelay + nappeSource.clip.length - 3f, "time", 3f));
         }
 
         if (musicSource.isPlaying == false)

@@ -337,9 +337,9 @@ public class Player : MonoBehaviour {
         if (OwnedFleets == null) return 0;
         for (int i = 0; i < GetFleetMax(); i++) {
             bool takenId = true;
-            // Null fleet entries would throw here.
+            // Null and destroyed fleet entries hold no id.
             foreach (Fleet f in OwnedFleets) {
-                if (f.PilotId == i) takenId = false;
+                if (f != null && f.PilotId == i) takenId = false;
             }
 
             if (takenId) return i;
@@ -528,15 +528,15 @@ public class Player : MonoBehaviour {
         // Happiness, then Material, then Science.
         if (!HasPerk("REPLICANT") && CurrentHappiness >= CurrentMaterial && CurrentHappiness >= CurrentScience)
             return ResourceType.Happiness;
-        if (CurrentMaterial >= CurrentHappiness && CurrentMaterial >= CurrentScience) return ResourceType.Material;
-        if (CurrentScience >= CurrentHappiness && CurrentScience >= CurrentMaterial) return ResourceType.Science;
+        if (CurrentMaterial >= CurrentScience) return ResourceType.Material;
+        if (CurrentScience >= CurrentMaterial) return ResourceType.Science;
         return ResourceType.Material;
     }
     public ResourceType HasLeastOf() {
         if (!HasPerk("REPLICANT") && CurrentHappiness <= CurrentMaterial && CurrentHappiness <= CurrentScience)
             return ResourceType.Happiness;
-        if (CurrentMaterial <= CurrentHappiness && CurrentMaterial <= CurrentScience) return ResourceType.Material;
-        if (CurrentScience <= CurrentHappiness && CurrentScience <= CurrentMaterial) return ResourceType.Science;
+        if (CurrentMaterial <= CurrentScience) return ResourceType.Material;
+        if (CurrentScience <= CurrentMaterial) return ResourceType.Science;
         return ResourceType.Happiness;
     }
 

@@ -10,6 +10,7 @@ public class PortraitButton : MonoBehaviour
     public GameObject APModel;
     public Text IdText;
     public Animator animator;
+    private Material mat;
     public void OnTouch()
     {
 
@@ -22,10 +23,10 @@ public class PortraitButton : MonoBehaviour
     {
         Image im = Visual.GetComponent<Image>();
         im.sprite = fleet.Owner.GetPortraitSpriteForFleet(fleet);
-        Material mat = Instantiate(im.material);
+        mat = Instantiate(im.material);
         im.material = mat;
         // Each button gets its own material copy so greying one portrait leaves the shared
-        // material alone.
+        // material alone; the copy goes with the button.
         im.material.SetFloat("_GrayscaleAmount", (fleet.ActionPoints > 0) ? 0 : 1);
         AttachedFleet = fleet;
         UTILS.SetCountOfCanvasImage(APModel, fleet.ActionPoints);
@@ -38,6 +39,11 @@ public class PortraitButton : MonoBehaviour
         // Pilot ids map to letters: 0 is A, 2 is C.
         IdText.text = ((char)('A' + fleet.PilotId)).ToString();
 
+    }
+
+    private void OnDestroy()
+    {
+        if (mat != null) Destroy(mat);
     }
 
     public void OnAttachedFleetSelected()

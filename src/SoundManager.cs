@@ -62,6 +62,7 @@ public class SoundManager : MonoBehaviour
     public void PlaySoundAtPoint(SoundInfo info, Vector3 point)
     {
         GameObject soundGO = PlaySound(info);
+        if (soundGO == null) return;
         soundGO.transform.position = point;
 
         AudioSource source = soundGO.GetComponent<AudioSource>();

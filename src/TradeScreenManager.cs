@@ -47,12 +47,11 @@ public class TradeScreenManager : MonoBehaviour {
         confirmGroup.SetActive(false);
         resButtonsGroup.SetActive(true);
 
-		// With this perk the happiness trade buttons are hidden in both the sell and buy groups.
-		if (PlayerManager.Instance.ActivePlayer.HasPerk("REPLICANT"))
-        {
-            resButtonsGroup.transform.Find("ToSellButtons").Find("hap").gameObject.SetActive(false);
-            resButtonsGroup.transform.Find("ToBuyButtons").Find("hap").gameObject.SetActive(false);
-        }
+		// With this perk the happiness trade buttons are hidden in both the sell and buy groups,
+		// and shown again for a player without it.
+		bool replicant = PlayerManager.Instance.ActivePlayer.HasPerk("REPLICANT");
+        resButtonsGroup.transform.Find("ToSellButtons").Find("hap").gameObject.SetActive(!replicant);
+        resButtonsGroup.transform.Find("ToBuyButtons").Find("hap").gameObject.SetActive(!replicant);
 
         UpdateTexts();
         // Selling defaults to the resource the player has most of and buying to the one they have

@@ -7,7 +7,7 @@ public class ZoomControl : MonoBehaviour
     public float InitOrthoSize = 3f;
     public float Step = 0.1f;
     /// <summary>
-    /// Starts at 0, not -1, so the first pinch compares against 0 and zooms out until the touches
+    /// Starts at 0, not -1, so the first pinch compares against 0 and zooms in until the touches
     /// are released once.
     /// </summary>
     private float initTouchDistance = 0f;
@@ -47,15 +47,15 @@ public class ZoomControl : MonoBehaviour
             float currentDistance = Vector2.Distance(Input.GetTouch(0).position, Input.GetTouch(1).position);
 
             // A pinch zooms by a fixed step each frame, based on the direction relative to where
-            // the fingers first landed.
+            // the fingers first landed: spread fingers lower the ortho size, which zooms in.
             if (currentDistance > initTouchDistance)
             {
-                CameraManager.Instance.SetTargetSize(Mathf.Clamp(CameraManager.Instance.GetCurrentSize() + Step, MinOrthoSize, MaxOrthoSize));
+                CameraManager.Instance.SetTargetSize(Mathf.Clamp(CameraManager.Instance.GetCurrentSize() - Step, MinOrthoSize, MaxOrthoSize));
                 return;
             }
             if (currentDistance < initTouchDistance)
             {
-                CameraManager.Instance.SetTargetSize(Mathf.Clamp(CameraManager.Instance.GetCurrentSize() - Step, MinOrthoSize, MaxOrthoSize));
+                CameraManager.Instance.SetTargetSize(Mathf.Clamp(CameraManager.Instance.GetCurrentSize() + Step, MinOrthoSize, MaxOrthoSize));
                 return;
             }
         }

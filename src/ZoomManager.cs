@@ -93,7 +93,7 @@ public class ZoomManager : MonoBehaviour
     void Zoom(bool closer)
     {
         // Manual zoom stays between the sizes of level 1 and level 2, whatever other levels exist.
-        targetOrthoSize = Mathf.Clamp(OrthoCamera.orthographicSize + (closer ? ZoomSpeed : -ZoomSpeed), ZoomLevels[1], ZoomLevels[2]);
+        targetOrthoSize = Mathf.Clamp(OrthoCamera.orthographicSize + (closer ? -ZoomSpeed : ZoomSpeed), ZoomLevels[1], ZoomLevels[2]);
 
     }
 

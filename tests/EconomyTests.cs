@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -354,6 +355,32 @@ public class EconomyTests
         Press(buttons, "MaterialForHappiness");
         Assert.Equal(9, human.CurrentMaterial);
         Assert.Equal(1, human.CurrentHappiness);
+    }
+
+    [Fact]
+    public void ReplicantsTradeWithoutHappiness()
+    {
+        TestGame.Boot();
+        PlayerManager pm = TestGame.Start(new List<PlayerInfo> { TestGame.Info("Replicant", "Replicants", false), TestGame.Info("Human", "Empire", false) });
+        Player replicant = pm.ActivePlayer;
+        // Happiness takes no part in the defaults: most is science over material, least material under science.
+        replicant.CurrentHappiness = 9;
+        replicant.CurrentMaterial = 2;
+        replicant.CurrentScience = 5;
+        TradeScreenManager trade = Hud("Trade", "TradeScreen").GetComponent<TradeScreenManager>();
+        Transform buttons = trade.resButtonsGroup.transform;
+        Assert.Equal(ResourceType.Science, trade.CurrentlySelling.Type);
+        Assert.False(buttons.Find("ToSellButtons/hap").gameObject.activeSelf);
+        replicant.CurrentHappiness = 0;
+        Hud("Trade", "TradeScreen");
+        Assert.Equal(ResourceType.Material, trade.CurrentlyBuying.Type);
+
+        // The next human's screen offers happiness again.
+        TestGame.Press("HUD/EndTurn");
+        Assert.True(Host.RunUntil(() => Flow.Instance.HumanTurn, 400));
+        Assert.NotSame(replicant, pm.ActivePlayer);
+        Hud("Trade", "TradeScreen");
+        Assert.True(buttons.Find("ToSellButtons/hap").gameObject.activeSelf && buttons.Find("ToBuyButtons/hap").gameObject.activeSelf);
     }
 
     [Fact]

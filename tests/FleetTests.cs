@@ -212,6 +212,14 @@ public class FleetTests
         neutral.ExploreWith(human);
         Click(neutral.transform.position);
         Assert.False(arrows.LeftArrow.activeSelf || arrows.RightArrow.activeSelf);
+
+        // A fleet with fewer modules shown after another (from its portrait): its empty slot describes nothing.
+        fleet.Modules[2] = Module("DEF1");
+        Click(fleet.transform.position);
+        human.ConstructNewFleet(fleet.CurrentPlanet);
+        Touch(Shown<PortraitLayout>().GetComponentsInChildren<PortraitButton>().Single(b => b.AttachedFleet != fleet).gameObject);
+        Touch(detail.ModuleListParent.Find("Module3").gameObject);
+        Assert.Equal("", detail.ModuleDescriptionText.text);
     }
 
     // Rules the jobs rest on.
@@ -385,6 +393,10 @@ public class FleetTests
         human.OwnedFleets[1].DIE();
         human.ConstructNewFleet(home);
         Assert.Equal("B", human.OwnedFleets.Last().IdText.text);
+        // A fleet destroyed without dying, left in the list, holds no letter.
+        Object.DestroyImmediate(human.OwnedFleets.Last().gameObject);
+        human.ConstructNewFleet(home);
+        Assert.Equal("B", human.OwnedFleets.Last().IdText.text);
 
         fleet.AddModuleSlot();
         Assert.Equal(3, fleet.Modules.Count);
@@ -416,6 +428,10 @@ public class FleetTests
         Assert.DoesNotContain(nebula, fleet.GetAccessiblePlanets());
         Assert.False(fleet.MoveToPlanet(nebula));
         Assert.Equal(1, fleet.ActionPoints);
+        // Teleport offers no planet the owner cannot navigate to.
+        fleet.Modules[2] = Module("TELEPORT");
+        Assert.DoesNotContain(nebula, fleet.GetAccessiblePlanets());
+        fleet.Modules[2] = null;
         human.LearnTech(nebula.Info.TechNeededToNavigate);
         Assert.Contains(nebula, fleet.GetAccessiblePlanets());
 

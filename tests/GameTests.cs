@@ -391,8 +391,8 @@ public class GameTests
         Assert.True(Solves(ai, AISolver.AISolvable.Fight));
         Assert.True(fleet.ActionPoints < fleet.GetMaxActionPoints());
         if (monster) home.LeavePlanet(monster);
-        fleet.ReinitActionPoints();
         fleet.EquipModule(0, ScienceManager.Instance.TECH_BANK.GetShipModuleByName("BOMB"), true);
+        fleet.ReinitActionPoints();
         human.OwnedFleets.ForEach(f => f.CurrentPlanet.LeavePlanet(f));
         fleet.MoveToPlanet(human.OwnedPlanets[0], true);
         Assert.True(fleet.CanAttackOrbitingPlanet());

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -185,6 +186,19 @@ public class ViewTests : System.IDisposable
         Assert.False(panel.gameObject.activeSelf);
         Engine.Step(40);
         Assert.True(sample == null);
+        // A sound with no clip plays nothing, wherever it is asked for.
+        SoundManager.Instance.PlaySoundAtPoint(new SoundInfo(), Vector3.zero);
+
+        // The ambient clip's fade-out ends with the clip, after its start delay: the next clip starts then.
+        GameObject music = GameObject.Find("Music");
+        music.GetComponents<AudioSource>()[0].Stop();
+        Engine.Step();
+        iTween fadeOut = music.GetComponents<iTween>().Last();
+        HashSet<iTween> launched = new HashSet<iTween>(music.GetComponents<iTween>());
+        Assert.True(Host.RunUntil(() => !fadeOut, 900));
+        float faded = Time.time;
+        Assert.True(Host.RunUntil(() => music.GetComponents<iTween>().Any(t => !launched.Contains(t)), 900));
+        Assert.InRange(Time.time - faded, 0, 0.1f);
 
         // The next game's pans read the saved speed.
         SceneManager.LoadScene("Game");
@@ -278,6 +292,10 @@ public class ViewTests : System.IDisposable
         Axis("Mouse ScrollWheel", 1, 1);
         Engine.Step(120);
         Assert.Equal(15, Size);
+        // The wheel backwards zooms out.
+        Axis("Mouse ScrollWheel", -1, 1);
+        Engine.Step(120);
+        Assert.True(Size > 15);
         levels.GoToZoom(9);
         Engine.Step(120);
         Assert.Equal(30, Size);
