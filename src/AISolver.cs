@@ -367,15 +367,15 @@ public class AISolver : ScriptableObject
 
         List<Planet> enemyPlanetAccessible = new List<Planet>();
 
-        foreach (var potentialOwner in accessiblePlanets)
+        foreach (var planet in accessiblePlanets)
         {
-            if (potentialOwner.Owner != null && potentialOwner.Owner != fleet.Owner && potentialOwner.Owner.IsAtWarWith(fleet.Owner))
+            if (planet.Owner != null && planet.Owner != fleet.Owner && planet.Owner.IsAtWarWith(fleet.Owner))
             {
-                enemyPlanetAccessible.Add(potentialOwner);
+                enemyPlanetAccessible.Add(planet);
             }
-            else if (potentialOwner.HasEnemyOrbiting(fleet.Owner))
+            else if (planet.HasEnemyOrbiting(fleet.Owner))
             {
-                enemyPlanetAccessible.Add(potentialOwner);
+                enemyPlanetAccessible.Add(planet);
             }
         }
 

@@ -32,13 +32,13 @@ public class PlanetGenPool : ScriptableObject {
 
         float randomPickUnder = Random.Range(0f, maxProb);
 
-        float roWinCrane = 0f;
+        float cumulativeProb = 0f;
 
         foreach (PlanetCandidate c in Candidates)
         {
-            roWinCrane += getPickProb(c.MineralToOrganic, planetIsOrga, planetIsMinera);
+            cumulativeProb += getPickProb(c.MineralToOrganic, planetIsOrga, planetIsMinera);
             // If every weight is zero, the random value is 0 and the first candidate is returned.
-            if (randomPickUnder <= roWinCrane)
+            if (randomPickUnder <= cumulativeProb)
             {
                 return c.Candidate;
             }
@@ -48,10 +48,10 @@ public class PlanetGenPool : ScriptableObject {
         return null;
     }
 
-    private float getPickProb(float b, bool isOrga, bool isMineral)
+    private float getPickProb(float mineralToOrganic, bool isOrga, bool isMineral)
     {
-        if (isOrga) return b;
-        if (isMineral) return (1f - b);
+        if (isOrga) return mineralToOrganic;
+        if (isMineral) return (1f - mineralToOrganic);
 
         return 1f;
     }

@@ -87,24 +87,24 @@ public class Player : MonoBehaviour {
         Debug.Log("Starting popping fleets... for " + playerInfo.PlayerName +", protected worlds: " + GameSetup.Instance.ProtectedWorlds.Count);
         MonsterRace race = (MonsterRace) playerInfo.ChosenRace;
         foreach (Planet p in GameSetup.Instance.ProtectedWorlds) {
-            int tempCount = 0;
-            // tempCount caps the fleets popped per world, so a fleet with MenaceValue 0 cannot
+            int poppedCount = 0;
+            // poppedCount caps the fleets popped per world, so a fleet with MenaceValue 0 cannot
             // loop forever.
-            while (p.MenaceLevel > 0 && tempCount < ModifierBank.Instance.GetMaxFleets()) {
-                tempCount++;
-                List<int> badCandidates = new List<int>();
+            while (p.MenaceLevel > 0 && poppedCount < ModifierBank.Instance.GetMaxFleets()) {
+                poppedCount++;
+                List<int> fittingFleetIds = new List<int>();
                 for (int i = 0; i < race.Fleets.Count; i++) {
-                    if (race.Fleets[i].MenaceValue <= p.MenaceLevel) badCandidates.Add(i);
+                    if (race.Fleets[i].MenaceValue <= p.MenaceLevel) fittingFleetIds.Add(i);
                 }
 
                 // No fleet is cheap enough for the remaining menace, so leftover menace stays on
                 // the planet.
-                if (badCandidates.Count == 0) {
+                if (fittingFleetIds.Count == 0) {
                     Debug.Log("NO MONSTER TO POP?" + p.MenaceLevel);
                     break;
                 }
 
-                int toPop = badCandidates[UnityEngine.Random.Range(0, badCandidates.Count)];
+                int toPop = fittingFleetIds[UnityEngine.Random.Range(0, fittingFleetIds.Count)];
                 // ConstructNewFleet takes fleetId as an index into ChosenRace.Fleets, which here
                 // is the same list as race.Fleets.
                 ConstructNewFleet(p, toPop);
@@ -331,18 +331,18 @@ public class Player : MonoBehaviour {
 
     /// <summary>
     /// Returns the lowest id in [0, fleet max) that no owned fleet uses as PilotId, or -1 when all
-    /// are taken. Despite its name, takenId is true when the id is free.
+    /// are taken.
     /// </summary>
     int GetFreePilotId() {
         if (OwnedFleets == null) return 0;
         for (int i = 0; i < GetFleetMax(); i++) {
-            bool takenId = true;
+            bool isFree = true;
             // Null and destroyed fleet entries hold no id.
             foreach (Fleet f in OwnedFleets) {
-                if (f != null && f.PilotId == i) takenId = false;
+                if (f != null && f.PilotId == i) isFree = false;
             }
 
-            if (takenId) return i;
+            if (isFree) return i;
         }
 
         return -1;
