@@ -83,7 +83,7 @@ public class ModifierBank : MonoBehaviour
         {
             if (modifier.GetType() == typeof(GameLengthModifier))
             {
-                return (modifier as GameLengthModifier).Name;
+                return modifier.Name;
             }
         }
 

@@ -399,8 +399,7 @@ public class Player : MonoBehaviour {
 
     public bool CouldBuildFleet() {
         if (OwnedFleets == null) OwnedFleets = new List<Fleet>();
-        int fleetCount = GetFleetMax();
-        if (OwnedFleets.Count < fleetCount) return true;
+        if (OwnedFleets.Count < GetFleetMax()) return true;
         foreach (Fleet f in OwnedFleets) {
             // A destroyed fleet left as a null entry frees a slot even when the list is full.
             if (f == null) {
