@@ -281,10 +281,10 @@ public class Planet : Highlightable
         }
     }
 
-    public void MarkAsTargetForMovingFleet(bool av)
+    public void MarkAsTargetForMovingFleet(bool marked)
     {
-        MarkedForMovingFleet = av;
-        if (av)
+        MarkedForMovingFleet = marked;
+        if (marked)
             Highlight();
         else
             Unhighlight();
@@ -306,7 +306,7 @@ public class Planet : Highlightable
         //we start with the base Income of the planet type
         //then go through each natural resource we own
         //no natural resource = base income
-        int available = 0;
+        int level = 0;
         // One slot level per step, as many levels as the larger of the base income list and the
         // highest natural resource level plus one. Example: 2 base incomes and a resource at level
         // 3 give 4 levels.
@@ -316,14 +316,14 @@ public class Planet : Highlightable
 
             // Base income fills the first options of the early levels only; later levels get
             // natural resources alone.
-            if (available < Info.Incomes.Count)
+            if (level < Info.Incomes.Count)
             {
-                atLevel.Add(Info.Incomes[available]);
+                atLevel.Add(Info.Incomes[level]);
             }
 
             // Level index is the slot index, so a resource with PlanetLevel 0 shares the first
             // level with the first base income.
-            foreach (NaturalResource nResource in this.GetNaturalResourcesAtLevel(available))
+            foreach (NaturalResource nResource in this.GetNaturalResourcesAtLevel(level))
             {
                 atLevel.Add(nResource.UnlockableIncome);
                 // A level holds at most two options, so extra resources at the same level are
@@ -342,7 +342,7 @@ public class Planet : Highlightable
             DynamicData.Incomes.Add(atLevel);
             // -1 marks a slot with no chosen income; the income getters skip it.
             DynamicData.IncomesChosen.Add(-1);
-            available += 1;
+            level += 1;
         }
     }
 
