@@ -241,9 +241,9 @@ public class IncomeButton : MonoBehaviour
                 ib.updateDisplay();
             }
 
-            foreach (PopLevelLayout ib in GameObject.FindObjectsOfType<PopLevelLayout>())
+            foreach (PopLevelLayout popLevel in GameObject.FindObjectsOfType<PopLevelLayout>())
             {
-                ib.updateLinksColor();
+                popLevel.updateLinksColor();
             }
 
             // Assumes a ShipyardLayout exists in the scene.

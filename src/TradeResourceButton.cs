@@ -36,8 +36,8 @@ public class TradeResourceButton : MonoBehaviour {
     {
 
 
-       foreach (TradeResourceButton res in transform.parent.GetComponentsInChildren<TradeResourceButton>()){
-           res.UnSelect();
+       foreach (TradeResourceButton button in transform.parent.GetComponentsInChildren<TradeResourceButton>()){
+           button.UnSelect();
         }
 
         IsSelected = true;
