@@ -338,19 +338,19 @@ public class Fleet : Highlightable
         if (!CanUseWormhole()) return false;
 
 
-        List<Planet> otherWormholePLanets = new List<Planet>();
+        List<Planet> wormholePlanets = new List<Planet>();
 
         foreach (Planet p in FindObjectsOfType<Planet>())
         {
             if (p.DynamicData.HasWormhole)
             {
-                otherWormholePLanets.Add(p);
+                wormholePlanets.Add(p);
             }
         }
 
         // The current planet is not excluded, so the wormhole can pick the planet the fleet is
         // already on. An empty list makes this index throw.
-        Planet chosenPlanet = otherWormholePLanets[Random.Range(0, otherWormholePLanets.Count)];
+        Planet chosenPlanet = wormholePlanets[Random.Range(0, wormholePlanets.Count)];
 
         return MoveToPlanet(chosenPlanet);
     }

@@ -23,10 +23,10 @@ public class ShowAvailableTarget : MonoBehaviour
 		Targets = new List<GameObject>();
 
 		//ships
-		foreach (var value in currFleet.GetAttackableFleets())
+		foreach (var fleet in currFleet.GetAttackableFleets())
 		{
-			GameObject go = Instantiate(TargetSignModel, value.gameObject.transform.position, Quaternion.identity);
-			go.transform.parent = value.transform;
+			GameObject go = Instantiate(TargetSignModel, fleet.gameObject.transform.position, Quaternion.identity);
+			go.transform.parent = fleet.transform;
 			Targets.Add(go);
 		}
 

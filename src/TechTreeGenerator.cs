@@ -78,12 +78,12 @@ public class TechTreeGenerator : MonoBehaviour
                 if (techs.Count == 0)
                     break;
 
-                LinkedTech atElement = new LinkedTech();
+                LinkedTech linkedTech = new LinkedTech();
                 Tech poped = techs.PopAt(0);
-                atElement.tech = poped;
-                atElement.Rank = rank;
-                atElement.Height = i;
-                LinkedTechs.Add(atElement);
+                linkedTech.tech = poped;
+                linkedTech.Rank = rank;
+                linkedTech.Height = i;
+                LinkedTechs.Add(linkedTech);
             }
 
             rank++;

@@ -110,11 +110,11 @@ public class WorldSciencePopupLayout : MonoBehaviour {
 
 		Player p = PlayerManager.Instance.ActivePlayer;
 
-		foreach(GameObject container in Items) {
-			if(container.GetComponent<WorldScienceButton>() == null)
+		foreach(GameObject item in Items) {
+			if(item.GetComponent<WorldScienceButton>() == null)
 				continue;
 
-			LinkedTech from = container.GetComponent<WorldScienceButton>().tech;
+			LinkedTech from = item.GetComponent<WorldScienceButton>().tech;
 			foreach(Tech techToLink in new List<Tech>() {from.NeededTech1,from.NeededTech2 }) {
 				if(techToLink == null) {
 					continue;
@@ -123,7 +123,7 @@ public class WorldSciencePopupLayout : MonoBehaviour {
 				GameObject gg = Instantiate(ConnectionPrefab);
 				Links.Add(gg);
 				LineRenderer lr = gg.GetComponent<LineRenderer>();
-				lr.SetPosition(0, container.transform.position);
+				lr.SetPosition(0, item.transform.position);
 				lr.SetPosition(1, GetItemPosition(techToLink));
 				gg.transform.parent = transform;
 				gg.transform.position = Vector3.zero;
