@@ -79,8 +79,7 @@ public class TechTreeGenerator : MonoBehaviour
                     break;
 
                 LinkedTech linkedTech = new LinkedTech();
-                Tech poped = techs.PopAt(0);
-                linkedTech.tech = poped;
+                linkedTech.tech = techs.PopAt(0);
                 linkedTech.Rank = rank;
                 linkedTech.Height = i;
                 LinkedTechs.Add(linkedTech);
