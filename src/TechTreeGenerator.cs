@@ -78,12 +78,11 @@ public class TechTreeGenerator : MonoBehaviour
                 if (techs.Count == 0)
                     break;
 
-                LinkedTech atElement = new LinkedTech();
-                Tech poped = techs.PopAt(0);
-                atElement.tech = poped;
-                atElement.Rank = rank;
-                atElement.Height = i;
-                LinkedTechs.Add(atElement);
+                LinkedTech linkedTech = new LinkedTech();
+                linkedTech.tech = techs.PopAt(0);
+                linkedTech.Rank = rank;
+                linkedTech.Height = i;
+                LinkedTechs.Add(linkedTech);
             }
 
             rank++;
