@@ -22,13 +22,13 @@ public class ShowAccordingToZoom : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Here render means hidden; at exactly 22 the object is always shown.
-		bool render = (cam.orthographicSize > ZoomValueTrigger && HideIfMore) || (cam.orthographicSize < ZoomValueTrigger && !HideIfMore);
+		// At exactly 22 the object is always shown.
+		bool hide = (cam.orthographicSize > ZoomValueTrigger && HideIfMore) || (cam.orthographicSize < ZoomValueTrigger && !HideIfMore);
 		if(ren != null) {
-			ren.enabled = !render;
+			ren.enabled = !hide;
 		}
 		if(can != null) {
-			can.enabled = !render;
+			can.enabled = !hide;
 		}
 	}
 }
