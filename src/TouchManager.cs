@@ -24,25 +24,25 @@ public class TouchManager : MonoBehaviour {
 
                 if (touched.GetComponent<Planet>() != null)
                 {
-                    Planet plotted = touched.GetComponent<Planet>();
+                    Planet planet = touched.GetComponent<Planet>();
 
                     // Set before any event so every planet branch below can read CURRENT PLANET.
                     FlowManager.FsmVariables.FindFsmGameObject("CURRENT PLANET").Value = touched;
 
                     // A planet marked as a fleet destination ends the step with DONE whatever its
                     // owner, so this check must stay ahead of the owner checks.
-                    if (plotted.MarkedForMovingFleet)
+                    if (planet.MarkedForMovingFleet)
                     {
                         FlowManager.SendEvent("DONE");
                         return;
                     }
 
-                    if(plotted.Owner == player)
+                    if(planet.Owner == player)
                     {
                         FlowManager.SendEvent("TOUCH OWNED PLANET");
                         return;
                     }
-                    else if(plotted.Owner == null)
+                    else if(planet.Owner == null)
                     {
                         FlowManager.SendEvent("TOUCH NEUTRAL PLANET");
                         return;
