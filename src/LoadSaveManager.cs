@@ -286,31 +286,31 @@ public class LoadSaveManager : MonoBehaviour
 
 			//first we need to compute planets
 
-			foreach (Planet p2 in planets)
+			foreach (Planet planet in planets)
 			{
 				foreach (var id in p.OwnedPlanetIds)
 				{
-					if (p2.DynamicData.PlanetId == id)
+					if (planet.DynamicData.PlanetId == id)
 					{
-						p2.Grab(p);
+						planet.Grab(p);
 					}
 
 				}
 
 				foreach (var id in p.ExploredPlanetIds)
 				{
-					if (p2.DynamicData.PlanetId == id)
+					if (planet.DynamicData.PlanetId == id)
 					{
-						p2.ExploreWith(p);
+						planet.ExploreWith(p);
 					}
 
 				}
 
 				foreach (var id in p.ScannedPlanetIds)
 				{
-					if (p2.DynamicData.PlanetId == id)
+					if (planet.DynamicData.PlanetId == id)
 					{
-						p.ScanThisPlanet(p2);
+						p.ScanThisPlanet(planet);
 					}
 
 				}
