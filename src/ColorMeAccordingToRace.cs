@@ -13,10 +13,10 @@ public class ColorMeAccordingToRace : MonoBehaviour {
 	void OnEnable() {
 		Player p = null;
 
-		var gmS = PlayMakerGlobals.Instance.Variables.GetFsmGameObject("GAME MANAGER");
-		PlayMakerFSM fpsm = null;
-		if(gmS != null && gmS.Value != null) {
-			fpsm = gmS.Value.GetComponent<PlayMakerFSM>();
+		var gameManager = PlayMakerGlobals.Instance.Variables.GetFsmGameObject("GAME MANAGER");
+		PlayMakerFSM gameManagerFsm = null;
+		if(gameManager != null && gameManager.Value != null) {
+			gameManagerFsm = gameManager.Value.GetComponent<PlayMakerFSM>();
 		}
 
 		// The fleet and planet cases read the GAME MANAGER FSM, which must exist and hold the
@@ -27,10 +27,10 @@ public class ColorMeAccordingToRace : MonoBehaviour {
 				p = PlayerManager.Instance.ActivePlayer;
 				break;
 			case PickPlayerOnEnable.CurrentFleetOwner: 
-				p = ((Fleet)fpsm.FsmVariables.GetFsmObject("fleetInfo").Value).Owner;
+				p = ((Fleet)gameManagerFsm.FsmVariables.GetFsmObject("fleetInfo").Value).Owner;
 				break;
 			case PickPlayerOnEnable.CurrentPlanetOwner:
-				p = ((Planet)fpsm.FsmVariables.GetFsmObject("planetInfo").Value).Owner;
+				p = ((Planet)gameManagerFsm.FsmVariables.GetFsmObject("planetInfo").Value).Owner;
 				break;
 			case PickPlayerOnEnable.FightingFleetAOwner:
 				if(FightManager.Instance.ZoneA.fleet != null) {

@@ -25,9 +25,9 @@ public class EndCustomGameButton : MonoBehaviour
 		
         List<Modifier> modifiers = new List<Modifier>();
 
-		foreach (ModifierDropdown domod in FindObjectsOfType<ModifierDropdown>())
+		foreach (ModifierDropdown dropdown in FindObjectsOfType<ModifierDropdown>())
 		{
-			Modifier mod = domod.GetChosenOption();
+			Modifier mod = dropdown.GetChosenOption();
 			// Dropdowns with no unlocked option return null and are skipped, not added.
 			if (mod == null)
 			{
