@@ -143,8 +143,7 @@ public class LoadSaveManager : MonoBehaviour
 ///
 	public void SaveGameInfo()
 	{
-		int tc = PlayerManager.Instance.TurnCount;
-		ES3.Save<int>("TURNCOUNT", tc);
+		ES3.Save<int>("TURNCOUNT", PlayerManager.Instance.TurnCount);
 		ES3.Save<int>("MAXTURNCOUNT",PlayerManager.Instance.MaxTurnCount);
 		// Only the first player's race is kept for the continue button's label.
 		ES3.Save("CHOSEN_FACTION", PlayerManager.Instance.players[0].playerInfo.ChosenRace.Name);
@@ -177,8 +176,7 @@ public class LoadSaveManager : MonoBehaviour
 		int i = 0;
 		foreach (Fleet fl in FindObjectsOfType<Fleet>())
 		{
-			FleetData fd = new FleetData(fl, i);
-			fleetData.Add(fd);
+			fleetData.Add(new FleetData(fl, i));
 			fl.FleetId = i;
 			i++;
 		}

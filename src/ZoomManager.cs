@@ -123,9 +123,7 @@ public class ZoomManager : MonoBehaviour
     public void GoToZoom(int zoom)
     {
         // Out-of-range levels are clamped, e.g. -1 becomes 0.
-        int newZoom = Mathf.Clamp(zoom, 0, ZoomLevels.Length - 1);
-        
-        CurrentZoomLevel = newZoom;
+        CurrentZoomLevel = Mathf.Clamp(zoom, 0, ZoomLevels.Length - 1);
         targetOrthoSize = ZoomLevels[CurrentZoomLevel];
         currentRestTime = RestTime;
     }
