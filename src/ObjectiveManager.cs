@@ -63,11 +63,11 @@ public class ObjectiveManager : MonoBehaviour {
         {
             // Places each star along the gauge in proportion to its threshold, e.g. thresholds
             // 100, 200, 400 with width 346 give 86.5, 173 and 346.
-            float percent = (starScoreThresholds[i]) * StarJaugeWidth / maxScore;
+            float starPosition = (starScoreThresholds[i]) * StarJaugeWidth / maxScore;
 
-            StarSlots[i].GetComponent<RectTransform>().anchoredPosition = new Vector2(percent, StarSlots[i].GetComponent<RectTransform>().anchoredPosition.y);
-            StarSlotMasks[i].GetComponent<RectTransform>().anchoredPosition = new Vector2(percent, StarSlotMasks[i].GetComponent<RectTransform>().anchoredPosition.y);
-            Stars[i].GetComponent<RectTransform>().anchoredPosition = new Vector2(percent, Stars[i].GetComponent<RectTransform>().anchoredPosition.y);
+            StarSlots[i].GetComponent<RectTransform>().anchoredPosition = new Vector2(starPosition, StarSlots[i].GetComponent<RectTransform>().anchoredPosition.y);
+            StarSlotMasks[i].GetComponent<RectTransform>().anchoredPosition = new Vector2(starPosition, StarSlotMasks[i].GetComponent<RectTransform>().anchoredPosition.y);
+            Stars[i].GetComponent<RectTransform>().anchoredPosition = new Vector2(starPosition, Stars[i].GetComponent<RectTransform>().anchoredPosition.y);
         }
 
         updateStars(PlayerManager.Instance.ActivePlayer.CurrentScore, PlayerManager.Instance.ActivePlayer.playerInfo.ChosenRace.Name);

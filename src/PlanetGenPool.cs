@@ -21,13 +21,13 @@ public class PlanetGenPool : ScriptableObject {
         }
 
         bool planetIsOrga = ModifierBank.Instance.ContainsModifierName("ORGANIC");
-        bool planetIsMinera = ModifierBank.Instance.ContainsModifierName("MINERAL");
+        bool planetIsMineral = ModifierBank.Instance.ContainsModifierName("MINERAL");
 
         float maxProb = 0f;
 
         foreach(PlanetCandidate c in Candidates)
         {
-            maxProb += getPickProb(c.MineralToOrganic, planetIsOrga, planetIsMinera);
+            maxProb += getPickProb(c.MineralToOrganic, planetIsOrga, planetIsMineral);
         }
 
         float randomPickUnder = Random.Range(0f, maxProb);
@@ -36,7 +36,7 @@ public class PlanetGenPool : ScriptableObject {
 
         foreach (PlanetCandidate c in Candidates)
         {
-            cumulativeProb += getPickProb(c.MineralToOrganic, planetIsOrga, planetIsMinera);
+            cumulativeProb += getPickProb(c.MineralToOrganic, planetIsOrga, planetIsMineral);
             // If every weight is zero, the random value is 0 and the first candidate is returned.
             if (randomPickUnder <= cumulativeProb)
             {
